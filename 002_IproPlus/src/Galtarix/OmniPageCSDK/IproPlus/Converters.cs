@@ -1,0 +1,358 @@
+namespace Galtarix.OmniPageCSDK.IproPlus {
+
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Diagnostics;
+using System.Runtime.InteropServices.ComTypes;
+using System.ComponentModel;
+using System.Threading;
+using System.Collections;
+using System.Runtime.Versioning;
+using System.Security;
+
+/// <summary>
+/// Wraps the converter collection and relays its COM events; one connection-point subscription is
+/// shared by both events and counted by iCookieIConvertersEventsRefCount.
+/// </summary>
+public class Converters : IproPlusClass, System.IDisposable
+{
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	internal int iCookieIConvertersEvents;
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	internal int iCookieIConvertersEventsRefCount;
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	internal IConvertersEventsClass pIConvertersEventsClass;
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	internal IConverters pInterface;
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	internal ConverterAddedHandler pConverterAddedHandler;
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	internal ConverterRemovedHandler pConverterRemovedHandler;
+
+	public delegate void ConverterAddedHandler(string ConverterName);
+	public delegate void ConverterRemovedHandler(string ConverterName);
+
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+	internal override object IproPlusInterface
+	{
+		[SecuritySafeCritical]
+		get
+		{
+			return pInterface;
+		}
+	}
+
+	[SecuritySafeCritical]
+	internal Converters(Object p)
+	{
+		strStack = null;
+		pInterface = (IConverters)p;
+		CDebugObjects.Debug(this);
+		// A cookie of 0 means not advised; Advise and Unadvise depend on this starting value.
+		iCookieIConvertersEvents = 0;
+		iCookieIConvertersEventsRefCount = 0;
+		pConverterAddedHandler = null;
+		pConverterRemovedHandler = null;
+
+		// A single sink is created up front and passed to every Advise call, so both events arrive
+		// through the same object.
+		this.pIConvertersEventsClass = new IConvertersEventsClass(this);
+	}
+
+	[SecuritySafeCritical]
+	private void ReleaseInterface()
+	{
+		
+		try
+		{
+			IConverters IConverters_temp = pInterface;
+			if (IConverters_temp != null)
+			{
+				// The connection is not unadvised here; a sink still subscribed keeps receiving
+				// calls after the collection is released.
+				Marshal.ReleaseComObject(IConverters_temp);
+			}
+		}
+		catch (System.Exception ex)
+		{
+		}
+		
+		pInterface = null;
+	}
+
+	[SecuritySafeCritical]
+	private void ReleaseInterfaceWithTrace()
+	{
+		
+		if (strStack != null)
+		{
+			Debug.Write(strStack);
+		}
+		try
+		{
+			IConverters IConverters_temp = pInterface;
+			if (IConverters_temp != null)
+			{
+				Marshal.ReleaseComObject(IConverters_temp);
+			}
+		}
+		catch (System.Exception ex)
+		{
+		}
+		
+		pInterface = null;
+	}
+
+	[SecuritySafeCritical]
+	public IEnumerator GetEnumerator()
+	{
+		// Each item is wrapped by ConverterEnumerator, so callers receive Converter objects rather
+		// than raw COM objects.
+		return new ConverterEnumerator(pInterface.GetEnumerator());
+	}
+
+	[SecuritySafeCritical]
+	public void GetItem(Object Index, out Converter Converter)
+	{
+		// Index is passed to the COM indexer unchanged; which kinds of value it accepts is decided
+		// by the engine.
+		Converter = ConverterWrapper.InterfaceToClass(pInterface[Index]);
+	}
+	public int Count
+	{
+		[SecuritySafeCritical]
+		get
+		{
+			return pInterface.Count;
+		}
+	}
+
+	[SecuritySafeCritical]
+	public void GetEngine(out Engine Engine)
+	{
+		Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	}
+
+	[SecuritySafeCritical]
+	public void SetDefaults()
+	{
+		pInterface.SetDefaults();
+	}
+
+	[SecuritySafeCritical]
+	public void LoadSettings([In] string FileName)
+	{
+		pInterface.LoadSettings(FileName);
+	}
+
+	[SecuritySafeCritical]
+	public void SaveSettings([In] string FileName)
+	{
+		pInterface.SaveSettings(FileName);
+	}
+
+	[SecuritySafeCritical]
+	public void RemoveClonedConverter([In] Object Item)
+	{
+		// Item is unwrapped first, so a wrapper object or a raw COM object may be passed.
+		pInterface.RemoveClonedConverter(ConverterUnwrapper.ObjectToObject(Item));
+	}
+
+	[SecuritySafeCritical]
+	public void CloneConverter([In] Converter Source, [In] string Name, out Converter Result)
+	{
+		// Source is unwrapped to its COM interface, and the returned clone is wrapped in a new
+		// Converter that the caller must dispose.
+		Result = ConverterWrapper.InterfaceToClass(pInterface.CloneConverter(ConverterUnwrapper.ClassToInterface(Source), Name));
+	}
+	
+	public event ConverterAddedHandler OnConverterAdded
+	{
+		[SecuritySafeCritical]
+		add
+		{
+			// The delegate is stored before Advise, so an event fired during advising already
+			// reaches the new handler.
+			pConverterAddedHandler = (ConverterAddedHandler) Delegate.Combine(pConverterAddedHandler, value);
+			// Each add raises the shared reference count, including adds to the other event; a
+			// single connection covers both events.
+			Advise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount, pIConvertersEventsClass);
+		}
+		[SecuritySafeCritical]
+		remove
+		{
+			pConverterAddedHandler = (ConverterAddedHandler) Delegate.Remove(pConverterAddedHandler, value);
+			// Each remove lowers the count even when value was never added, so removes that do not
+			// match adds can drop the connection early.
+			Unadvise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount);
+		}
+	}
+
+	public event ConverterRemovedHandler OnConverterRemoved
+	{
+		[SecuritySafeCritical]
+		add
+		{
+			pConverterRemovedHandler = (ConverterRemovedHandler) Delegate.Combine(pConverterRemovedHandler, value);
+			Advise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount, pIConvertersEventsClass);
+		}
+		[SecuritySafeCritical]
+		remove
+		{
+			pConverterRemovedHandler = (ConverterRemovedHandler) Delegate.Remove(pConverterRemovedHandler, value);
+			Unadvise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount);
+		}
+	}
+	
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[SecuritySafeCritical]
+	internal void Advise(Type type, ref int iCookie, ref int iRefCount, Object pEvents)
+	{
+		// The lock serialises the cookie and count updates between the two events' accessors.
+		Monitor.Enter(this);
+		try
+		{
+			// Only the first subscriber opens the connection; later ones only increment the count.
+			if (iCookie == 0)
+			{
+				IConnectionPoint IConnectionPoint_temp = null;
+				IConnectionPointContainer pInterface_2 = (IConnectionPointContainer) pInterface;
+				Guid type_2 = type.GUID;
+				pInterface_2.FindConnectionPoint(ref type_2, out IConnectionPoint_temp);
+				IConnectionPoint_temp.Advise(pEvents, out iCookie);
+				// The connection point is released at once; the cookie alone is enough to unadvise
+				// later.
+				Marshal.ReleaseComObject(IConnectionPoint_temp);
+				// If Advise gave back no cookie the count is left alone, so the next add tries
+				// again.
+				if (iCookie != 0)
+				{
+					iRefCount += 1;
+				}
+			}
+			else
+			{
+				iRefCount += 1;
+			}
+		}
+		finally
+		{
+			Monitor.Exit(this);
+		}
+	}
+
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	[SecuritySafeCritical]
+	internal void Unadvise(Type type, ref int iCookie, ref int iRefCount)
+	{
+		Monitor.Enter(this);
+		try
+		{
+			// Disconnects only when the last subscriber leaves; for example, with a count of 2 the
+			// first remove only drops it to 1.
+			if (iCookie != 0 && iRefCount == 1)
+			{
+				IConnectionPoint IConnectionPoint_temp = null;
+				IConnectionPointContainer pInterface_2 = (IConnectionPointContainer) pInterface;
+				Guid type_2 = type.GUID;
+				pInterface_2.FindConnectionPoint(ref type_2, out IConnectionPoint_temp);
+				IConnectionPoint_temp.Unadvise(iCookie);
+				Marshal.ReleaseComObject(IConnectionPoint_temp);
+				iCookie = 0;
+			}
+			// Decrements even when nothing is connected, so an extra remove can drive the count
+			// below zero.
+			iRefCount += -1;
+		}
+		finally
+		{
+			Monitor.Exit(this);
+		}
+	}
+	
+	[HandleProcessCorruptedStateExceptions]
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	{
+		if (A_0)
+		{
+			ReleaseInterface();
+		}
+		else
+		{
+			ReleaseInterfaceWithTrace();
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		System.GC.SuppressFinalize(this);
+	}
+	
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	internal class IConvertersEventsClass : CEventClass, IConvertersEvents
+	{
+		public Converters pParent;
+		
+		[SecuritySafeCritical]
+		public IConvertersEventsClass(Converters pparent)
+		{
+			pParent = pparent;
+		}
+	
+		[SecuritySafeCritical]
+		public virtual void FireConverterAdded(String ConverterName)
+		{
+			if (pParent.pConverterAddedHandler != null)
+			{
+				// Handlers are called one at a time, and each call's exceptions are swallowed so
+				// one failing handler does not stop the rest or reach the engine.
+				foreach (Delegate handler in pParent.pConverterAddedHandler.GetInvocationList())
+				{
+					if (handler != null)
+					{
+						try
+						{
+							((ConverterAddedHandler)handler).Invoke(ConverterName);
+						}
+						catch (Exception e)
+						{
+						}
+					}
+				}
+			}
+		}
+	
+		[SecuritySafeCritical]
+		public virtual void FireConverterRemoved(String ConverterName)
+		{
+			if (pParent.pConverterRemovedHandler != null)
+			{
+				foreach (Delegate handler in pParent.pConverterRemovedHandler.GetInvocationList())
+				{
+					if (handler != null)
+					{
+						try
+						{
+							((ConverterRemovedHandler)handler).Invoke(ConverterName);
+						}
+						catch (Exception e)
+						{
+						}
+					}
+				}
+			}
+		}
+	}
+
+}
+
+}

@@ -1,0 +1,109 @@
+#define DEBUG
+
+namespace Galtarix.OmniPageCSDK.IproPlus {
+    using System.Runtime.CompilerServices;
+    using System.Runtime.ExceptionServices;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Collections;
+    using System.Diagnostics;
+    using System;
+    using System.Runtime.InteropServices;
+    using System.ComponentModel;
+    
+    
+    /// <summary>
+    /// Wraps an IWFInfoTags COM collection. Every element that is fetched gets its own WFInfoTag
+    /// wrapper.
+    /// </summary>
+    public class WFInfoTags : IproPlusClass, System.IDisposable {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        internal IWFInfoTags pInterface;
+        
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal override object IproPlusInterface {
+            [System.Security.SecuritySafeCritical]
+            get {
+                return this.pInterface;
+            }
+        }
+        
+        [System.Security.SecuritySafeCritical]
+        internal WFInfoTags(object p) : 
+                base() {
+            // Cleared so that the finalizer writes no trace unless the field is set later.
+            this.strStack = null;
+            this.pInterface = ((IWFInfoTags)(p));
+            CDebugObjects.Debug(this);
+        }
+        
+        [System.Security.SecuritySafeCritical]
+        private void ReleaseInterface() {
+            // Release errors are ignored and the field is nulled, so Dispose is safe to call
+            // twice.
+            try {
+                if ((null != this.pInterface)) {
+                    Marshal.ReleaseComObject(this.pInterface);
+                }
+            }
+            catch {
+            }
+            this.pInterface = null;
+        }
+        
+        [System.Security.SecuritySafeCritical]
+        private void ReleaseInterfaceOnFinalize() {
+            if ((null != this.strStack)) {
+                Debug.Write(this.strStack);
+            }
+            try {
+                if ((null != this.pInterface)) {
+                    Marshal.ReleaseComObject(this.pInterface);
+                }
+            }
+            catch {
+            }
+            this.pInterface = null;
+        }
+        
+        [System.Security.SecuritySafeCritical]
+        public System.Collections.IEnumerator GetEnumerator() {
+            // Wraps the COM enumerator, so a foreach loop over this collection goes through
+            // WFInfoTagEnumerator.
+            return new WFInfoTagEnumerator(this.pInterface.GetEnumerator());
+        }
+        
+        [System.Security.SecuritySafeCritical]
+        public void GetItem(int Index, out WFInfoTag WFInfoTag) {
+            // Index is passed to COM unchecked. Each call returns a new wrapper that the caller
+            // must dispose.
+            WFInfoTag = Galtarix.OmniPageCSDK.IproPlus.WFInfoTagConverter.InterfaceToClass(this.pInterface[Index]);
+        }
+        
+        public int Count {
+            [System.Security.SecuritySafeCritical]
+            get {
+                return this.pInterface.Count;
+            }
+        }
+        
+        [HandleProcessCorruptedStateExceptions()]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
+            // True means an explicit Dispose and false means finalization, which also writes
+            // strStack.
+            if (A_0) {
+                this.ReleaseInterface();
+            }
+            else {
+                this.ReleaseInterfaceOnFinalize();
+            }
+        }
+        
+        public void Dispose() {
+            this.Dispose(true);
+            // Called after the release, so the finalizer is skipped.
+            System.GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Collections;
+using System.Runtime.InteropServices;
+using System.Security;
+
+/// <summary>
+/// Enumerates vertical dictionaries, handing out each one as a VerticalDictionary.
+/// </summary>
+internal class VerticalDictionaryEnumerator : IEnumerator, IDisposable
+{
+	private IEnumerator pEnum;
+
+	/// <summary>
+	/// Creates the enumerator over the given underlying enumerator.
+	/// </summary>
+	/// <param name="pEnumerator">The enumerator to read from.</param>
+	[SecuritySafeCritical]
+	public VerticalDictionaryEnumerator(IEnumerator pEnumerator)
+	{
+		pEnum = pEnumerator;
+	}
+
+	/// <summary>
+	/// The current element, wrapped.
+	/// </summary>
+	public virtual object Current
+	{
+		[SecuritySafeCritical]
+		get
+		{
+			// Wraps on each read, so repeated reads of Current at one position give separate
+			// VerticalDictionary objects.
+			return VerticalDictionaryWrapper.ObjectToObject(pEnum.Current);
+		}
+	}
+
+	[SecuritySafeCritical]
+	public virtual void Reset()
+	{
+		pEnum.Reset();
+	}
+
+	[SecuritySafeCritical]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public virtual bool MoveNext()
+	{
+		return pEnum.MoveNext();
+	}
+
+	[SecuritySafeCritical]
+	private void ReleaseUnderlyingObject()
+	{
+		ICustomAdapter adapter = pEnum as ICustomAdapter;
+		if (adapter != null)
+		{
+			// Only an ICustomAdapter exposes the native enumerator to release; any other
+			// enumerator is left untouched by this method.
+			Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
+		}
+	}
+
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		// With no finalizer, the native enumerator is released only when Dispose is called
+		// explicitly.
+		if (disposing)
+		{
+			ReleaseUnderlyingObject();
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}
