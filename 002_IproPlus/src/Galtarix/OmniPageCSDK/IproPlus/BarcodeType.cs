@@ -123,13 +123,13 @@ public class BarcodeType : IproPlusClass, IDisposable
 	[SecuritySafeCritical]
 	public void GetEngine(out Engine Engine)
 	{
-		Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+		Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	}
 
 	[SecuritySafeCritical]
 	public void GetDocument(out Document Document)
 	{
-		Document = DocumentWrapper.InterfaceToClass(pInterface.Document);
+		Document = DocumentConverter.InterfaceToClass(pInterface.Document);
 	}
 
 	[HandleProcessCorruptedStateExceptions]

@@ -141,7 +141,7 @@ private void ReleaseInterfaceOnFinalize()
 [SecuritySafeCritical]
 public void GetEngine(out Engine pValue)
 {
-	pValue = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	pValue = EngineConverter.InterfaceToClass(pInterface.Engine);
 }
 
 /// <summary> Gets document. </summary>
@@ -149,7 +149,7 @@ public void GetEngine(out Engine pValue)
 [SecuritySafeCritical]
 public void GetDocument(out Document pValue)
 {
-	pValue = DocumentWrapper.InterfaceToClass(pInterface.Document);
+	pValue = DocumentConverter.InterfaceToClass(pInterface.Document);
 }
 
 		/// <summary>

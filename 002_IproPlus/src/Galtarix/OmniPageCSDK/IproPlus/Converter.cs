@@ -127,7 +127,7 @@ public class Converter : IproPlusClass, System.IDisposable
 	[SecuritySafeCritical]
 	public void GetEngine(out Engine Engine)
 	{
-		Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+		Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	}
 
 	[SecuritySafeCritical]
@@ -222,19 +222,19 @@ public class Converter : IproPlusClass, System.IDisposable
 	{
 		// The SettingManager is unwrapped to its COM interface; the returned clone becomes a new
 		// Converter owned by the caller.
-		Result = ConverterWrapper.InterfaceToClass(pInterface.CloneAt(SettingManagerUnwrapper.ClassToInterface(SettingManager)));
+		Result = ConverterWrapper.InterfaceToClass(pInterface.CloneAt(SettingManagerConverter.ClassToInterface(SettingManager)));
 	}
 
 	[SecuritySafeCritical]
 	public void CopyTo([In] SettingManager SettingManager)
 	{
-		pInterface.CopyTo(SettingManagerUnwrapper.ClassToInterface(SettingManager));
+		pInterface.CopyTo(SettingManagerConverter.ClassToInterface(SettingManager));
 	}
 
 	[SecuritySafeCritical]
 	public void CopyFrom([In] SettingManager SettingManager)
 	{
-		pInterface.CopyFrom(SettingManagerUnwrapper.ClassToInterface(SettingManager));
+		pInterface.CopyFrom(SettingManagerConverter.ClassToInterface(SettingManager));
 	}
 
 	[SecuritySafeCritical]

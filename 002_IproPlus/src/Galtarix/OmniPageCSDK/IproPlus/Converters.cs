@@ -138,7 +138,7 @@ public class Converters : IproPlusClass, System.IDisposable
 	[SecuritySafeCritical]
 	public void GetEngine(out Engine Engine)
 	{
-		Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+		Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	}
 
 	[SecuritySafeCritical]

@@ -199,7 +199,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetEngine(out Engine Engine)
         {
-            Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+            Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
         }
 
         /// <summary>
@@ -1606,7 +1606,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetStatistics(out Statistics Statistics)
         {
-            Statistics = StatisticsAdapter.InterfaceToClass(pInterface.Statistics);
+            Statistics = StatisticsConverter.InterfaceToClass(pInterface.Statistics);
         }
 
         /// <summary>
@@ -2044,7 +2044,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                                 // its own wrapper. Each call to InterfaceToClass can therefore
                                 // return a separate Document object for the same engine document;
                                 // Equals and GetHashCode compare by UniqueID for that reason.
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception ex)
                             {
@@ -2068,7 +2068,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                         if (x != null)
                             try
                             {
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception ex)
                             {
@@ -2087,7 +2087,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                         if (x != null)
                             try
                             {
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception ex)
                             {
@@ -2106,7 +2106,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                         if (x != null)
                             try
                             {
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Width, Height, BackColor);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Width, Height, BackColor);
                             }
                             catch (Exception ex)
                             {
@@ -2125,7 +2125,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                         if (x != null)
                             try
                             {
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception ex)
                             {
@@ -2144,7 +2144,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                         if (x != null)
                             try
                             {
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Title);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Title);
                             }
                             catch (Exception ex)
                             {
@@ -2163,7 +2163,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                         if (x != null)
                             try
                             {
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception ex)
                             {
@@ -2186,7 +2186,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                                 // the last handler to write it decides the value returned to the
                                 // engine. A handler that throws still leaves any value it wrote
                                 // before throwing.
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, ref CanContinue);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, ref CanContinue);
                             }
                             catch (Exception ex)
                             {
@@ -2226,7 +2226,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                                 // Opinion is shared by ref the same way, so the last handler that
                                 // sets it wins. Word is passed by value to the handlers, so
                                 // changing it inside a handler is not sent back to the engine.
-                                x(DocumentWrapper.InterfaceToClass(AddRef(Document) as IDocument), Page, Zone, Word, ref Opinion);
+                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), Page, Zone, Word, ref Opinion);
                             }
                             catch (Exception ex)
                             {

@@ -147,7 +147,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical()]
         public void GetEngine(out global::Galtarix.OmniPageCSDK.IproPlus.Engine Engine)
         {
-            Engine = global::Galtarix.OmniPageCSDK.IproPlus.EngineAdapter.InterfaceToClass(this.pInterface.Engine);
+            Engine = EngineConverter.InterfaceToClass(this.pInterface.Engine);
         }
         
         [SecuritySafeCritical()]

@@ -97,7 +97,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public void GetEngine(out Engine Engine)
 		{
-			Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+			Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 		}
 
 		/// <summary>
@@ -250,7 +250,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public void GetImage(out Image Image)
 		{
-			Image = ImageAdapter.InterfaceToClass(pInterface.Image);
+			Image = ImageConverter.InterfaceToClass(pInterface.Image);
 		}
 
 		/// <summary>

@@ -108,7 +108,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetEngine(out Engine Engine)
         {
-            Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+            Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
         }
 
         public IntPtr UniqueID

@@ -86,9 +86,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public IEnumerator GetEnumerator()
         {
-            // Each enumerated item passes through ea, so callers see wrapper objects rather than
+            // Each enumerated item passes through DocumentClassifierProjectEnumerator, so callers see wrapper objects rather than
             // raw COM interfaces.
-            return new ea(pInterface.GetEnumerator());
+            return new DocumentClassifierProjectEnumerator(pInterface.GetEnumerator());
         }
 
         [SecuritySafeCritical]
@@ -106,20 +106,20 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetEngine(out Engine Engine)
         {
-            Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+            Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
         }
         [SecuritySafeCritical]
         public void Add([In] string Name, [In, Optional, DefaultParameterValue(null)] SettingManager SettingManager, out DocumentClassifierProject DocumentClassifierProject)
         {
             // A null SettingManager is passed through as a null interface.
-            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Add(Name, SettingManagerUnwrapper.ClassToInterface(SettingManager)));
+            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Add(Name, SettingManagerConverter.ClassToInterface(SettingManager)));
         }
 
         [SecuritySafeCritical]
         public void Remove([In] object Item)
         {
-            // Item is passed through eb.ObjectToObject before reaching COM.
-            pInterface.Remove(eb.ObjectToObject(Item));
+            // Item is passed through DocumentClassifierProjectUnwrapper.ObjectToObject before reaching COM.
+            pInterface.Remove(DocumentClassifierProjectUnwrapper.ObjectToObject(Item));
         }
 
         [SecuritySafeCritical]
@@ -133,7 +133,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Null EmbeddingDocument and SettingManager become null interfaces; Editable is
             // marshalled as a one-byte bool.
-            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Open(Project, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerUnwrapper.ClassToInterface(SettingManager), Editable));
+            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Open(Project, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerConverter.ClassToInterface(SettingManager), Editable));
         }
 
         [SecuritySafeCritical]

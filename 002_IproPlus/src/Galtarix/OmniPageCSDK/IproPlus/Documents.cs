@@ -135,7 +135,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     {
       // The index is passed to the COM collection unchanged. Its base and range checks belong to
       // the engine.
-      Document = DocumentWrapper.InterfaceToClass((object) this.pInterface[Index]);
+      Document = DocumentConverter.InterfaceToClass((object) this.pInterface[Index]);
     }
 
     public int Count
@@ -146,7 +146,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     [SecuritySafeCritical]
     public void Add(out Document Document)
     {
-      Document = DocumentWrapper.InterfaceToClass(this.pInterface.Add());
+      Document = DocumentConverter.InterfaceToClass(this.pInterface.Add());
     }
 
     [SecuritySafeCritical]
@@ -160,7 +160,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     [SecuritySafeCritical]
     public void GetEngine(out Engine Engine)
     {
-      Engine = EngineAdapter.InterfaceToClass(this.pInterface.Engine);
+      Engine = EngineConverter.InterfaceToClass(this.pInterface.Engine);
     }
 
     public ACTIVEDOCMODE ActiveDocumentMode
@@ -174,7 +174,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     {
       // Lookup is by the engine-assigned unique ID, which the document events also report. This
       // lets a handler find the same document again.
-      Document = DocumentWrapper.InterfaceToClass(this.pInterface.ItemByUniqueID(UniqueID));
+      Document = DocumentConverter.InterfaceToClass(this.pInterface.ItemByUniqueID(UniqueID));
     }
 
     public event Documents.DocumentAddedHandler OnDocumentAdded
@@ -445,7 +445,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
               // engine through COM.
               try
               {
-                ((Documents.DocumentAddedHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentAddedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -475,7 +475,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentRemovedHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentRemovedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -501,7 +501,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentClosedHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentClosedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -527,7 +527,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.WaitForUIModeHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.WaitForUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -553,7 +553,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.EnterUIModeHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, ref Stop);
+                ((Documents.EnterUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, ref Stop);
               }
               catch (Exception)
               {
@@ -579,7 +579,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.LeaveUIModeHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.LeaveUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -605,7 +605,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentActivatedHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentActivatedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -631,7 +631,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentTitleChangedHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, Title);
+                ((Documents.DocumentTitleChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, Title);
               }
               catch (Exception)
               {
@@ -657,7 +657,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentChangedHandler) d)(DocumentWrapper.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, OldWorkingFile, NewWorkingFile);
+                ((Documents.DocumentChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, OldWorkingFile, NewWorkingFile);
               }
               catch (Exception)
               {

@@ -83,7 +83,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetEngine(out Engine Engine)
         {
-            Engine = EngineAdapter.InterfaceToClass(this.pInterface.Engine);
+            Engine = EngineConverter.InterfaceToClass(this.pInterface.Engine);
         }
 
         public IntPtr UniqueID
@@ -181,7 +181,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetUserZones(out UserZones UserZones)
         {
-            UserZones = UserZonesAdapter.InterfaceToClass(this.pInterface.UserZones);
+            UserZones = UserZonesConverter.InterfaceToClass(this.pInterface.UserZones);
         }
 
         [SecuritySafeCritical]

@@ -366,7 +366,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public void GetEngine(out Engine Engine)
 		{
-			Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+			Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// A null EmbeddingDocument or SettingManager is passed through the unwrappers as an
 			// optional argument.
-			FormTemplateLibrary = FormTemplateLibraryConverter.InterfaceToClass(pInterface.Open(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerUnwrapper.ClassToInterface(SettingManager), Editable));
+			FormTemplateLibrary = FormTemplateLibraryConverter.InterfaceToClass(pInterface.Open(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerConverter.ClassToInterface(SettingManager), Editable));
 		}
 
 		/// <summary>

@@ -139,7 +139,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetEngine(out Engine Engine)
         {
-            Engine = EngineAdapter.InterfaceToClass(this.pInterface.Engine);
+            Engine = EngineConverter.InterfaceToClass(this.pInterface.Engine);
         }
 
         public IntPtr UniqueID
@@ -210,7 +210,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Both optional arguments default to null and are unwrapped before the call; what the
             // engine does with null is up to it.
-            this.pInterface.Save(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerUnwrapper.ClassToInterface(SettingManager));
+            this.pInterface.Save(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerConverter.ClassToInterface(SettingManager));
         }
 
         [SecuritySafeCritical]

@@ -144,7 +144,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns an Engine object.
             /// </param>
             [SecuritySafeCritical]
-            public void GetEngine([Out] out Engine Engine) { Engine = EngineAdapter.InterfaceToClass(pInterface.Engine); }
+            public void GetEngine([Out] out Engine Engine) { Engine = EngineConverter.InterfaceToClass(pInterface.Engine); }
 
             /// <summary>
             /// Returns the Document object that contains backgrounds in question.
@@ -153,7 +153,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns a Document object that contains specified backgrounds.
             /// </param>
             [SecuritySafeCritical]
-            public void GetDocument([Out] out Document Document) { Document = DocumentWrapper.InterfaceToClass(pInterface.Document); }
+            public void GetDocument([Out] out Document Document) { Document = DocumentConverter.InterfaceToClass(pInterface.Document); }
 
             /// <summary>
             /// Retrieves BackgroundZone object based on Unique (persistent) ID
@@ -369,7 +369,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns an Engine object.
             /// </param>
             [SecuritySafeCritical]
-            public void GetEngine([Out] out Engine Engine) { Engine = EngineAdapter.InterfaceToClass(pInterface.Engine); }
+            public void GetEngine([Out] out Engine Engine) { Engine = EngineConverter.InterfaceToClass(pInterface.Engine); }
 
             /// <summary>
             /// Returns reference to the Document object that contains the pages with the image in question.
@@ -378,7 +378,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns a Document object that contains specified images.
             /// </param>
             [SecuritySafeCritical]
-            public void GetDocument([Out] out Document Document) { Document = DocumentWrapper.InterfaceToClass(pInterface.Document); }
+            public void GetDocument([Out] out Document Document) { Document = DocumentConverter.InterfaceToClass(pInterface.Document); }
 
             /// <summary>
             /// Sets resolution of an image.
@@ -933,7 +933,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
               SuppressMessage("Microsoft.Design", "CA1045:DoNotPassTypesByReference"),
               SuppressMessage("Microsoft.Design", "CA1021:AvoidOutParameters")
             ]
-            public void RemoveLines([In] ref IPRORECT Rect, [Out] out RemovedLines RemovedLines) { RemovedLines = RemovedLinesAdapter.InterfaceToClass(pInterface.RemoveLines(ref Rect)); }
+            public void RemoveLines([In] ref IPRORECT Rect, [Out] out RemovedLines RemovedLines) { RemovedLines = RemovedLinesConverter.InterfaceToClass(pInterface.RemoveLines(ref Rect)); }
 
             /// <summary>
             /// Returns coordinates of preprinted zones of form.
@@ -1135,7 +1135,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns a reference to the <see cref="Engine"/> object.
             /// </param>
             [SecuritySafeCritical]
-            public void GetEngine([Out] out Engine Engine) { Engine = EngineAdapter.InterfaceToClass(pInterface.Engine); }
+            public void GetEngine([Out] out Engine Engine) { Engine = EngineConverter.InterfaceToClass(pInterface.Engine); }
 
             /// <summary>
             /// Returns reference to the <see cref="Document"/> object.
@@ -1144,7 +1144,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns a reference to the <see cref="Document"/> object.
             /// </param>
             [SecuritySafeCritical]
-            public void GetDocument([Out] out Document Document) { Document = DocumentWrapper.InterfaceToClass(pInterface.Document); }
+            public void GetDocument([Out] out Document Document) { Document = DocumentConverter.InterfaceToClass(pInterface.Document); }
 
             /// <summary>
             /// true means an explicit Dispose; false takes the path that also writes strStack.
@@ -1287,7 +1287,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns a reference to an <see cref="Engine"/> object.
             /// </param>
             [SecuritySafeCritical]
-            public void GetEngine([Out] out Engine Engine) { Engine = EngineAdapter.InterfaceToClass(pInterface.Engine); }
+            public void GetEngine([Out] out Engine Engine) { Engine = EngineConverter.InterfaceToClass(pInterface.Engine); }
 
             /// <summary>
             /// Gets a value indicating new user-defined item index.
@@ -1638,7 +1638,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns an <see cref="Engine"/> object.
             /// </param>
             [SecuritySafeCritical]
-            public void GetEngine([Out] out Engine Engine) { Engine = EngineAdapter.InterfaceToClass(pInterface.Engine); }
+            public void GetEngine([Out] out Engine Engine) { Engine = EngineConverter.InterfaceToClass(pInterface.Engine); }
 
             /// <summary>
             /// Adds new section to the document.
@@ -1786,7 +1786,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// Returns an <see cref="Engine"/> object.
             /// </param>
             [SecuritySafeCritical]
-            public void GetEngine([Out] out Engine Engine) { Engine = EngineAdapter.InterfaceToClass(pInterface.Engine); }
+            public void GetEngine([Out] out Engine Engine) { Engine = EngineConverter.InterfaceToClass(pInterface.Engine); }
 
             /// <summary>
             /// true means an explicit Dispose; false takes the path that also writes strStack.

@@ -170,7 +170,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetEngine(out Engine Engine)
         {
-            Engine = EngineAdapter.InterfaceToClass(this.pInterface.Engine);
+            Engine = EngineConverter.InterfaceToClass(this.pInterface.Engine);
         }
 
 
@@ -381,7 +381,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         public void RemoveLines([In] ref IPRORECT Rect, [Optional, DefaultParameterValue((object)0), In] int Page, out RemovedLines RemovedLines)
         {
             // The result is a new wrapper that the caller owns.
-            RemovedLines = RemovedLinesAdapter.InterfaceToClass(this.pInterface.RemoveLines(ref Rect, Page));
+            RemovedLines = RemovedLinesConverter.InterfaceToClass(this.pInterface.RemoveLines(ref Rect, Page));
         }
 
 

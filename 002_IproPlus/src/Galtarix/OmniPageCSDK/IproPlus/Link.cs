@@ -91,7 +91,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			out Engine Engine)
 		{
 			// Each call returns a new wrapper owned by the caller.
-			Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+			Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 		}
 
 		[SecuritySafeCritical]
@@ -120,14 +120,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				RealDispose();
 			else
 			{
-                // base.Finalize runs even if the release throws.
                 try
                 {
                     RealFinalize();
                 }
                 finally
                 {
-                    base.Finalize();
                 }
 			}
 		}

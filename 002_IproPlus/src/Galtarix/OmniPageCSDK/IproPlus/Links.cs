@@ -94,7 +94,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void GetEngine(
 			out Engine Engine)
 		{
-			Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+			Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 		}
 		/// <summary>
 		/// Releases the underlying interface.
@@ -108,14 +108,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				RealDispose();
 			else
 			{
-                // base.Finalize runs in finally.
                 try
                 {
                     RealFinalize();
                 }
                 finally
                 {
-                    base.Finalize();
                 }
 			}
 		}

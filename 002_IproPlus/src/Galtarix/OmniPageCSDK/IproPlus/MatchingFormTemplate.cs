@@ -71,7 +71,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void GetEngine(
 			out Engine Engine)
 		{
-			Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+			Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 		}
 
 		/// <summary>
@@ -168,14 +168,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				RealDispose();
 			else
 			{
-                // base.Finalize runs even if the release throws.
                 try
                 {
                     RealFinalize();
                 }
                 finally
                 {
-                    base.Finalize();
                 }
 			}
 		}

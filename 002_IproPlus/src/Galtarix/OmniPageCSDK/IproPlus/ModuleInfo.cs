@@ -115,7 +115,7 @@ public class ModuleInfo : IproPlusClass, IDisposable
 	[SecuritySafeCritical]
 	public void GetEngine(out Engine Engine)
 	{
-		Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+		Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	}
 
 	[HandleProcessCorruptedStateExceptions]

@@ -113,7 +113,7 @@ public class ModuleInfos : IproPlusClass, IDisposable
 	[SecuritySafeCritical]
 	public void GetEngine(out Engine Engine)
 	{
-		Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+		Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	}
 
 	[HandleProcessCorruptedStateExceptions]

@@ -90,27 +90,27 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
       [SecuritySafeCritical]
       public void GetImage(out Image Image) {
-         Image = ImageAdapter.InterfaceToClass(this.pInterface.Image);
+         Image = ImageConverter.InterfaceToClass(this.pInterface.Image);
       }
       [SecuritySafeCritical]
       public void GetUserZones(out UserZones UserZones) {
-         UserZones = UserZonesAdapter.InterfaceToClass(this.pInterface.UserZones);
+         UserZones = UserZonesConverter.InterfaceToClass(this.pInterface.UserZones);
       }
       [SecuritySafeCritical]
       public void GetOCRZones(out OCRZones OCRZones) {
-         OCRZones = OCRZonesAdapter.InterfaceToClass(this.pInterface.OCRZones);
+         OCRZones = OCRZonesConverter.InterfaceToClass(this.pInterface.OCRZones);
       }
       [SecuritySafeCritical]
       public void GetStatistics(out Statistics Statistics) {
-         Statistics = StatisticsAdapter.InterfaceToClass(this.pInterface.Statistics);
+         Statistics = StatisticsConverter.InterfaceToClass(this.pInterface.Statistics);
       }
       [SecuritySafeCritical]
       public void GetEngine(out Engine Engine) {
-         Engine = EngineAdapter.InterfaceToClass(this.pInterface.Engine);
+         Engine = EngineConverter.InterfaceToClass(this.pInterface.Engine);
       }
       [SecuritySafeCritical]
       public void GetDocument(out Document Document) {
-         Document = DocumentWrapper.InterfaceToClass(this.pInterface.Document);
+         Document = DocumentConverter.InterfaceToClass(this.pInterface.Document);
       }
       public int FrameCount {
          [SecuritySafeCritical]
@@ -120,7 +120,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
       [SecuritySafeCritical]
       public void Characters([In, Optional] object OCRZoneIndex, [In, Optional] object CellNumber, out Characters Characters) {
-         Characters = CharactersAdapter.InterfaceToClass(this.pInterface.Characters(OCRZoneIndex, CellNumber));
+         Characters = CharactersConverter.InterfaceToClass(this.pInterface.Characters(OCRZoneIndex, CellNumber));
       }
       [SecuritySafeCritical]
       public IPROCHARACTER[] CharacterArray([In, Optional] object OCRZoneIndex, [In, Optional] object CellNumber) {
@@ -170,7 +170,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
       [SecuritySafeCritical]
       public void RemoveLines(out RemovedLines RemovedLines) {
-         RemovedLines = RemovedLinesAdapter.InterfaceToClass(this.pInterface.RemoveLines());
+         RemovedLines = RemovedLinesConverter.InterfaceToClass(this.pInterface.RemoveLines());
       }
       [SecuritySafeCritical]
       public void ImagePreprocess() {
@@ -303,7 +303,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
       [SecuritySafeCritical]
       public void GetBackgroundZones(out BackgroundZones BackgroundZones) {
-         BackgroundZones = BackgroundZonesAdapter.InterfaceToClass(this.pInterface.BackgroundZones);
+         BackgroundZones = BackgroundZonesConverter.InterfaceToClass(this.pInterface.BackgroundZones);
       }
       public PREPROCINFO PreprocessInfo {
          [SecuritySafeCritical]

@@ -133,7 +133,7 @@ private void ReleaseInterfaceOnFinalize()
 [SecuritySafeCritical]
 public void GetEngine(out Engine Engine)
 {
-	Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 }
 
 /// <summary> This method returns the document. </summary>
@@ -141,7 +141,7 @@ public void GetEngine(out Engine Engine)
 [SecuritySafeCritical]
 public void GetDocument(out Document Document)
 {
-	Document = DocumentWrapper.InterfaceToClass(pInterface.Document);
+	Document = DocumentConverter.InterfaceToClass(pInterface.Document);
 }
 /// <summary>
 /// Lets corrupted-state exceptions reach the catch blocks in the release helpers whether the call

@@ -122,7 +122,7 @@ public void GetItem(int Index, out RecognitionLanguage Language)
 [SecuritySafeCritical]
 public void GetEngine(out Engine Engine)
 {
-	Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 }
 
 /// <summary> This method returns the document. </summary>
@@ -130,7 +130,7 @@ public void GetEngine(out Engine Engine)
 [SecuritySafeCritical]
 public void GetDocument(out Document Document)
 {
-	Document = DocumentWrapper.InterfaceToClass(pInterface.Document);
+	Document = DocumentConverter.InterfaceToClass(pInterface.Document);
 }
 
 		/// <summary>

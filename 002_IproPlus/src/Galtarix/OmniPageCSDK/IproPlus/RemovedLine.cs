@@ -146,14 +146,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus{
 				RealDispose();
 			else
 			{
-                // base.Finalize runs even if the release path throws.
                 try
                 {
                     RealFinalize();
                 }
                 finally
                 {
-                    base.Finalize();
                 }
 			}
 		}

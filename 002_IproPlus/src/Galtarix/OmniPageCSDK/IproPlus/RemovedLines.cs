@@ -118,14 +118,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				RealDispose();
 			else
 			{
-                // base.Finalize runs in finally, even if the release throws.
                 try
                 {
                     RealFinalize();
                 }
                 finally
                 {
-                    base.Finalize();
                 }
 			}
 		}

@@ -103,7 +103,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       public void GetItem(object Item, out Scanner Scanner) {
          // Item is passed through untyped, so the COM side decides whether it is an index or a
          // name.
-         Scanner = ScannerAdapter.InterfaceToClass(this.pInterface[Item]);
+         Scanner = ScannerConverter.InterfaceToClass(this.pInterface[Item]);
       }
       public int Count {
          [SecuritySafeCritical]
@@ -123,7 +123,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
       [SecuritySafeCritical]
       public void GetEngine(out Engine Engine) {
-         Engine = EngineAdapter.InterfaceToClass(this.pInterface.Engine);
+         Engine = EngineConverter.InterfaceToClass(this.pInterface.Engine);
       }
       [SecuritySafeCritical]
       public void ScannerWizard([In, Optional, DefaultParameterValue("IproPlus v16.0")] string ApplicationName, [In, Optional] IntPtr hWnd, [In, Optional, MarshalAs(UnmanagedType.U1), DefaultParameterValue(false)] bool Asynchronously) {
@@ -145,7 +145,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       public void Selected([In, Optional, DefaultParameterValue(null)] SettingManager Setting, out Scanner Scanner) {
          // A null Setting is unwrapped and passed on as is, and the COM side picks what that
          // means.
-         Scanner = ScannerAdapter.InterfaceToClass(this.pInterface.Selected(SettingManagerUnwrapper.ClassToInterface(Setting)));
+         Scanner = ScannerConverter.InterfaceToClass(this.pInterface.Selected(SettingManagerConverter.ClassToInterface(Setting)));
       }
       public string CustomerID {
          [SecuritySafeCritical]
@@ -267,7 +267,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
                   Delegate obj = invocationList[num];
                   if (obj != null) {
                      try {
-                        ((ScanWizardFinishedHandler)obj)(ScannersAdapter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ErrorCode);
+                        ((ScanWizardFinishedHandler)obj)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ErrorCode);
                      }
                      catch (Exception) {
                      }
@@ -286,7 +286,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
                   Delegate obj = invocationList[num];
                   if (obj != null) {
                      try {
-                        ((SettingsLoadedHandler)obj)(ScannersAdapter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners));
+                        ((SettingsLoadedHandler)obj)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners));
                      }
                      catch (Exception) {
                      }
@@ -303,7 +303,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
                   Delegate obj = invocationList[num];
                   if (obj != null) {
                      try {
-                        ((SelectionChangedHandler)obj)(ScannersAdapter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ScannerAdapter.InterfaceToClass(CEventClass.AddRef(Scanner) as IScanner));
+                        ((SelectionChangedHandler)obj)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ScannerConverter.InterfaceToClass(CEventClass.AddRef(Scanner) as IScanner));
                      }
                      catch (Exception) {
                      }

@@ -127,7 +127,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void GetEngine(out Engine Engine)
 		{
 			// Each call wraps the engine reference again; the caller owns the returned wrapper.
-			Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+			Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 		}
 
 		/// <summary>
@@ -195,7 +195,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void AddBasicSetting
 			([In] string FullName,
 			[In] object DefaultValue,
-			[In] [Optional] [DefaultParameterValue(0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			// Flags is typed STSAPICONSTANTS here but is an int in SettingNode.AddBasicSetting.
@@ -223,7 +223,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void AddArraySetting(
 			[In] string FullName,
 			[In] object DefaultValues,
-			[In] [Optional] [DefaultParameterValue(0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			SettingNode = SettingNodeWrapper.InterfaceToClass(pInterface.AddArraySetting(FullName, DefaultValues, Flags));
@@ -260,7 +260,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[In] int DefaultValue,
 			[In] object EnumValues,
 			[In] object EnumNames,
-			[In] [Optional] [DefaultParameterValue(0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			SettingNode = SettingNodeWrapper.InterfaceToClass(pInterface.AddEnumSetting(FullName, DefaultValue, EnumValues, EnumNames, Flags));
@@ -338,7 +338,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// The target wrapper is unwrapped to its COM interface, so CopyTo must not be disposed
 			// before this call.
-			pInterface.CopySetting(FullName, SettingManagerUnwrapper.ClassToInterface(CopyTo), Recursive);
+			pInterface.CopySetting(FullName, SettingManagerConverter.ClassToInterface(CopyTo), Recursive);
 		}
 
 		[SecuritySafeCritical]
@@ -346,7 +346,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			out Document Document)
 		{
 			// The returned wrapper is new on each call and is owned by the caller.
-			Document = DocumentWrapper.InterfaceToClass(pInterface.Document);
+			Document = DocumentConverter.InterfaceToClass(pInterface.Document);
 		}
 
 		/// <summary>
@@ -366,8 +366,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		protected virtual void Dispose(
 			[MarshalAs(UnmanagedType.U1)] bool A_0)
 		{
-			// True means explicit Dispose. False means the finalizer path, which still reaches
-			// base.Finalize.
+			// True means explicit Dispose. False means the finalizer path.
 			if (A_0)
 				RealDispose();
 			else
@@ -378,7 +377,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				}
 				finally
 				{
-					base.Finalize();
 				}
 			}
 		}

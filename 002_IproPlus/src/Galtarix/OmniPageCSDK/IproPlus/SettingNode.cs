@@ -474,15 +474,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				RealDispose();
 			else
 			{
-				// base.Finalize runs in finally, so the base class still finalizes even if
-				// RealFinalize throws.
 				try
 				{
 					RealFinalize();
 				}
 				finally
 				{
-					base.Finalize();
 				}
 			}
 		}

@@ -96,7 +96,7 @@ public class SpellLanguage : IproPlusClass, IDisposable
 	[SecuritySafeCritical]
 	public void GetEngine(out Engine Engine)
 	{
-		Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+		Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	}
 
 	[HandleProcessCorruptedStateExceptions]

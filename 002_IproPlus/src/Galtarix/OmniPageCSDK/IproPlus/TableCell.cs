@@ -68,7 +68,7 @@ private void ReleaseInterfaceOnFinalize()
 [SecuritySafeCritical]
 public void GetEngine(out Engine Engine)
 {
-	Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 }
 
 /// <summary> Gets the document. </summary>
@@ -76,7 +76,7 @@ public void GetEngine(out Engine Engine)
 [SecuritySafeCritical]
 public void GetDocument(out Document Document)
 {
-	Document = DocumentWrapper.InterfaceToClass(pInterface.Document);
+	Document = DocumentConverter.InterfaceToClass(pInterface.Document);
 }
 
 		/// <summary>

@@ -95,7 +95,7 @@ public void GetItem(int Index, out TableCell TableCell)
 [SecuritySafeCritical]
 public void GetEngine(out Engine Engine)
 {
-	Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 }
 
 /// <summary> Returns the document. </summary>
@@ -103,7 +103,7 @@ public void GetEngine(out Engine Engine)
 [SecuritySafeCritical]
 public void GetDocument(out Document Document)
 {
-	Document = DocumentWrapper.InterfaceToClass(pInterface.Document);
+	Document = DocumentConverter.InterfaceToClass(pInterface.Document);
 }
 
 		/// <summary>

@@ -117,13 +117,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	    [SecuritySafeCritical]
 	    public void GetEngine(out Engine Engine)
 		{
-	      Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	      Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	    }
 
 	    [SecuritySafeCritical]
 	    public void GetDocument(out Document Document)
 		{
-	      Document = DocumentWrapper.InterfaceToClass(pInterface.Document);
+	      Document = DocumentConverter.InterfaceToClass(pInterface.Document);
 	    }
 
 	    public int NameID

@@ -161,17 +161,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         
         [System.Security.SecuritySafeCritical]
         public void GetWFSteps(out WFSteps Steps) {
-            Steps = Galtarix.OmniPageCSDK.IproPlus.WFStepsConverter.InterfaceToClass(this.pInterface.WFSteps);
+            Steps = WFStepsConverter.InterfaceToClass(this.pInterface.WFSteps);
         }
         
         [System.Security.SecuritySafeCritical]
         public void GetWFObjects(out WFObjects Objects) {
-            Objects = Galtarix.OmniPageCSDK.IproPlus.WFObjectsConverter.InterfaceToClass(this.pInterface.WFObjects);
+            Objects = WFObjectsConverter.InterfaceToClass(this.pInterface.WFObjects);
         }
         
         [System.Security.SecuritySafeCritical]
         public void GetWFInfoTags(out WFInfoTags InfoTags) {
-            InfoTags = Galtarix.OmniPageCSDK.IproPlus.WFInfoTagsConverter.InterfaceToClass(this.pInterface.WFInfoTags);
+            InfoTags = WFInfoTagsConverter.InterfaceToClass(this.pInterface.WFInfoTags);
         }
         
         public string[] AvailableWFStepCLSIDs {
@@ -183,13 +183,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         
         [System.Security.SecuritySafeCritical]
         public void AddWFStep([In()] string StepCLSID, out WFStep Step) {
-            Step = Galtarix.OmniPageCSDK.IproPlus.WFStepConverter.InterfaceToClass(this.pInterface.AddWFStep(StepCLSID));
+            Step = WFStepConverter.InterfaceToClass(this.pInterface.AddWFStep(StepCLSID));
         }
         
         [System.Security.SecuritySafeCritical]
         public void AddWFObject([In()] string ObjectCLSID, out WFObject Object) {
             // The new object comes back as a fresh wrapper owned by the caller.
-            Object = Galtarix.OmniPageCSDK.IproPlus.WFObjectConverter.InterfaceToClass(this.pInterface.AddWFObject(ObjectCLSID));
+            Object = WFObjectConverter.InterfaceToClass(this.pInterface.AddWFObject(ObjectCLSID));
         }
         
         [System.Security.SecuritySafeCritical]

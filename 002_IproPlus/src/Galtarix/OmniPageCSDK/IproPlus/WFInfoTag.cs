@@ -122,14 +122,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         public void GetWFObject(out WFObject WFObject) {
             // Returns a new wrapper around the tag's related object, owned and disposed by the
             // caller.
-            WFObject = Galtarix.OmniPageCSDK.IproPlus.WFObjectConverter.InterfaceToClass(this.pInterface.WFObject);
+            WFObject = WFObjectConverter.InterfaceToClass(this.pInterface.WFObject);
         }
         
         [System.Security.SecuritySafeCritical]
         public void GetWFStep(out WFStep WFStep) {
             // Returns a new wrapper around the tag's related step, owned and disposed by the
             // caller.
-            WFStep = Galtarix.OmniPageCSDK.IproPlus.WFStepConverter.InterfaceToClass(this.pInterface.WFStep);
+            WFStep = WFStepConverter.InterfaceToClass(this.pInterface.WFStep);
         }
         
         [HandleProcessCorruptedStateExceptions()]

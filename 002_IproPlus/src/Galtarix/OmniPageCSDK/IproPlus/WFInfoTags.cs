@@ -78,7 +78,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         public void GetItem(int Index, out WFInfoTag WFInfoTag) {
             // Index is passed to COM unchecked. Each call returns a new wrapper that the caller
             // must dispose.
-            WFInfoTag = Galtarix.OmniPageCSDK.IproPlus.WFInfoTagConverter.InterfaceToClass(this.pInterface[Index]);
+            WFInfoTag = WFInfoTagConverter.InterfaceToClass(this.pInterface[Index]);
         }
         
         public int Count {

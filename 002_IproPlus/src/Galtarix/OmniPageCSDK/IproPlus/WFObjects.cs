@@ -77,7 +77,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         public void GetItem(int Index, out WFObject WFObject) {
             // Index is passed to COM unchecked. Each call returns a new wrapper that the caller
             // must dispose.
-            WFObject = Galtarix.OmniPageCSDK.IproPlus.WFObjectConverter.InterfaceToClass(this.pInterface[Index]);
+            WFObject = WFObjectConverter.InterfaceToClass(this.pInterface[Index]);
         }
         
         public int Count {
@@ -91,7 +91,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         public void ItemByUniqueID([In()] int ID, out WFObject WFObject) {
             // Looks the object up by its UniqueID, which is the same ID WFObject.Equals compares,
             // not by its position.
-            WFObject = Galtarix.OmniPageCSDK.IproPlus.WFObjectConverter.InterfaceToClass(this.pInterface.ItemByUniqueID(ID));
+            WFObject = WFObjectConverter.InterfaceToClass(this.pInterface.ItemByUniqueID(ID));
         }
         
         [HandleProcessCorruptedStateExceptions()]

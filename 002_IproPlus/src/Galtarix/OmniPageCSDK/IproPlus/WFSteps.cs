@@ -77,7 +77,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         public void GetItem(int Index, out WFStep WFStep) {
             // Index is passed to the COM indexer unchecked. Each call returns a new wrapper that
             // the caller must dispose.
-            WFStep = Galtarix.OmniPageCSDK.IproPlus.WFStepConverter.InterfaceToClass(this.pInterface[Index]);
+            WFStep = WFStepConverter.InterfaceToClass(this.pInterface[Index]);
         }
         
         public int Count {

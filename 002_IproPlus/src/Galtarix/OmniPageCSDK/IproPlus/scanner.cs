@@ -405,7 +405,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	    [SecuritySafeCritical]
 		public void GetEngine(out Engine Engine)
 		{
-	      Engine = EngineAdapter.InterfaceToClass(pInterface.Engine);
+	      Engine = EngineConverter.InterfaceToClass(pInterface.Engine);
 	    }
 
 	    [SecuritySafeCritical]
@@ -572,19 +572,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 	      // The clone comes back from the native side as a new interface and is wrapped as a
 	      // separate Scanner that owns its own reference.
-	      Scanner = ScannerAdapter.InterfaceToClass(pInterface.CloneAt(SettingManagerUnwrapper.ClassToInterface(SettingManager)));
+	      Scanner = ScannerConverter.InterfaceToClass(pInterface.CloneAt(SettingManagerConverter.ClassToInterface(SettingManager)));
 	    }
 
 	    [SecuritySafeCritical]
 	    public void CopyTo([In] SettingManager SettingManager)
 		{
-	      pInterface.CopyTo(SettingManagerUnwrapper.ClassToInterface(SettingManager));
+	      pInterface.CopyTo(SettingManagerConverter.ClassToInterface(SettingManager));
 	    }
 
 	    [SecuritySafeCritical]
 	    public void CopyFrom([In] SettingManager SettingManager)
 		{
-	      pInterface.CopyFrom(SettingManagerUnwrapper.ClassToInterface(SettingManager));
+	      pInterface.CopyFrom(SettingManagerConverter.ClassToInterface(SettingManager));
 	    }
 
 	    [SecuritySafeCritical]
@@ -800,7 +800,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							try
 							{
-								((ScanInitFinishedHandler)x).Invoke(ScannerAdapter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
+								((ScanInitFinishedHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
 							}
 							catch (Exception)
 					 		{
@@ -826,7 +826,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							try
 							{
-								((ScanFinishedHandler)x).Invoke(ScannerAdapter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
+								((ScanFinishedHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
 							}
 							catch (Exception)
 					 		{
@@ -850,7 +850,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							try
 							{
-								((ScanContinueHandler)x).Invoke(ScannerAdapter.InterfaceToClass(AddRef(Scanner) as IScanner), ref Continue);
+								((ScanContinueHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ref Continue);
 							}
 							catch (Exception)
 					 		{
@@ -874,7 +874,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							try
 							{
-								((ScanProgressHandler)x).Invoke(ScannerAdapter.InterfaceToClass(AddRef(Scanner) as IScanner), Percent, ref Continue);
+								((ScanProgressHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), Percent, ref Continue);
 							}
 							catch (Exception)
 					 		{

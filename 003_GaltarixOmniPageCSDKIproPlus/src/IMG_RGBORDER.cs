@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+
+namespace Galtarix.OmniPageCSDK.IproPlus
+{
+    [Guid("1185C498-4857-402E-A473-19CD5252DA3E")]
+    public enum IMG_RGBORDER
+    {
+    }
+}
