@@ -230,7 +230,7 @@ public class Converters : IproPlusClass, System.IDisposable
 				IConnectionPoint_temp.Advise(pEvents, out iCookie);
 				// The connection point is released at once; the cookie alone is enough to unadvise
 				// later.
-				Marshal.ReleaseComObject(IConnectionPoint_temp);
+				if (Marshal.IsComObject(IConnectionPoint_temp)) Marshal.ReleaseComObject(IConnectionPoint_temp);
 				// If Advise gave back no cookie the count is left alone, so the next add tries
 				// again.
 				if (iCookie != 0)
@@ -265,7 +265,7 @@ public class Converters : IproPlusClass, System.IDisposable
 				Guid type_2 = type.GUID;
 				pInterface_2.FindConnectionPoint(ref type_2, out IConnectionPoint_temp);
 				IConnectionPoint_temp.Unadvise(iCookie);
-				Marshal.ReleaseComObject(IConnectionPoint_temp);
+				if (Marshal.IsComObject(IConnectionPoint_temp)) Marshal.ReleaseComObject(IConnectionPoint_temp);
 				iCookie = 0;
 			}
 			// Decrements even when nothing is connected, so an extra remove can drive the count

@@ -1940,7 +1940,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // The connection point is only needed to connect. Releasing it here drops the
                     // runtime callable wrapper's reference at once instead of waiting for
                     // finalization; the cookie alone is enough to disconnect later.
-                    Marshal.ReleaseComObject(p);
+                    if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
                     if (iCookie != 0) iRefCount = iRefCount + 1;
                 }
                 else
@@ -1969,7 +1969,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Guid x = type.GUID;
                     y.FindConnectionPoint(ref x, out p);
                     p.Unadvise(iCookie);
-                    Marshal.ReleaseComObject(p);
+                    if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
                     // A zero cookie is what tells Advise to connect again, so the next
                     // subscription after the last removal reconnects the sink.
                     iCookie = 0;

@@ -357,7 +357,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     local5.Advise(pEvents, out iCookie);
                     // The connection point is released straight after Advise. The subscription
                     // lives on through the cookie, not through this reference.
-                    Marshal.ReleaseComObject(local5);
+                    if (Marshal.IsComObject(local5)) Marshal.ReleaseComObject(local5);
                     // The count rises only when the native side hands back a non-zero cookie. A
                     // failed Advise leaves the count unchanged, so the next subscriber tries
                     // again.
@@ -395,7 +395,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     local2.FindConnectionPoint(ref local4, out local3);
                     global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local5 = local3;
                     local5.Unadvise(iCookie);
-                    Marshal.ReleaseComObject(local5);
+                    if (Marshal.IsComObject(local5)) Marshal.ReleaseComObject(local5);
                     // Clearing the cookie lets a later subscriber join the connection point
                     // afresh.
                     iCookie = 0;

@@ -541,7 +541,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // The connection point is released once the cookie has been obtained, because
                     // only the cookie is needed later. Unadvise looks the connection point up
                     // again by the event interface GUID.
-                    Marshal.ReleaseComObject(_IConnectionPoint);
+                    if (Marshal.IsComObject(_IConnectionPoint)) Marshal.ReleaseComObject(_IConnectionPoint);
                     // If the connection point hands back a zero cookie, the count is left
                     // unchanged, so the next subscriber tries to connect again instead of relying
                     // on a connection that was never made.
@@ -578,7 +578,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Guid _GUID = type.GUID;
                     _IConnectionPointContainer.FindConnectionPoint(ref _GUID, out _IConnectionPoint);
                     _IConnectionPoint.Unadvise(iCookie);
-                    Marshal.ReleaseComObject(_IConnectionPoint);
+                    if (Marshal.IsComObject(_IConnectionPoint)) Marshal.ReleaseComObject(_IConnectionPoint);
                     iCookie = 0;
                 }
                 // The count is decremented on every remove, even when no connection exists.

@@ -210,7 +210,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     pConnectionPoint.Advise(pEvents, out iCookie);
                     // The connection point is only needed for the call, so it is released straight
                     // away; the cookie keeps the link alive.
-                    Marshal.ReleaseComObject(pConnectionPoint);
+                    if (Marshal.IsComObject(pConnectionPoint)) Marshal.ReleaseComObject(pConnectionPoint);
                     // The count rises only if COM returned a nonzero cookie, so a failed
                     // connection leaves the state at zero.
                     if (iCookie != 0)
@@ -239,7 +239,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Guid guid = type.GUID;
                     ((IConnectionPointContainer)pInterface).FindConnectionPoint(ref guid, out pConnectionPoint);
                     pConnectionPoint.Unadvise(iCookie);
-                    Marshal.ReleaseComObject(pConnectionPoint);
+                    if (Marshal.IsComObject(pConnectionPoint)) Marshal.ReleaseComObject(pConnectionPoint);
                     // Reset to zero so the next Advise reconnects.
                     iCookie = 0;
                 }

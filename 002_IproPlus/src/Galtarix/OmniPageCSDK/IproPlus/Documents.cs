@@ -346,7 +346,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           ppCP.Advise(pEvents, out iCookie);
           // The connection point is only needed for the advise call itself. It is released here so
           // the wrapper never holds an extra reference to it between calls.
-          Marshal.ReleaseComObject((object) ppCP);
+          if (Marshal.IsComObject((object) ppCP)) Marshal.ReleaseComObject((object) ppCP);
           // The count only goes up once a nonzero cookie comes back. A zero cookie leaves the
           // state as if nothing was subscribed, so the next add tries again.
           if (iCookie != 0)
@@ -379,7 +379,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           Guid riid = type.GUID;
           pointContainer.FindConnectionPoint(ref riid, out ppCP);
           ppCP.Unadvise(iCookie);
-          Marshal.ReleaseComObject((object) ppCP);
+          if (Marshal.IsComObject((object) ppCP)) Marshal.ReleaseComObject((object) ppCP);
           iCookie = 0;
         }
         --iRefCount;

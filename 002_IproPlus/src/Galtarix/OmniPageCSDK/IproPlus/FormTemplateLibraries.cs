@@ -470,7 +470,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 					ppCP.Advise(pEvents, out iCookie);
 					// The connection point is released straight away. The cookie alone is enough
 					// for a later Unadvise.
-					Marshal.ReleaseComObject(ppCP);
+					if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
 					// If Advise returned a zero cookie the count is left unchanged, so the next
 					// subscription tries to advise again.
 					if (iCookie != 0)
@@ -503,7 +503,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 					Guid gUID = type.GUID;
 					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref gUID, out var ppCP);
 					ppCP.Unadvise(iCookie);
-					Marshal.ReleaseComObject(ppCP);
+					if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
 					// Resetting the cookie lets a later subscription advise again.
 					iCookie = 0;
 				}

@@ -348,7 +348,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     ppCP.Advise(pEvents, out iCookie);
                     // The connection point is released at once; the cookie alone is enough to
                     // disconnect later.
-                    Marshal.ReleaseComObject(ppCP);
+                    if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
                     // A zero cookie from Advise is treated as no connection, so the count is not
                     // raised and the next subscriber tries again.
                     if (iCookie != 0)
@@ -381,7 +381,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Guid riid = type.GUID;
                     ((IConnectionPointContainer) this.pInterface).FindConnectionPoint(ref riid, out ppCP);
                     ppCP.Unadvise(iCookie);
-                    Marshal.ReleaseComObject(ppCP);
+                    if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
                     // Reset so the next subscriber reconnects.
                     iCookie = 0;
                 }

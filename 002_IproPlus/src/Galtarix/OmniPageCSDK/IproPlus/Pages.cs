@@ -559,7 +559,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // The connection point is only needed to advise. Its runtime callable wrapper
                     // is released at once so the native reference is not held until garbage
                     // collection.
-                    Marshal.ReleaseComObject(connectionPoint);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // The count goes up only if the engine returned a nonzero cookie. If the
                     // cookie stays zero, nothing is counted, and the next add tries to advise
                     // again.
@@ -596,7 +596,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Guid guid = type.GUID;
                     ((ComTypes.IConnectionPointContainer)pInterface).FindConnectionPoint(ref guid, out connectionPoint);
                     connectionPoint.Unadvise(iCookie);
-                    Marshal.ReleaseComObject(connectionPoint);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // Clearing the cookie makes the next Advise connect again instead of only
                     // counting. A stale nonzero cookie would leave later handlers counted but
                     // never called.

@@ -212,7 +212,7 @@ internal void Advise(Type type, ref int iCookie, ref int iRefCount, object pEven
 			pConnectionPoint.Advise(pEvents, out iCookie);
 			// The connection point is needed only for the Advise call, so it is released at once.
 			// The cookie keeps the subscription alive.
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(pConnectionPoint);
+			if (System.Runtime.InteropServices.Marshal.IsComObject(pConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pConnectionPoint);
 			// The count is raised only when Advise returned a nonzero cookie, so a failed advise
 			// leaves the state unchanged.
 			if(iCookie!=0) iRefCount++;
@@ -232,7 +232,7 @@ internal void Unadvise(Type type, ref int iCookie, ref int iRefCount)
 			Guid guidEvents = type.GUID;
 			((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)pInterface).FindConnectionPoint(ref guidEvents, out pConnectionPoint);
 			pConnectionPoint.Unadvise(iCookie);
-			System.Runtime.InteropServices.Marshal.ReleaseComObject(pConnectionPoint);
+			if (System.Runtime.InteropServices.Marshal.IsComObject(pConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pConnectionPoint);
 			iCookie=0;
 		}
 		// Runs even when no cookie exists. For example, removing a handler that was never added

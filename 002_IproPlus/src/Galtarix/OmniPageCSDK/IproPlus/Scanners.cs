@@ -204,7 +204,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
                // The connection point is released right after advising, because the cookie alone
                // is enough to unadvise later.
                ptCP.Advise(pEvents, out iCookie);
-               Marshal.ReleaseComObject(ptCP);
+               if (Marshal.IsComObject(ptCP)) Marshal.ReleaseComObject(ptCP);
                if (iCookie != 0) {
                   iRefCount++;
                }
@@ -226,7 +226,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
                Guid riid = type.GUID;
                ((IConnectionPointContainer)this.pInterface).FindConnectionPoint(ref riid, out ptCP);
                ptCP.Unadvise(iCookie);
-               Marshal.ReleaseComObject(ptCP);
+               if (Marshal.IsComObject(ptCP)) Marshal.ReleaseComObject(ptCP);
                // Resetting the cookie lets the next Advise subscribe again.
                iCookie = 0;
             }

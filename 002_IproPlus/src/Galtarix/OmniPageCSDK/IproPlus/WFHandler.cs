@@ -683,7 +683,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				ppCP.Advise(pEvents, out iCookie);
 				// The connection point is released right away. Advise and Unadvise each look it up
 				// again instead of holding a reference.
-				Marshal.ReleaseComObject(ppCP);
+				if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
 				// The count only rises when the engine returned a nonzero cookie. A failed Advise
 				// leaves the count at zero, so the next subscription tries again.
 				if (iCookie != 0)
@@ -715,7 +715,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 					Guid riid = type.GUID;
 					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref riid, out ppCP);
 					ppCP.Unadvise(iCookie);
-					Marshal.ReleaseComObject(ppCP);
+					if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
 					iCookie = 0;
 				}
 				iRefCount--;

@@ -706,7 +706,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	          p.Advise(pEvents, out iCookie);
 	          // The connection point is released right away because the cookie alone is enough for
 	          // Unadvise, which looks the connection point up again.
-	          Marshal.ReleaseComObject(p);
+	          if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
 	          // If the native side returns a zero cookie, the count is left unchanged and the next
 	          // add tries to subscribe again.
 	          if (iCookie != 0)
@@ -741,7 +741,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	          Guid x = type.GUID;
 	          y.FindConnectionPoint(ref x, out p);
 	          p.Unadvise(iCookie);
-	          Marshal.ReleaseComObject(p);
+	          if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
 	          iCookie = 0;
 	        }
 	        // The count is lowered on every call, including the one that unsubscribes, so it
