@@ -32,6 +32,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// <summary>
         /// Any other data of the caller.
         /// </summary>
-        CD_CUSTOM = 4
+        CD_CUSTOM = 4,
+
+        /// <summary>
+        /// A preprocessing template.
+        /// </summary>
+        CD_PREPROCTEMPLATE = 5
     }
 }

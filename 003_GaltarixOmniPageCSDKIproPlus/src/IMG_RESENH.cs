@@ -6,5 +6,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     public enum IMG_RESENH
     {
         IMG_RESOL_NO = 0,
+
+        /// <summary>
+        /// The resolution is doubled while binarizing, so that gray stroke edges keep their detail.
+        /// </summary>
+        IMG_RESOL_DOUBLE = 1
     }
 }

@@ -82,6 +82,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Category for escapedstring properties.
         /// </summary>
         PROPERTYCATEGORY_ESCAPEDSTRING = 13,
+        
+        /// <summary>
+        /// Category of the base properties: a converter's root and its group nodes.
+        /// </summary>
+        PROPERTYCATEGORY_BASE = 14,
     }
     
     /// <summary>
@@ -120,6 +125,41 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Group property type.
         /// </summary>
         PROPERTY_GROUP = 6,
+        
+        /// <summary>
+        /// Invalid property type: the property has no value.
+        /// </summary>
+        PROPERTYTYPE_INVALID = 0,
+        
+        /// <summary>
+        /// Node property type: a group of child properties (the same value as PROPERTY_GROUP).
+        /// </summary>
+        PROPERTYTYPE_NODE = PROPERTY_GROUP,
+        
+        /// <summary>
+        /// Boolean property type (the same value as PROPERTY_BOOL).
+        /// </summary>
+        PROPERTYTYPE_BOOL = PROPERTY_BOOL,
+        
+        /// <summary>
+        /// String property type (the same value as PROPERTY_STRING).
+        /// </summary>
+        PROPERTYTYPE_CONSTCHAR = PROPERTY_STRING,
+        
+        /// <summary>
+        /// Integer property type (the same value as PROPERTY_LONG).
+        /// </summary>
+        PROPERTYTYPE_INT = PROPERTY_LONG,
+        
+        /// <summary>
+        /// Double property type (the same value as PROPERTY_DOUBLE).
+        /// </summary>
+        PROPERTYTYPE_DOUBLE = PROPERTY_DOUBLE,
+        
+        /// <summary>
+        /// Enum property type (the same value as PROPERTY_ENUM).
+        /// </summary>
+        PROPERTYTYPE_ENUM = PROPERTY_ENUM,
     }
     
     /// <summary>

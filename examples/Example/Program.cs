@@ -1,0 +1,36 @@
+// The library's example: loads the image file named first on the command line, recognizes it,
+// prints the recognized text and exports it with the plain-text converter to the file named second.
+using System;
+using System.Reflection;
+using System.Text;
+using Galtarix.OmniPageCSDK.IproPlus;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		if (args.Length != 2)
+		{
+			Console.Error.WriteLine("usage: Example.exe IMAGE OUTPUT");
+			return 2;
+		}
+		using (var engine = new Engine())
+		{
+			engine.GetDocuments(out Documents documents);
+			documents.Add(out Document document);
+			document.LoadImage(args[0], -1, -1, out Page page);
+			document.Recognize();
+
+			page.Characters(Missing.Value, Missing.Value, out Characters characters);
+			var text = new StringBuilder();
+			foreach (Character c in characters)
+				text.Append((char) c.Code);
+			Console.WriteLine(text);
+
+			engine.GetConverters(out Converters converters);
+			converters.GetItem("Text", out Converter converter);
+			document.ConvertResults(args[1], converter);
+		}
+		return 0;
+	}
+}

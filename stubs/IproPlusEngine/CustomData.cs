@@ -1,0 +1,78 @@
+// The engine's stand-in: named custom data of a document or page, per CD_TYPE, with import and export to files.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Galtarix.OmniPageCSDK.IproPlus;
+
+namespace IproPlusEngine
+{
+	/// <summary>
+	/// Named data blobs of each CD_TYPE, in the order they were first stored; an item imported from
+	/// a file remembers the file's full path.
+	/// </summary>
+	public class CustomData
+	{
+		class Item
+		{
+			public string Name, Path = "";
+			public object Data;
+		}
+
+		readonly Dictionary<CD_TYPE, List<Item>> kinds = new Dictionary<CD_TYPE, List<Item>>();
+
+		List<Item> Of(CD_TYPE type) => kinds.TryGetValue(type, out var list) ? list : kinds[type] = new List<Item>();
+
+		Item Find(CD_TYPE type, string name) =>
+			Of(type).FirstOrDefault(i => i.Name == name) ?? throw new ArgumentException("There is no custom data " + type + " named \"" + name + "\".", "Name");
+
+		Item At(CD_TYPE type, int index)
+		{
+			List<Item> list = Of(type);
+			if (index < 0 || index >= list.Count)
+				throw new ArgumentOutOfRangeException("Index", index, "There are " + list.Count + " custom data of type " + type + ".");
+			return list[index];
+		}
+
+		/// <summary>A copy of an array value, so that the stored data does not change with the caller's.</summary>
+		static object Copy(object data) => data is Array a ? a.Clone() : data;
+
+		public int Count(CD_TYPE type) => Of(type).Count;
+		public string Name(CD_TYPE type, int index) => At(type, index).Name;
+
+		public void NameEx(CD_TYPE type, int index, out string name, out string fullPath)
+		{
+			Item i = At(type, index);
+			name = i.Name;
+			fullPath = i.Path;
+		}
+
+		public object Get(CD_TYPE type, string name) => Copy(Find(type, name).Data);
+		public void Remove(CD_TYPE type, string name) => Of(type).Remove(Find(type, name));
+
+		public void Set(CD_TYPE type, string name, object data, string path = "")
+		{
+			if (string.IsNullOrEmpty(name))
+				throw new ArgumentException("Custom data needs a name.", "Name");
+			if (!Arg.Given(data))
+				throw new ArgumentNullException("Data");
+			Item i = Of(type).FirstOrDefault(x => x.Name == name);
+			if (i == null)
+				Of(type).Add(i = new Item { Name = name });
+			i.Data = Copy(data);
+			i.Path = path;
+		}
+
+		/// <summary>Stores the bytes of a file as a byte array.</summary>
+		public void Import(CD_TYPE type, string name, string fileName) => Set(type, name, File.ReadAllBytes(fileName), System.IO.Path.GetFullPath(fileName));
+
+		/// <summary>Writes the data to a file: a byte array as it is, a string as UTF-8, other values as their invariant text.</summary>
+		public void Export(CD_TYPE type, string name, string fileName)
+		{
+			object data = Find(type, name).Data;
+			File.WriteAllBytes(fileName, data as byte[] ?? Encoding.UTF8.GetBytes(data as string ?? Convert.ToString(data, CultureInfo.InvariantCulture)));
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.IO;
+using Galtarix.OmniPageCSDK.IproPlus;
+using Xunit;
+
+namespace IproPlus.Tests
+{
+	public class EventTests
+	{
+		[Fact]
+		public void HandlersHearDocumentsDocumentAndPagesChanges()
+		{
+			using (var engine = new Engine())
+			{
+				engine.GetDocuments(out Documents documents);
+				var added = new List<int>();
+				Documents.DocumentAddedHandler onAdded = (d, id) => added.Add(id);
+				documents.OnDocumentAdded += onAdded;
+				documents.Add(out Document document);
+				Assert.Equal(new[] { document.UniqueID }, added);
+
+				string title = null;
+				document.OnTitleChanged += (d, id, t) => title = t;
+				document.Title = "Invoice";
+				Assert.Equal("Invoice", title);
+
+				document.GetPages(out Pages pages);
+				var inserted = new List<int>();
+				int removed = -1;
+				pages.OnPageInserted += (p, id, index) => inserted.Add(index);
+				pages.OnPageRemoved += (p, id, index) => removed = index;
+				TestImage.LoadPages(document, "a", "b");
+				Assert.Equal(new[] { 0, 1 }, inserted);
+				pages.Remove(1);
+				Assert.Equal(1, removed);
+
+				documents.OnDocumentAdded -= onAdded;
+				documents.Add(out Document other);
+				Assert.Single(added);
+			}
+		}
+	}
+}
