@@ -153,10 +153,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 			// Each Source value attribute starts one FileIndices. Its pages are searched only
 			// under that attribute's parent Source element, so pages are not mixed between
 			// sources.
-			foreach (XAttribute xsourceattribute in from xattribute in node.XPathEvaluate(".//Source/@value").Cast<XAttribute>() select xattribute)
+			foreach (XAttribute xsourceattribute in from xattribute in ((System.Collections.IEnumerable)node.XPathEvaluate(".//Source/@value")).Cast<XAttribute>() select xattribute)
 			{
 				FileIndices TFileIndices = new FileIndices() { File = xsourceattribute.Value };
-				foreach (XAttribute xpageattribute in from xattribute in xsourceattribute.Parent.XPathEvaluate(".//Page/@value").Cast<XAttribute>() select xattribute)
+				foreach (XAttribute xpageattribute in from xattribute in ((System.Collections.IEnumerable)xsourceattribute.Parent.XPathEvaluate(".//Page/@value")).Cast<XAttribute>() select xattribute)
 				{
 					TFileIndices.Pages.Add(Index.Parse(xpageattribute.Value));
 				}
@@ -481,7 +481,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 			Pages = new List<Index>();
 			// This collects every Page value anywhere under node, in document order, into one flat
 			// list.
-			foreach (XAttribute xattribute in from xattribute in node.XPathEvaluate(".//Page/@value").Cast<XAttribute>() select xattribute)
+			foreach (XAttribute xattribute in from xattribute in ((System.Collections.IEnumerable)node.XPathEvaluate(".//Page/@value")).Cast<XAttribute>() select xattribute)
 			{
 				Pages.Add(Index.Parse(xattribute.Value));
 			}
@@ -601,10 +601,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 			// Each Source value attribute starts one FileIndices. Its pages are searched only
 			// under that attribute's parent Source element, so pages are not mixed between
 			// sources.
-			foreach (XAttribute xsourceattribute in from xattribute in node.XPathEvaluate(".//Source/@value").Cast<XAttribute>() select xattribute)
+			foreach (XAttribute xsourceattribute in from xattribute in ((System.Collections.IEnumerable)node.XPathEvaluate(".//Source/@value")).Cast<XAttribute>() select xattribute)
 			{
 				FileIndices TFileIndices = new FileIndices() { File = xsourceattribute.Value };
-				foreach (XAttribute xpageattribute in from xattribute in xsourceattribute.Parent.XPathEvaluate(".//Page/@value").Cast<XAttribute>() select xattribute)
+				foreach (XAttribute xpageattribute in from xattribute in ((System.Collections.IEnumerable)xsourceattribute.Parent.XPathEvaluate(".//Page/@value")).Cast<XAttribute>() select xattribute)
 				{
 					TFileIndices.Pages.Add(Index.Parse(xpageattribute.Value));
 				}

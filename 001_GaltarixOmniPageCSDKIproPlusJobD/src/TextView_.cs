@@ -144,7 +144,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal virtual void LoadPage(XElement node)
         {
-            var attr = node.XPathEvaluate(".//Page/@value").Cast<XAttribute>().FirstOrDefault();
+            var attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Page/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: Page/@value");
             this.Page = Index.Parse(attr.Value);
@@ -179,12 +179,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             this.Rectangle = rectangle;
 
             // Metadata
-            attr = node.XPathEvaluate(".//Name/@value").Cast<XAttribute>().FirstOrDefault();
+            attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Name/@value")).Cast<XAttribute>().FirstOrDefault();
             this.Name = attr != null ? attr.Value : null;
 
             this.LoadPage(node);
 
-            attr = node.XPathEvaluate(".//UnitType/@value").Cast<XAttribute>().FirstOrDefault();
+            attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//UnitType/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: UnitType/@value");
             int value;
@@ -197,7 +197,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             else
                 this.Unit = (UNITTYPE)Enum.Parse(typeof(UNITTYPE), attr.Value);
 
-            attr = node.XPathEvaluate(".//PageCoordinates/@value").Cast<XAttribute>().FirstOrDefault();
+            attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//PageCoordinates/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: PageCoordinates/@value");
             if (int.TryParse(attr.Value, out value))
@@ -284,12 +284,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal override void LoadPage(XElement node)
         {
-            var attr = node.XPathEvaluate(".//Source/@value").Cast<XAttribute>().FirstOrDefault();
+            var attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Source/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr != null)
             {
                 this.Source = attr.Value;
 
-                attr = attr.Parent.XPathEvaluate(".//SourcePage/@value").Cast<XAttribute>().FirstOrDefault();
+                attr = ((System.Collections.IEnumerable)attr.Parent.XPathEvaluate(".//SourcePage/@value")).Cast<XAttribute>().FirstOrDefault();
                 if (attr == null)
                     throw new Exception("Missing attribute: SourcePage/@value");
                 this.Page = Index.Parse(attr.Value);
@@ -362,7 +362,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal virtual void LoadPage(XElement node)
         {
-            var attr = node.XPathEvaluate(".//Page/@value").Cast<XAttribute>().FirstOrDefault();
+            var attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Page/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: Page/@value");
             this.Page = global::Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Index.Parse(attr.Value);
@@ -374,12 +374,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             // Metadata
             this.LoadPage(node);
 
-            var attr = node.XPathEvaluate(".//Index/@value").Cast<XAttribute>().FirstOrDefault();
+            var attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Index/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: Index/@value");
             this.Index = global::Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Index.Parse(attr.Value);
 
-            attr = node.XPathEvaluate(".//UnitType/@value").Cast<XAttribute>().FirstOrDefault();
+            attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//UnitType/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: UnitType/@value");
             int value;
@@ -392,7 +392,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             else
                 this.Unit = (UNITTYPE)Enum.Parse(typeof(UNITTYPE), attr.Value);
 
-            attr = node.XPathEvaluate(".//PageCoordinates/@value").Cast<XAttribute>().FirstOrDefault();
+            attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//PageCoordinates/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: PageCoordinates/@value");
             if (int.TryParse(attr.Value, out value))
@@ -470,12 +470,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal override void LoadPage(XElement node)
         {
-            var attr = node.XPathEvaluate(".//Source/@value").Cast<XAttribute>().FirstOrDefault();
+            var attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Source/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr != null)
             {
                 this.Source = attr.Value;
 
-                attr = attr.Parent.XPathEvaluate(".//SourcePage/@value").Cast<XAttribute>().FirstOrDefault();
+                attr = ((System.Collections.IEnumerable)attr.Parent.XPathEvaluate(".//SourcePage/@value")).Cast<XAttribute>().FirstOrDefault();
                 if (attr == null)
                     throw new Exception("Missing attribute: SourcePage/@value");
                 this.Page = global::Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Index.Parse(attr.Value);
@@ -550,7 +550,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal virtual void LoadPage(XElement node)
         {
-            var attr = node.XPathEvaluate(".//Page/@value").Cast<XAttribute>().FirstOrDefault();
+            var attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Page/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: Page/@value");
             this.Page = Index.Parse(attr.Value);
@@ -560,13 +560,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
         internal virtual void Load(XElement node)
         {
             // Name
-            var attr = node.XPathEvaluate(".//Name/@value").Cast<XAttribute>().FirstOrDefault();
+            var attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//Name/@value")).Cast<XAttribute>().FirstOrDefault();
             this.Name = attr != null ? attr.Value : null;
 
             // Metadata
             this.LoadPage(node);
 
-            attr = node.XPathEvaluate(".//UnitType/@value").Cast<XAttribute>().FirstOrDefault();
+            attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//UnitType/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: UnitType/@value");
             int value;
@@ -579,7 +579,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             else
                 this.Unit = (UNITTYPE)Enum.Parse(typeof(UNITTYPE), attr.Value);
 
-            attr = node.XPathEvaluate(".//PageCoordinates/@value").Cast<XAttribute>().FirstOrDefault();
+            attr = ((System.Collections.IEnumerable)node.XPathEvaluate(".//PageCoordinates/@value")).Cast<XAttribute>().FirstOrDefault();
             if (attr == null)
                 throw new Exception("Missing attribute: PageCoordinates/@value");
             if (int.TryParse(attr.Value, out value))

@@ -246,7 +246,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                                         // The file's converter name is matched against the known
                                         // list ignoring case, and the canonical spelling from the
                                         // list is stored. No match throws.
-                                        foreach(string knownConverter in Properties.ConverterListAll)
+                                        foreach(string knownConverter in CSDK.Properties.ConverterListAll)
                                         {
                                             string lowerConverterName = knownConverter.ToLower();
 
@@ -787,7 +787,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                 //Converter names are compared case-insensitively, e.g. gifconverter:GIF and gifconverter:Gif
                 bool foundMatch = false;
 
-                foreach (string knownConverter in Properties.ConverterListAll)
+                foreach (string knownConverter in CSDK.Properties.ConverterListAll)
                 {
                     if(knownConverter.ToLower() == xpathnavigator.Value.ToLower())
                     {

@@ -23,8 +23,15 @@ static class Program
 
 			page.Characters(Missing.Value, Missing.Value, out Characters characters);
 			var text = new StringBuilder();
+			int lineBottom = -1;
 			foreach (Character c in characters)
+			{
+				// A character below the previous one starts a new line.
+				if (lineBottom >= 0 && c.top >= lineBottom)
+					text.AppendLine();
 				text.Append((char) c.Code);
+				lineBottom = c.top + c.Height;
+			}
 			Console.WriteLine(text);
 
 			engine.GetConverters(out Converters converters);

@@ -115,7 +115,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
             CSDK.Engine.GetConverters(out converters);
             using (converters)
             {
-                foreach (string converter in Settings.Default.Converters)
+                foreach (string converter in BuiltIn.Properties.Settings.Default.Converters)
                 {
                     OmniPageCSDK.IproPlus.Converter cvter = null;
                     try
@@ -151,7 +151,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                 // when the user has no converters
                 if (cvlist.Count == 0)
                 {
-                    XmlReader reader = XmlReader.Create(new StringReader((string)Settings.Default.Properties["Converters"].DefaultValue));
+                    XmlReader reader = XmlReader.Create(new StringReader((string)BuiltIn.Properties.Settings.Default.Properties["Converters"].DefaultValue));
                     XmlSerializer serializer = new XmlSerializer(typeof(StringCollection));
                     foreach (string converter in (StringCollection)serializer.Deserialize(reader))
                     {
@@ -271,7 +271,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                         pb.SetSetMethod(mtb);
 
                         ilconstructor.Emit(OpCodes.Ldarg_0);
-                        if (Settings.Default.AutoCreate)
+                        if (BuiltIn.Properties.Settings.Default.AutoCreate)
                             ilconstructor.Emit(OpCodes.Newobj, cptb);
                         else
                             ilconstructor.Emit(OpCodes.Ldnull);
@@ -292,8 +292,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 
             // The saved converter list is replaced with the names actually found, so unknown
             // entries are dropped and the fallback list persists.
-            Settings.Default.Converters.Clear();
-            Settings.Default.Converters.AddRange(cvlist.ToArray());
+            BuiltIn.Properties.Settings.Default.Converters.Clear();
+            BuiltIn.Properties.Settings.Default.Converters.AddRange(cvlist.ToArray());
             JobSettings.Save();
         }
 
@@ -746,8 +746,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                     #endregion Create a class with memebers for the "PROPERTYTYPE"
 
                     default:
-                        // Returning here leaves a pushed this on the constructor stack with no
-                        // store after it.
+                        // No value to store: the this pushed above is popped again.
+                        ilconstructor.Emit(OpCodes.Pop);
                         return;
                 }
 
@@ -928,7 +928,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                     ilconstructor.Emit(OpCodes.Ldarg_0);
                     // With AutoCreate each nested settings object is built in the constructor;
                     // otherwise it stays null, and GetRoot(parameter) creates it on demand.
-                    if (Settings.Default.AutoCreate)
+                    if (BuiltIn.Properties.Settings.Default.AutoCreate)
                         ilconstructor.Emit(OpCodes.Newobj, subclasstype.GetConstructor(Type.EmptyTypes));
                     else
                         ilconstructor.Emit(OpCodes.Ldnull);

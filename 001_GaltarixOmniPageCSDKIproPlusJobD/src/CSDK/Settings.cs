@@ -263,7 +263,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 			CSDK.Engine.GetSettingManager(out l_manager);
 			using (l_manager)
 			{
-				if (Properties.Settings.Default.HiddenSettings)
+				if (BuiltIn.Properties.Settings.Default.HiddenSettings)
 				{
 					l_manager.SetSettingValue("Global.StsMan.ListHidden", -1, true);
 				}
@@ -598,7 +598,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 							break;
 					}
 				}
-				foreach(var childsetting in settingnode)
+				foreach(SettingNode childsetting in settingnode)
 				{
 					SettingWrapper child = new SettingWrapper();
 					using (childsetting)
@@ -860,7 +860,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 						childProperty.SetSetMethod(setter);
 
 						ilconstructor.Emit(OpCodes.Ldarg_0);
-                        if (Properties.Settings.Default.AutoCreate)
+                        if (BuiltIn.Properties.Settings.Default.AutoCreate)
 						{
 							ilconstructor.Emit(OpCodes.Newobj, childcon);
 						}
