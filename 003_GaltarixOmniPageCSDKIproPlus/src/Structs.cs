@@ -106,7 +106,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         public IMG_ROTATE Rotation;
 
         /// <summary>
-        /// The skew that deskewing removed, in pixels per 1000.
+        /// The skew that deskewing removed, in ten-thousandths of a degree.
         /// </summary>
         public int Slope;
     }

@@ -17,7 +17,7 @@ namespace IproPlusEngine
 	/// "setting" elements (name, value), as Document.SaveSettings writes them; the settings that it
 	/// names replace the document's.
 	/// </summary>
-	public class PreprocessSettings
+	internal class PreprocessSettings
 	{
 		public IMG_CONVERSION Conversion, Binarization;
 		public int Brightness = 50, BrightnessThreshold = 128, Slope;
@@ -88,14 +88,14 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>The preprocessing settings now: the document's, with those of the preprocessing template when one is set.</summary>
-		public PreprocessSettings PreprocessSettingsInUse()
+		internal PreprocessSettings PreprocessSettingsInUse()
 		{
 			PreprocessSettings s = PreprocessSettings.Of(this);
 			return preprocessTemplate.Length == 0 ? s : s.With(ReadPreprocessTemplate(this, preprocessTemplate, preprocessTemplateEmbedded));
 		}
 
 		/// <summary>A preprocessing template: the file Name, or (Embedded) the document's custom data CD_PREPROCTEMPLATE named Name.</summary>
-		public static XElement ReadPreprocessTemplate(Document document, string Name, bool Embedded)
+		internal static XElement ReadPreprocessTemplate(Document document, string Name, bool Embedded)
 		{
 			if (string.IsNullOrEmpty(Name))
 				throw new ArgumentException("A preprocessing template needs a name.", "Name");

@@ -171,20 +171,14 @@ namespace IproPlusEngine
 			if (!File.Exists(FileName))
 				throw new FileNotFoundException("The image file does not exist.", FileName);
 			var clock = System.Diagnostics.Stopwatch.StartNew();
+			var images = ImageIO.Read(FileName);
+			if (IMAGEINDEX >= images.Count)
+				throw new ArgumentOutOfRangeException("IMAGEINDEX", IMAGEINDEX, "The file has " + images.Count + " pages.");
 			var loaded = new List<Page>();
-			using (var image = System.Drawing.Image.FromFile(FileName))
+			foreach (int i in IMAGEINDEX < 0 ? Enumerable.Range(0, images.Count) : new[] { IMAGEINDEX })
 			{
-				int frames = image.GetFrameCount(FrameDimension.Page);
-				if (IMAGEINDEX >= frames)
-					throw new ArgumentOutOfRangeException("IMAGEINDEX", IMAGEINDEX, "The file has " + frames + " pages.");
-				foreach (int i in IMAGEINDEX < 0 ? Enumerable.Range(0, frames) : new[] { IMAGEINDEX })
-				{
-					image.SelectActiveFrame(FrameDimension.Page, i);
-					var bitmap = new Bitmap(image);
-					bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
-					loaded.Add(new Page(engine, bitmap, System.Drawing.Image.GetPixelFormatSize(image.PixelFormat)) { loadTime = (int) clock.ElapsedMilliseconds });
-					clock.Restart();
-				}
+				loaded.Add(new Page(engine, images[i].image.ToBitmap(), images[i].image.Bpp) { loadTime = (int) clock.ElapsedMilliseconds, originFile = FileName, originPage = i });
+				clock.Restart();
 			}
 			pages.Insert(loaded, InsertPos);
 			return loaded[0];

@@ -1,6 +1,5 @@
 // The engine's stand-in: a page's image and the image operations on it.
 using System;
-using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -21,7 +20,7 @@ namespace IproPlusEngine
 	{
 		readonly Page page;
 
-		public Image(Page page)
+		internal Image(Page page)
 		{
 			this.page = page;
 		}
@@ -297,7 +296,7 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>The quarter turns that tesseract's orientation detection finds the image to need; IMG_ANGLE_0 when it finds too little text.</summary>
-		public static IMG_ROTATE Orientation(Raster r)
+		internal static IMG_ROTATE Orientation(Raster r)
 		{
 			if (r.IsBlank())
 				return IMG_ROTATE.IMG_ANGLE_0;

@@ -21,7 +21,7 @@ namespace IproPlusEngine
 		List<(Raster image, IMF_FORMAT format)> kept;
 		bool alwaysOpen;
 
-		public ImageFile(Engine engine, string fileName)
+		internal ImageFile(Engine engine, string fileName)
 		{
 			this.engine = engine;
 			FileName = Path.GetFullPath(fileName);

@@ -15,7 +15,7 @@ namespace IproPlusEngine
 	/// per pixel, with the resolution); the other formats hold one image and are written with
 	/// System.Drawing, with the resolution put into PNG, BMP and JPEG files.
 	/// </summary>
-	public static class ImageIO
+	internal static class ImageIO
 	{
 		public static bool IsTiff(IMF_FORMAT f) => f == IMF_FORMAT.IMF_TIFF || f == IMF_FORMAT.IMF_TIFF_PACKBITS;
 
@@ -63,6 +63,8 @@ namespace IproPlusEngine
 					else if (bpp == 32 && (image.Flags & (int) ImageFlags.HasAlpha) == 0)
 						bpp = 24;
 					Raster r = Raster.Of(image, bpp);
+					if (kind == IMF_FORMAT.IMF_TIFF && r.Bpp == 8 && Tag(image, 0x106) == 3)
+						r.Palette = TiffColorMap(bytes, i) ?? r.Palette;
 					r.KeepColors();
 					if (kind == IMF_FORMAT.IMF_BMP && bytes.Length >= 46 && BitConverter.ToInt32(bytes, 38) > 0 && BitConverter.ToInt32(bytes, 42) > 0)
 					{
@@ -73,6 +75,27 @@ namespace IproPlusEngine
 				}
 			}
 			return pages;
+		}
+
+		/// <summary>The ColorMap of a TIFF file's page as ARGB colours (System.Drawing does not give all of it); null when there is none.</summary>
+		static int[] TiffColorMap(byte[] tiff, int page)
+		{
+			bool big = tiff[0] == 'M';
+			int U16(long at) => big ? tiff[at] << 8 | tiff[at + 1] : tiff[at] | tiff[at + 1] << 8;
+			long U32(long at) => (long) (uint) (big ? U16(at) << 16 | U16(at + 2) : U16(at) | U16(at + 2) << 16);
+			long ifd = U32(4);
+			for (int k = 0; k < page && ifd > 0; k++)
+				ifd = U32(ifd + 2 + 12 * U16(ifd));
+			if (ifd <= 0 || ifd + 2 > tiff.Length)
+				return null;
+			for (int e = 0, count = U16(ifd); e < count; e++)
+			{
+				long entry = ifd + 2 + 12 * e, n = U32(entry + 4) / 3, at = U32(entry + 8);
+				if (U16(entry) != 320 || at + 6 * n > tiff.Length)
+					continue;
+				return Enumerable.Range(0, (int) n).Select(c => Raster.Black | U16(at + 2 * c) >> 8 << 16 | U16(at + 2 * (n + c)) >> 8 << 8 | U16(at + 2 * (2 * n + c)) >> 8).ToArray();
+			}
+			return null;
 		}
 
 		/// <summary>

@@ -17,7 +17,7 @@ namespace IproPlusEngine
 		{
 		}
 
-		public ImageInfo(int width, int height, int dpiX, int dpiY, int bitsPerPixel)
+		internal ImageInfo(int width, int height, int dpiX, int dpiY, int bitsPerPixel)
 		{
 			Width = width;
 			Height = height;
@@ -26,7 +26,7 @@ namespace IproPlusEngine
 			BitsPerPixel = bitsPerPixel;
 		}
 
-		public static ImageInfo Of(Raster r) => new ImageInfo(r.W, r.H, (int) System.Math.Round(r.DpiX), (int) System.Math.Round(r.DpiY), r.Bpp);
+		internal static ImageInfo Of(Raster r) => new ImageInfo(r.W, r.H, (int) System.Math.Round(r.DpiX), (int) System.Math.Round(r.DpiY), r.Bpp);
 
 		public int Width { get; set; }
 		public int Height { get; set; }
@@ -35,6 +35,6 @@ namespace IproPlusEngine
 		public int BitsPerPixel { get; set; }
 		public int BytesPerLine => Stride(Width, BitsPerPixel);
 
-		public static int Stride(int width, int bitsPerPixel) => (width * bitsPerPixel + 31) / 32 * 4;
+		internal static int Stride(int width, int bitsPerPixel) => (width * bitsPerPixel + 31) / 32 * 4;
 	}
 }

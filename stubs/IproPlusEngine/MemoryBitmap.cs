@@ -20,7 +20,7 @@ namespace IproPlusEngine
 		ImageInfo info;
 		int[] palette;
 
-		public MemoryBitmap(Engine engine, IImageInfo ImgInfo, object Bitmap, object Palette)
+		internal MemoryBitmap(Engine engine, IImageInfo ImgInfo, object Bitmap, object Palette)
 		{
 			this.engine = engine;
 			UniqueID = engine.NewUniqueID();
@@ -28,7 +28,7 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>A memory bitmap of the image in the engine's collection: bpp bits per pixel, rows bottom-up and colours R,G,B when asked.</summary>
-		public static MemoryBitmap Of(Engine engine, Raster r, int bpp, bool rgb = false, bool bottomUp = false)
+		internal static MemoryBitmap Of(Engine engine, Raster r, int bpp, bool rgb = false, bool bottomUp = false)
 		{
 			bpp = Raster.Depth(bpp);
 			var info = new ImageInfo(r.W, r.H, (int) Math.Round(r.DpiX), (int) Math.Round(r.DpiY), bpp);
@@ -74,7 +74,7 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>A palette argument as ARGB colours: int or uint values, Colors, or bytes in B,G,R,x quadruples; null when not given.</summary>
-		public static int[] ColorsOf(object palette)
+		internal static int[] ColorsOf(object palette)
 		{
 			if (!Arg.Given(palette))
 				return null;
@@ -95,7 +95,7 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>The bitmap's pixels.</summary>
-		public Raster ToRaster() => ToRaster(bitmap, info, palette);
+		internal Raster ToRaster() => ToRaster(bitmap, info, palette);
 	}
 
 	public class MemoryBitmaps : ItemList<IMemoryBitmap>, IMemoryBitmaps

@@ -22,8 +22,8 @@ namespace IproPlusEngine
 		internal IMF_FORMAT? savedFormat;
 
 		/// <summary>The file and page (from 0) that the original image was loaded from; empty for scanned and memory images.</summary>
-		public string originFile = "";
-		public int originPage;
+		internal string originFile = "";
+		internal int originPage;
 
 		public IImage Image => image ??= new Image(this);
 		public bool Preprocessed => PageState.HasFlag(PAGESTATE.PAGESTATE_PREPROCESSED);
@@ -32,12 +32,13 @@ namespace IproPlusEngine
 		public PREPROCINFO PreprocessInfo => preprocessInfo;
 
 		int Bpp(IMAGEINDEX index) =>
-			index == IMAGEINDEX.IMG_ORIGINALIMAGE ? bitsPerPixel : currentBpp > 0 ? currentBpp : current.PixelFormat == PixelFormat.Format1bppIndexed ? 1 : bitsPerPixel;
+			index == IMAGEINDEX.IMG_ORIGINALIMAGE ? bitsPerPixel : currentBpp > 0 ? currentBpp
+			: (current.PixelFormat & PixelFormat.Indexed) != 0 ? System.Drawing.Image.GetPixelFormatSize(current.PixelFormat) : bitsPerPixel;
 
 		/// <summary>The pixels of the original image (IMG_ORIGINALIMAGE) or of the current one (any other index).</summary>
-		public Raster Pixels(IMAGEINDEX index) => Raster.Of(index == IMAGEINDEX.IMG_ORIGINALIMAGE ? original : current, Bpp(index));
+		internal Raster Pixels(IMAGEINDEX index) => Raster.Of(index == IMAGEINDEX.IMG_ORIGINALIMAGE ? original : current, Bpp(index));
 
-		public ImageInfo Info(IMAGEINDEX index)
+		internal ImageInfo Info(IMAGEINDEX index)
 		{
 			Bitmap b = index == IMAGEINDEX.IMG_ORIGINALIMAGE ? original : current;
 			return new ImageInfo(b.Width, b.Height, (int) Math.Round(b.HorizontalResolution), (int) Math.Round(b.VerticalResolution), Raster.Depth(Bpp(index)));
@@ -47,7 +48,7 @@ namespace IproPlusEngine
 		/// Makes r the current image; move is the map from the old current image's coordinates to
 		/// the new one's (null when they are the same).
 		/// </summary>
-		public void SetCurrent(Raster r, double[] move = null)
+		internal void SetCurrent(Raster r, double[] move = null)
 		{
 			current = r.ToBitmap();
 			currentBpp = r.Bpp;
@@ -62,13 +63,13 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>The map that applies m1, then m2.</summary>
-		public static double[] Compose(double[] m2, double[] m1) => new[]
+		internal static double[] Compose(double[] m2, double[] m1) => new[]
 		{
 			m2[0] * m1[0] + m2[1] * m1[3], m2[0] * m1[1] + m2[1] * m1[4], m2[0] * m1[2] + m2[1] * m1[5] + m2[2],
 			m2[3] * m1[0] + m2[4] * m1[3], m2[3] * m1[1] + m2[4] * m1[4], m2[3] * m1[2] + m2[4] * m1[5] + m2[5],
 		};
 
-		public static double[] Inverse(double[] m)
+		internal static double[] Inverse(double[] m)
 		{
 			double det = m[0] * m[4] - m[1] * m[3];
 			return new[] { m[4] / det, -m[1] / det, (m[1] * m[5] - m[4] * m[2]) / det, -m[3] / det, m[0] / det, (m[3] * m[2] - m[0] * m[5]) / det };
@@ -83,7 +84,7 @@ namespace IproPlusEngine
 			return new[] { cos, -sin, cx - cos * cx + sin * cy, sin, cos, cy - sin * cx - cos * cy };
 		}
 
-		public void Turn(IMG_ROTATE rotation)
+		internal void Turn(IMG_ROTATE rotation)
 		{
 			int quarters = (int) rotation;
 			if (quarters < 0 || quarters > 3)
@@ -94,7 +95,7 @@ namespace IproPlusEngine
 			SetCurrent(r.Turn(quarters), TurnMove(quarters, r.W, r.H));
 		}
 
-		public void Deskew(int slope)
+		internal void Deskew(int slope)
 		{
 			if (slope == 0)
 				return;
@@ -109,7 +110,7 @@ namespace IproPlusEngine
 			r.Despeckle(r.Bounds, (box, count) => count <= most);
 		}
 
-		public void Despeckle(Raster r)
+		internal void Despeckle(Raster r)
 		{
 			EraseSpecks(r);
 			SetCurrent(r);
@@ -129,7 +130,7 @@ namespace IproPlusEngine
 			return r.Binarize(Math.Max(1, Math.Min(255, t)));
 		}
 
-		public void Convert2BW(IMG_CONVERSION conversion, int brightness, int threshold, IMG_RESENH enhancement)
+		internal void Convert2BW(IMG_CONVERSION conversion, int brightness, int threshold, IMG_RESENH enhancement)
 		{
 			Raster r = Pixels(IMAGEINDEX.IMG_CONVERTED);
 			bool twice = enhancement == IMG_RESENH.IMG_RESOL_DOUBLE;
@@ -141,7 +142,7 @@ namespace IproPlusEngine
 		/// pixels), turn, deskew, gray, black and white (with the Binarization method when
 		/// Conversion asks for black and white), despeckle; the page is then preprocessed.
 		/// </summary>
-		public void Preprocess(PreprocessSettings s)
+		internal void Preprocess(PreprocessSettings s)
 		{
 			var clock = Stopwatch.StartNew();
 			Raster r = Pixels(IMAGEINDEX.IMG_ORIGINALIMAGE);

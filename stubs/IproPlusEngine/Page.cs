@@ -88,6 +88,11 @@ namespace IproPlusEngine
 				words = words?.Select(w => new Word { Text = w.Text, Box = w.Box, Confidence = w.Confidence, Line = w.Line }).ToList(),
 				state = state & ~PAGESTATE.PAGESTATE_SELECTED,
 				Note = Note,
+				currentBpp = currentBpp,
+				toCurrent = (double[]) toCurrent.Clone(),
+				preprocessInfo = preprocessInfo,
+				originFile = originFile,
+				originPage = originPage,
 			};
 			CopyZonesTo(p);
 			return p;

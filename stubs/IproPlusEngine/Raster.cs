@@ -14,7 +14,7 @@ namespace IproPlusEngine
 	/// stands for (1, 8, 24 or 32). An 8-bit image keeps its palette when that is not a gray ramp.
 	/// "Dark" pixels are those whose brightness is below 128.
 	/// </summary>
-	public sealed class Raster
+	internal sealed class Raster
 	{
 		public const int White = unchecked((int) 0xFFFFFFFF), Black = unchecked((int) 0xFF000000);
 		public readonly int W, H;
@@ -564,6 +564,13 @@ namespace IproPlusEngine
 			}
 		}
 
+		/// <summary>Dark runs of neighbouring rows (or columns) that overlap: a line when it is thin enough.</summary>
+		sealed class Stroke
+		{
+			public int First, Last, Start, End;
+			public readonly List<(int pos, int s, int e)> Runs = new List<(int, int, int)>();
+		}
+
 		/// <summary>
 		/// Finds the straight horizontal and vertical lines of the area (dark runs at least minLength
 		/// long, at most maxWidth thick), whitens them and returns them.
@@ -579,47 +586,39 @@ namespace IproPlusEngine
 				int along = vertical ? a.Height : a.Width, across = vertical ? a.Width : a.Height;
 				int minLength = Math.Max(15, (int) Math.Min(Dpi * 0.4, along * 0.5));
 				int At(int pos, int k) => vertical ? (a.Top + k) * W + a.Left + pos : (a.Top + pos) * W + a.Left + k;
-				var open = new List<(int first, int last, int start, int end, List<(int pos, int s, int e)> runs)>();
-				var done = new List<(int first, int last, int start, int end, List<(int pos, int s, int e)> runs)>();
+				var open = new List<Stroke>();
+				var done = new List<Stroke>();
 				for (int pos = 0; pos <= across; pos++)
 				{
-					var runs = new List<(int s, int e)>();
-					if (pos < across)
-						for (int k = 0; k < along;)
-						{
-							if (!dark[At(pos, k)])
-							{
-								k++;
-								continue;
-							}
-							int s = k;
-							while (k < along && dark[At(pos, k)])
-								k++;
-							if (k - s >= minLength)
-								runs.Add((s, k));
-						}
-					var next = new List<(int first, int last, int start, int end, List<(int pos, int s, int e)> runs)>();
-					foreach (var run in runs)
+					var next = new List<Stroke>();
+					for (int k = 0; pos < across && k < along;)
 					{
-						int g = open.FindIndex(o => Math.Min(o.end, run.e) - Math.Max(o.start, run.s) >= Math.Min(o.end - o.start, run.e - run.s) / 2);
-						if (g >= 0)
+						if (!dark[At(pos, k)])
 						{
-							var o = open[g];
-							open.RemoveAt(g);
-							o.runs.Add((pos, run.s, run.e));
-							next.Add((o.first, pos, Math.Min(o.start, run.s), Math.Max(o.end, run.e), o.runs));
+							k++;
+							continue;
 						}
-						else
-							next.Add((pos, pos, run.s, run.e, new List<(int, int, int)> { (pos, run.s, run.e) }));
+						int s = k;
+						while (k < along && dark[At(pos, k)])
+							k++;
+						if (k - s < minLength)
+							continue;
+						Stroke o = open.FirstOrDefault(x => Math.Min(x.End, k) - Math.Max(x.Start, s) >= Math.Min(x.End - x.Start, k - s) / 2) ?? new Stroke { First = pos, Start = s, End = k };
+						open.Remove(o);
+						o.Last = pos;
+						o.Start = Math.Min(o.Start, s);
+						o.End = Math.Max(o.End, k);
+						o.Runs.Add((pos, s, k));
+						next.Add(o);
 					}
 					done.AddRange(open);
 					open = next;
 				}
-				foreach (var l in done.Where(l => l.last - l.first + 1 <= maxWidth))
+				foreach (Stroke l in done.Where(l => l.Last - l.First + 1 <= maxWidth))
 				{
-					int mid = (l.first + l.last) / 2 + (vertical ? a.Left : a.Top), from = l.start + (vertical ? a.Top : a.Left), to = l.end - 1 + (vertical ? a.Top : a.Left);
-					lines.Add(vertical ? new RemovedLine(mid, from, mid, to, l.last - l.first + 1, true) : new RemovedLine(from, mid, to, mid, l.last - l.first + 1, false));
-					foreach (var r in l.runs)
+					int mid = (l.First + l.Last) / 2 + (vertical ? a.Left : a.Top), from = l.Start + (vertical ? a.Top : a.Left), to = l.End - 1 + (vertical ? a.Top : a.Left);
+					lines.Add(vertical ? new RemovedLine(mid, from, mid, to, l.Last - l.First + 1, true) : new RemovedLine(from, mid, to, mid, l.Last - l.First + 1, false));
+					foreach (var r in l.Runs)
 						for (int k = r.s; k < r.e; k++)
 							erase.Add(At(r.pos, k));
 				}

@@ -10,7 +10,7 @@ namespace IproPlusEngine
 	/// </summary>
 	public class RemovedLine : IRemovedLine
 	{
-		public RemovedLine(int startX, int startY, int endX, int endY, int width, bool vertical)
+		internal RemovedLine(int startX, int startY, int endX, int endY, int width, bool vertical)
 		{
 			StartX = startX;
 			StartY = startY;
@@ -30,7 +30,7 @@ namespace IproPlusEngine
 
 	public class RemovedLines : ItemList<IRemovedLine>, IRemovedLines
 	{
-		public RemovedLines(IEnumerable<RemovedLine> lines)
+		internal RemovedLines(IEnumerable<RemovedLine> lines)
 		{
 			items.AddRange(lines);
 		}

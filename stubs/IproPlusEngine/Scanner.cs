@@ -502,101 +502,26 @@ namespace IproPlusEngine
 		static void Write(List<Page> pages, string file, IMF_FORMAT format, bool append)
 		{
 			string kind = format.ToString().ToUpperInvariant() + "|" + Path.GetExtension(file).ToUpperInvariant();
-			ImageFormat f = kind.Contains("PNG") ? ImageFormat.Png : kind.Contains("JP") ? ImageFormat.Jpeg : kind.Contains("BMP") ? ImageFormat.Bmp
-				: kind.Contains("GIF") ? ImageFormat.Gif : ImageFormat.Tiff;
-			if (f.Equals(ImageFormat.Tiff))
+			IMF_FORMAT f = kind.Contains("PNG") ? IMF_FORMAT.IMF_PNG : kind.Contains("JP") ? IMF_FORMAT.IMF_JPEG : kind.Contains("BMP") ? IMF_FORMAT.IMF_BMP
+				: kind.Contains("GIF") ? IMF_FORMAT.IMF_GIF : IMF_FORMAT.IMF_TIFF;
+			var scanned = pages.Select(p => (p.Pixels(IMAGEINDEX.IMG_CONVERTED), f)).ToList();
+			if (ImageIO.IsTiff(f))
 			{
-				var all = new List<(Bitmap, int)>();
-				if (append && File.Exists(file))
-					using (var old = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(file))))
-						for (int i = 0; i < old.GetFrameCount(FrameDimension.Page); i++)
-						{
-							old.SelectActiveFrame(FrameDimension.Page, i);
-							var b = new Bitmap(old);
-							b.SetResolution(old.HorizontalResolution, old.VerticalResolution);
-							all.Add((b, Math.Min(24, System.Drawing.Image.GetPixelFormatSize(old.PixelFormat))));
-						}
-				all.AddRange(pages.Select(p => (p.current, p.bitsPerPixel)));
-				File.WriteAllBytes(file, Tiff(all));
+				var all = append && File.Exists(file) ? ImageIO.Read(file) : new List<(Raster image, IMF_FORMAT format)>();
+				all.AddRange(scanned);
+				ImageIO.Write(file, all, f);
 				return;
 			}
 			int n = 1;
 			string dir = Path.GetDirectoryName(Path.GetFullPath(file)), stem = Path.GetFileNameWithoutExtension(file), ext = Path.GetExtension(file);
 			string Next() { int i = n++; return i == 1 ? file : Path.Combine(dir, stem + "_" + i + ext); }
-			foreach (Page p in pages)
+			foreach (var page in scanned)
 			{
 				string name = Next();
 				while (append && File.Exists(name))
 					name = Next();
-				p.current.Save(name, f);
+				ImageIO.Write(name, new[] { page }, f);
 			}
-		}
-
-		/// <summary>An uncompressed multi-page TIFF: 1 bit (black is zero), 8 bit gray or 24 bit RGB per page.</summary>
-		static byte[] Tiff(List<(Bitmap image, int bpp)> pages)
-		{
-			var m = new MemoryStream();
-			var w = new BinaryWriter(m);
-			w.Write((ushort) 0x4949);
-			w.Write((ushort) 42);
-			long link = m.Position;
-			w.Write(0);
-			foreach (var (image, bpp) in pages)
-			{
-				int bits = bpp <= 1 ? 1 : bpp <= 8 ? 8 : 24, width = image.Width, height = image.Height, row = (width * bits + 7) / 8;
-				var rect = new Rectangle(0, 0, width, height);
-				BitmapData data = image.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
-				var px = new byte[data.Stride * height];
-				Marshal.Copy(data.Scan0, px, 0, px.Length);
-				image.UnlockBits(data);
-				long strip = m.Position;
-				for (int y = 0; y < height; y++)
-				{
-					var line = new byte[row];
-					for (int x = 0; x < width; x++)
-					{
-						int i = y * data.Stride + x * 3, gray = (px[i + 2] * 299 + px[i + 1] * 587 + px[i] * 114) / 1000;
-						if (bits == 24)
-						{
-							line[x * 3] = px[i + 2];
-							line[x * 3 + 1] = px[i + 1];
-							line[x * 3 + 2] = px[i];
-						}
-						else if (bits == 8)
-							line[x] = (byte) gray;
-						else if (gray >= 128)
-							line[x / 8] |= (byte) (0x80 >> (x % 8));
-					}
-					w.Write(line);
-				}
-				if (m.Position % 2 == 1)
-					w.Write((byte) 0);
-				long bpsAt = m.Position;
-				w.Write((ushort) 8); w.Write((ushort) 8); w.Write((ushort) 8);
-				long resAt = m.Position;
-				w.Write((uint) Math.Round(image.HorizontalResolution * 100)); w.Write(100u);
-				w.Write((uint) Math.Round(image.VerticalResolution * 100)); w.Write(100u);
-				long ifd = m.Position;
-				m.Position = link;
-				w.Write((uint) ifd);
-				m.Position = ifd;
-				var entries = new List<(ushort tag, ushort type, uint count, uint value)>
-				{
-					(256, 4, 1, (uint) width), (257, 4, 1, (uint) height),
-					(258, 3, bits == 24 ? 3u : 1u, bits == 24 ? (uint) bpsAt : (uint) bits),
-					(259, 3, 1, 1), (262, 3, 1, bits == 24 ? 2u : 1u), (273, 4, 1, (uint) strip),
-					(277, 3, 1, bits == 24 ? 3u : 1u), (278, 4, 1, (uint) height), (279, 4, 1, (uint) (row * height)),
-					(282, 5, 1, (uint) resAt), (283, 5, 1, (uint) resAt + 8), (296, 3, 1, 2),
-				};
-				w.Write((ushort) entries.Count);
-				foreach (var e in entries)
-				{
-					w.Write(e.tag); w.Write(e.type); w.Write(e.count); w.Write(e.value);
-				}
-				link = m.Position;
-				w.Write(0);
-			}
-			return m.ToArray();
 		}
 
 		public IScanner CloneAt(ISettingManager SettingManager)
