@@ -28,7 +28,8 @@ namespace IproPlusEngine
 
 		public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum)
 		{
-			throw new NotSupportedException("The stand-in does not enumerate its connection points.");
+			lock (points)
+				ppEnum = new Enumerator<IConnectionPoint>(points.Values.ToArray<IConnectionPoint>());
 		}
 
 		/// <summary>
@@ -80,8 +81,47 @@ namespace IproPlusEngine
 
 			public void EnumConnections(out IEnumConnections ppEnum)
 			{
-				throw new NotSupportedException("The stand-in does not enumerate its connections.");
+				lock (sinks)
+					ppEnum = new Enumerator<CONNECTDATA>(sinks.Select(s => new CONNECTDATA { dwCookie = s.Key, pUnk = s.Value }).ToArray());
 			}
+		}
+
+		/// <summary>
+		/// The COM enumerator of connection points and of connections over a snapshot.
+		/// </summary>
+		sealed class Enumerator<T> : IEnumConnectionPoints, IEnumConnections
+		{
+			readonly T[] items;
+			int next;
+
+			public Enumerator(T[] items, int next = 0)
+			{
+				this.items = items;
+				this.next = next;
+			}
+
+			int Next(int celt, Array into, IntPtr pceltFetched)
+			{
+				int n = 0;
+				for (; n < celt && next < items.Length; n++)
+					into.SetValue(items[next++], n);
+				if (pceltFetched != IntPtr.Zero)
+					System.Runtime.InteropServices.Marshal.WriteInt32(pceltFetched, n);
+				return n == celt ? 0 : 1;
+			}
+
+			public int Next(int celt, IConnectionPoint[] rgelt, IntPtr pceltFetched) => Next(celt, (Array) rgelt, pceltFetched);
+			public int Next(int celt, CONNECTDATA[] rgelt, IntPtr pceltFetched) => Next(celt, (Array) rgelt, pceltFetched);
+
+			public int Skip(int celt)
+			{
+				next = Math.Min(items.Length, next + celt);
+				return next < items.Length ? 0 : 1;
+			}
+
+			public void Reset() => next = 0;
+			public void Clone(out IEnumConnectionPoints ppenum) => ppenum = new Enumerator<T>(items, next);
+			public void Clone(out IEnumConnections ppenum) => ppenum = new Enumerator<T>(items, next);
 		}
 	}
 }

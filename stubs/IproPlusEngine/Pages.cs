@@ -100,6 +100,8 @@ namespace IproPlusEngine
 				Fire<IPagesEvents>(s => s.FirePageInserted(this, p.uniqueID, at));
 			}
 			document.Modified = true;
+			if (ActivePageIndex < 0 && list.Count > 0)
+				ActivePageIndex = 0;
 		}
 
 		void RemoveWhere(Func<Page, bool> which)

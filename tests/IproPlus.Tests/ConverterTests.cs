@@ -13,6 +13,8 @@ namespace IproPlus.Tests
 			Document document = TestImage.NewDocument(out Engine engine);
 			string dir = TestImage.Folder();
 			TestImage.LoadPages(document, "FIRST PAGE", "SECOND PAGE");
+			document.GetPages(out Pages pages);
+			pages.GetItem(0, out Page page);
 			document.Recognize();
 
 			engine.GetConverters(out Converters converters);
@@ -30,6 +32,11 @@ namespace IproPlus.Tests
 			Assert.Contains("SECOND PAGE", only);
 			Assert.DoesNotContain("FIRST", only);
 			Assert.Contains("Page 2", only);
+
+			string direct = Path.Combine(dir, "direct.txt");
+			page.ConvertToDirectTXT(direct, DTXTOUTPUTFORMATS.DTXT_TXTS);
+			Assert.Contains("FIRST PAGE", File.ReadAllText(direct));
+			Assert.DoesNotContain("SECOND", File.ReadAllText(direct));
 
 			Assert.ThrowsAny<ArgumentException>(() => converters.GetItem("No such format", out Converter none));
 			engine.Dispose();
