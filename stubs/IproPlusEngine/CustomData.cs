@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using Galtarix.OmniPageCSDK.IproPlus;
 
 namespace IproPlusEngine
@@ -67,6 +68,20 @@ namespace IproPlusEngine
 
 		/// <summary>Stores the bytes of a file as a byte array.</summary>
 		public void Import(CD_TYPE type, string name, string fileName) => Set(type, name, File.ReadAllBytes(fileName), System.IO.Path.GetFullPath(fileName));
+
+		/// <summary>The data as XML, for a saved document: bytes in base64, other values as text.</summary>
+		public XElement ToXml() => new XElement("customdata", kinds.SelectMany(k => k.Value.Select(i =>
+			new XElement("item", new XAttribute("type", k.Key), new XAttribute("name", i.Name), new XAttribute("path", i.Path),
+				i.Data is byte[] bytes ? new XAttribute("base64", Convert.ToBase64String(bytes)) : new XAttribute("text", Convert.ToString(i.Data, CultureInfo.InvariantCulture))))));
+
+		/// <summary>Replaces the data by that of ToXml's output.</summary>
+		public void Load(XElement xml)
+		{
+			kinds.Clear();
+			foreach (XElement i in xml?.Elements("item") ?? Enumerable.Empty<XElement>())
+				Set((CD_TYPE) Enum.Parse(typeof(CD_TYPE), (string) i.Attribute("type")), (string) i.Attribute("name"),
+					i.Attribute("base64") != null ? (object) Convert.FromBase64String((string) i.Attribute("base64")) : (string) i.Attribute("text"), (string) i.Attribute("path"));
+		}
 
 		/// <summary>Writes the data to a file: a byte array as it is, a string as UTF-8, other values as their invariant text.</summary>
 		public void Export(CD_TYPE type, string name, string fileName)

@@ -214,7 +214,8 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
-		/// Saves the document (settings, pages with their images and recognized words) as XML, to
+		/// Saves the document (settings, setting tree, custom data, pages with their images, custom
+		/// data and recognized words) as XML, to
 		/// DocName or, when not given, to the file it was opened from or saved to before.
 		/// </summary>
 		public void Save(object DocName)
@@ -222,8 +223,12 @@ namespace IproPlusEngine
 			string file = Arg.Given(DocName) ? (string) DocName : FileName;
 			if (string.IsNullOrEmpty(file))
 				throw new ArgumentException("The document has no file name yet.", "DocName");
-			new XElement("document", new XAttribute("title", Title), SettingsXml(),
-				pageList.Select(p => new XElement("page",
+			string tree = Path.GetTempFileName();
+			Settings.Save(tree, true, false);
+			XElement settingTree = XElement.Load(tree);
+			File.Delete(tree);
+			new XElement("document", new XAttribute("title", Title), SettingsXml(), new XElement("settingtree", settingTree), customData.ToXml(),
+				pageList.Select(p => new XElement("page", p.customData.ToXml(),
 					new XAttribute("bpp", p.bitsPerPixel), new XAttribute("state", (int) p.PageState), new XAttribute("note", p.Note),
 					new XElement("original", Png(p.original)), new XElement("current", Png(p.current)),
 					p.words?.Select(w => new XElement("word", new XAttribute("line", w.Line), new XAttribute("conf", w.Confidence),
@@ -257,12 +262,18 @@ namespace IproPlusEngine
 			RememberDefaults();
 			ReadSettingsXml(d.Element("settings"));
 			title = (string) d.Attribute("title");
+			string tree = Path.GetTempFileName();
+			d.Element("settingtree").Elements().First().Save(tree);
+			Settings.Load(tree);
+			File.Delete(tree);
+			customData.Load(d.Element("customdata"));
 			var loaded = new List<Page>();
 			foreach (XElement e in d.Elements("page"))
 			{
 				Bitmap original = FromPng((string) e.Element("original"), null);
 				var p = new Page(engine, original, (int) e.Attribute("bpp")) { Note = (string) e.Attribute("note") };
 				p.current = FromPng((string) e.Element("current"), original);
+				p.customData.Load(e.Element("customdata"));
 				if (e.Elements("word").Any())
 					p.words = e.Elements("word").Select(w =>
 					{

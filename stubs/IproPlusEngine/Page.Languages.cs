@@ -7,7 +7,7 @@ namespace IproPlusEngine
 {
 	public partial class Page
 	{
-		readonly CustomData customData = new CustomData();
+		internal readonly CustomData customData = new CustomData();
 
 		/// <summary>
 		/// The document's enabled languages whose alphabets hold every character of the page's

@@ -59,6 +59,7 @@ namespace IproPlus.Tests
 			TestImage.LoadPages(document, "first", "second");
 			document.Title = "Letters";
 			document.RejectionSymbol = "?";
+			document.CDSetData(CD_TYPE.CD_CUSTOM, "note", "kept");
 			Assert.True(document.Modified);
 			Assert.Throws<ArgumentException>(() => document.Save());
 
@@ -72,6 +73,7 @@ namespace IproPlus.Tests
 			Assert.Equal(2, pages.Count);
 			Assert.Equal("Letters", copy.Title);
 			Assert.Equal("?", copy.RejectionSymbol);
+			Assert.Equal("kept", copy.CDGetData(CD_TYPE.CD_CUSTOM, "note"));
 			Assert.Equal(file, copy.FileName);
 			engine.Dispose();
 		}
