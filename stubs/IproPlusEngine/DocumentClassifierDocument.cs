@@ -143,18 +143,12 @@ namespace IproPlusEngine
 		public byte[] Thumb;
 
 		/// <summary>
-		/// The page's text (recognized first if needed: with the document's settings, or by tesseract
-		/// in English for a page in no document) and thumbnail.
+		/// The page's text (recognized first if needed) and thumbnail.
 		/// </summary>
 		public static ClassifierSample OfPage(Page p)
 		{
 			if (p.words == null)
-			{
-				if (p.document != null)
-					p.Recognize();
-				else
-					p.words = Tesseract.Recognize(p.current, new Rectangle(Point.Empty, p.current.Size), "eng");
-			}
+				p.Recognize();
 			return new ClassifierSample { Text = p.Text(), Thumb = FormTemplate.Thumbnail(p.current) };
 		}
 
@@ -177,19 +171,10 @@ namespace IproPlusEngine
 		/// </summary>
 		public static Bitmap LoadFrame(string file, int page)
 		{
-			using (System.Drawing.Image image = System.Drawing.Image.FromFile(file))
-			{
-				int count;
-				try { count = image.GetFrameCount(FrameDimension.Page); }
-				catch (Exception) { count = 1; }
-				if (page < 0 || page >= count)
-					throw new ArgumentOutOfRangeException("Page", page, "The file '" + file + "' has " + count + " page(s).");
-				if (count > 1)
-					image.SelectActiveFrame(FrameDimension.Page, page);
-				var b = new Bitmap(image);
-				b.SetResolution(image.HorizontalResolution, image.VerticalResolution);
-				return b;
-			}
+			var pages = ImageIO.Read(file);
+			if (page < 0 || page >= pages.Count)
+				throw new ArgumentOutOfRangeException("Page", page, "The file '" + file + "' has " + pages.Count + " page(s).");
+			return pages[page].image.ToBitmap();
 		}
 
 		/// <summary>
