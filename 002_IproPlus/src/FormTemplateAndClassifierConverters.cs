@@ -123,13 +123,6 @@ internal class MatchingFormTemplateConverter
 internal class MatchingFormTemplatesConverter
 {
 	[SecuritySafeCritical]
-	public static object ObjectToObject(object obj)
-	{
-		IMatchingFormTemplates p = obj as IMatchingFormTemplates;
-		return p != null ? InterfaceToClass(p) : obj;
-	}
-
-	[SecuritySafeCritical]
 	public static MatchingFormTemplates InterfaceToClass(IMatchingFormTemplates pInterface)
 	{
 		return pInterface != null ? new MatchingFormTemplates(pInterface) : null;
