@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Xml.Linq;
 using Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK;
 using Xunit;
@@ -23,13 +24,17 @@ namespace JobDesign.Tests
 			Assert.Equal(typeof(bool), Setting(settings, "OCR", out _).PropertyType.GetProperty("TrainingDataEmbedded").PropertyType);
 
 			spelllanguage.SetValue(kernel, Enum.Parse(spelllanguage.PropertyType, "LANG_GER"));
+			PropertyDescriptor dictionaries = Setting(settings, "VerticalDictionaries", out _);
+			dictionaries.SetValue(kernel, Enum.ToObject(dictionaries.PropertyType, 17));
 			XElement xml = settings.GetXML(false, null);
-			XElement setting = Assert.Single(xml.Elements("Setting"));
-			Assert.Equal("Kernel.SpellLanguage", (string)setting.Attribute("settingname"));
+			// An enum whose names are not the engine's constants is written as its number.
+			Assert.Equal(new[] { "Kernel.SpellLanguage=LANG_GER", "Kernel.VerticalDictionaries=17" },
+				xml.Elements("Setting").Select(s => (string)s.Attribute("settingname") + "=" + (string)s.Attribute("value")).OrderBy(s => s));
 
 			var loaded = new Settings();
 			loaded.SetXML(new XElement("JobItem", xml), null);
 			Assert.Equal("LANG_GER", Setting(loaded, "SpellLanguage", out kernel).GetValue(kernel).ToString());
+			Assert.Equal(17, (int)Setting(loaded, "VerticalDictionaries", out kernel).GetValue(kernel));
 		}
 	}
 }

@@ -402,7 +402,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 				return true;
 			}
 		}
-		internal class IntegerAttribute : Attribute
+		public class IntegerAttribute : Attribute
 		{
 		}
 		private class SettingWrapper
