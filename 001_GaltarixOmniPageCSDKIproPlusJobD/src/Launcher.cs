@@ -53,11 +53,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             var connection = Connection(job);
             string xml = job.InputXMLText;
             job.CleanErrors();
-            job.jobitems = XDocument.Parse(xml).Descendants("JobItem").Select(element => (string)element.Attribute("id")).ToList();
+            XDocument document = XDocument.Parse(xml);
+            job.jobitems = document.Descendants("JobItem").Select(element => (string)element.Attribute("id")).ToList();
+            // The text declares the encoding of its writer (utf-16); the body is sent in it.
+            Encoding encoding = Encoding.GetEncoding(document.Declaration.Encoding);
 
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(connection.endpoint);
             request.Method = "POST";
-            request.ContentType = "text/xml; charset=utf-8";
+            request.ContentType = "text/xml; charset=" + encoding.WebName;
             if (!string.IsNullOrEmpty(connection.username))
             {
                 string password = string.IsNullOrEmpty(connection.securepassword) ? "" : PasswordConverter.Decrypt(connection.securepassword, true) as string;
@@ -74,7 +77,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             job.JobState = JOBSTATE.VALID_REFRESH;
             ThreadPool.QueueUserWorkItem(delegate
             {
-                OPServiceMessage message = Send(request, xml);
+                OPServiceMessage message = Send(request, xml, encoding);
                 context.Post(delegate
                 {
                     lock (requests)
@@ -91,11 +94,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             });
         }
 
-        static OPServiceMessage Send(HttpWebRequest request, string xml)
+        static OPServiceMessage Send(HttpWebRequest request, string xml, Encoding encoding)
         {
             try
             {
-                byte[] body = Encoding.UTF8.GetBytes(xml);
+                byte[] body = encoding.GetPreamble().Concat(encoding.GetBytes(xml)).ToArray();
                 using (Stream stream = request.GetRequestStream())
                 {
                     stream.Write(body, 0, body.Length);
