@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -10,8 +11,20 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
     internal class JobSettings : EditorDialog
     {
         public JobSettings()
-            : base("Job Settings", new PropertyGrid { SelectedObject = Properties.Settings.Default }, new Size(480, 560))
+            : this(new PropertyGrid { SelectedObject = Properties.Settings.Default })
         {
+        }
+
+        JobSettings(PropertyGrid grid)
+            : base("Job Settings", grid, new Size(480, 560))
+        {
+            // A password (shown masked) is stored encrypted as it is typed: Job decrypts the stored one.
+            grid.PropertyValueChanged += (sender, e) =>
+            {
+                string password = e.ChangedItem.Value as string;
+                if (e.ChangedItem.PropertyDescriptor.Attributes.Contains(PasswordPropertyTextAttribute.Yes) && !string.IsNullOrEmpty(password))
+                    e.ChangedItem.PropertyDescriptor.SetValue(grid.SelectedObject, PasswordConverter.Encrypt(password));
+            };
         }
 
         /// <summary>

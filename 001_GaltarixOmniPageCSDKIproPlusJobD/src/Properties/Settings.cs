@@ -15,6 +15,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.ComponentModel.PasswordPropertyTextAttribute(true)]
         public string SBSharedAccessKey {
             get {
                 return ((string)(this["SBSharedAccessKey"]));
@@ -51,6 +52,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.ComponentModel.PasswordPropertyTextAttribute(true)]
         public string OPSPassword {
             get {
                 return ((string)(this["OPSPassword"]));
@@ -99,6 +101,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.ComponentModel.PasswordPropertyTextAttribute(true)]
         public string OPSV3Password {
             get {
                 return ((string)(this["OPSV3Password"]));
