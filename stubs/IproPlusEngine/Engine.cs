@@ -33,13 +33,27 @@ namespace IproPlusEngine
 		public IFormTemplateLibraries FormTemplateLibraries => formTemplateLibraries ??= new FormTemplateLibraries(this);
 		public IDocumentClassifierProjects DocumentClassifierProjects => documentClassifierProjects ??= new DocumentClassifierProjects(this);
 
+		static readonly System.Collections.Generic.Dictionary<RECERR, string> errors = new System.Collections.Generic.Dictionary<RECERR, string>
+		{
+			{ RECERR.REC_OK, "No error." },
+			{ RECERR.E_NOTIMPL, "The operation is not implemented." },
+			{ RECERR.E_POINTER, "An invalid pointer was passed." },
+			{ RECERR.E_ABORT, "The operation was aborted." },
+			{ RECERR.E_FAIL, "An unspecified failure." },
+			{ RECERR.E_UNEXPECTED, "An unexpected failure." },
+			{ RECERR.E_FILENOTFOUND, "A file was not found." },
+			{ RECERR.E_ACCESSDENIED, "Access was denied." },
+			{ RECERR.E_OUTOFMEMORY, "Not enough memory." },
+			{ RECERR.E_INVALIDARG, "An argument is invalid." },
+		};
+
 		/// <summary>
-		/// The description of an engine error code (an HRESULT); ErrorName receives its name.
+		/// The description of an engine error code (an HRESULT); ErrorName receives its name, as RECERR names it.
 		/// </summary>
 		public string GetErrorInfo(int ErrorCode, out string ErrorName)
 		{
-			ErrorName = ErrorCode == 0 ? "S_OK" : "0x" + ErrorCode.ToString("X8");
-			return new System.ComponentModel.Win32Exception(ErrorCode).Message;
+			ErrorName = System.Enum.IsDefined(typeof(RECERR), ErrorCode) ? ((RECERR) ErrorCode).ToString() : "0x" + ErrorCode.ToString("X8");
+			return errors.TryGetValue((RECERR) ErrorCode, out string description) ? description : "Error " + ErrorName + ".";
 		}
 	}
 }

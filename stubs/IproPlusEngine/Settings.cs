@@ -39,6 +39,9 @@ namespace IproPlusEngine
 			root.Ensure("Kernel.Dictionary.UserDictionary").Define(STSTYPES.STSTYPE_PATH, STSTYPES.STSTYPE_NONE, 0, null, null, new object[] { "" });
 			AddBasicSetting("Kernel.Dictionary.UserDictionaryEmbedded", false, 0);
 			AddBasicSetting("Kernel.Dictionary.UserDictionarySection", "", 0);
+			// The manager's own settings are hidden: listed only while Global.StsMan.ListHidden is set.
+			root.Ensure("Global.StsMan.ListHidden").Define(STSTYPES.STSTYPE_BOOL, STSTYPES.STSTYPE_NONE, 0, null, null, new object[] { false });
+			root.Find("Global").hidden = true;
 		}
 
 		public System.Collections.IEnumerator GetEnumerator() => root.GetEnumerator();
@@ -128,6 +131,7 @@ namespace IproPlusEngine
 		int[] enumValues = new int[0];
 		string[] enumNames = new string[0];
 		List<object> values = new List<object>(), defaults = new List<object>();
+		internal bool hidden;
 
 		public SettingNode(SettingNode parent, string name)
 		{
@@ -141,7 +145,14 @@ namespace IproPlusEngine
 		public STSTYPES Type => type;
 		public int ArraySize => type == STSTYPES.STSTYPE_ARRAY ? values.Count : 0;
 		public bool IsFlagSet(STSAPICONSTANTS Flag) => (flags & (int) Flag) != 0;
-		public ISettingNode this[object Index] => Index is string ? Find((string) Index) : base[Convert.ToInt32(Index)];
+		public ISettingNode this[object Index] => Index is string ? Find((string) Index) : Listed[Convert.ToInt32(Index)];
+		public new int Count => Listed.Length;
+		public new System.Collections.IEnumerator GetEnumerator() => Listed.GetEnumerator();
+
+		/// <summary>The children that are listed: a hidden one only while Global.StsMan.ListHidden is set.</summary>
+		SettingNode[] Listed => items.Where(c => !c.hidden || (bool) Top.Find("Global.StsMan.ListHidden").GetValue(0)).ToArray();
+
+		SettingNode Top => parent == null ? this : parent.Top;
 
 		/// <summary>The type of each value: the element type of an array, else the node's type.</summary>
 		internal STSTYPES ItemType => type == STSTYPES.STSTYPE_ARRAY ? elementType : type;
@@ -314,7 +325,7 @@ namespace IproPlusEngine
 			SettingNode n = Find(Name);
 			if (n.parent == null || n == this)
 				throw new ArgumentException("The root of the settings cannot be deleted.", "Name");
-			if (n.Count > 0 && !Recursive)
+			if (n.items.Count > 0 && !Recursive)
 				throw new InvalidOperationException("The setting \"" + n.FullName + "\" has children; delete it recursively.");
 			n.parent.items.Remove(n);
 		}
@@ -331,6 +342,7 @@ namespace IproPlusEngine
 			to.type = type;
 			to.elementType = elementType;
 			to.flags = flags;
+			to.hidden = hidden;
 			to.enumValues = enumValues.ToArray();
 			to.enumNames = enumNames.ToArray();
 			to.defaults = defaults.ToList();

@@ -9,6 +9,11 @@ namespace JobDesign.Tests
 {
 	public class SettingsTests
 	{
+		static SettingsTests()
+		{
+			Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties.Settings.Default.HiddenSettings = true;
+		}
+
 		static PropertyDescriptor Setting(object settings, string name, out object owner)
 		{
 			owner = TypeDescriptor.GetProperties(settings)["Kernel"].GetValue(settings);
@@ -19,6 +24,9 @@ namespace JobDesign.Tests
 		public void EngineSettingsTypeIsBuiltFromTheSettingTreeAndAChangedSettingRoundTripsThroughXml()
 		{
 			var settings = new Settings();
+			// The hidden settings are listed (HiddenSettings), and the error codes named as the engine names them.
+			Assert.NotNull(TypeDescriptor.GetProperties(settings)["Global"]);
+			Assert.Equal(Enum.GetNames(typeof(Galtarix.OmniPageCSDK.IproPlus.RECERR)), Enum.GetNames(settings.Setting.GetType().Assembly.GetType("RECERR")));
 			PropertyDescriptor spelllanguage = Setting(settings, "SpellLanguage", out object kernel);
 			Assert.Equal("LANG_ENG", spelllanguage.GetValue(kernel).ToString());
 			Assert.Equal(typeof(bool), Setting(settings, "OCR", out _).PropertyType.GetProperty("TrainingDataEmbedded").PropertyType);
