@@ -11,6 +11,8 @@ namespace JobDesign.Tests
 	{
 		static SettingsTests()
 		{
+			// This run builds the types anew (and saves them), with the hidden settings listed.
+			Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties.Settings.Default.CreateRuntime = true;
 			Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties.Settings.Default.HiddenSettings = true;
 		}
 
@@ -43,6 +45,35 @@ namespace JobDesign.Tests
 			loaded.SetXML(new XElement("JobItem", xml), null);
 			Assert.Equal("LANG_GER", Setting(loaded, "SpellLanguage", out kernel).GetValue(kernel).ToString());
 			Assert.Equal(17, (int)Setting(loaded, "VerticalDictionaries", out kernel).GetValue(kernel));
+		}
+
+		[Fact]
+		public void TheNextStartLoadsTheSettingsTypesThatThisOneBuiltAndSaved()
+		{
+			Assert.True(new Settings().Setting.GetType().Assembly.IsDynamic);
+			AppDomain next = AppDomain.CreateDomain("next start", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				next.DoCallBack(NextStart.Run);
+				Assert.Equal("False Kernel.SpellLanguage CSDKParameters", next.GetData("result"));
+			}
+			finally
+			{
+				AppDomain.Unload(next);
+			}
+		}
+
+		/// <summary>The next start; it touches nothing of SettingsTests, whose constructor asks for new types.</summary>
+		static class NextStart
+		{
+			public static void Run()
+			{
+				var settings = new Settings();
+				object kernel = TypeDescriptor.GetProperties(settings)["Kernel"].GetValue(settings);
+				PropertyDescriptor spelllanguage = TypeDescriptor.GetProperties(kernel)["SpellLanguage"];
+				spelllanguage.SetValue(kernel, Enum.Parse(spelllanguage.PropertyType, "LANG_GER"));
+				AppDomain.CurrentDomain.SetData("result", settings.Setting.GetType().Assembly.IsDynamic + " " + (string)settings.GetXML(false, null).Element("Setting").Attribute("settingname") + " " + new Parameters().Parameter.GetType().Name);
+			}
 		}
 	}
 }

@@ -50,6 +50,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
         static Parameters()
         {
             CSDK.Initialize();
+            foreach (string name in Names)
+                ParameterMap[name] = name;
+            // A saved CSDKWorkflow assembly holds the type; else it is built into the one being built.
+            if (CSDK.CSDKModuleBuilder == null)
+            {
+                ParameterType = CSDK.CSDKAssembly.GetType("CSDKParameters");
+                return;
+            }
             MethodAttributes accessor = MethodAttributes.Public | MethodAttributes.HideBySig | MethodAttributes.SpecialName;
             TypeBuilder typebuilder = CSDK.CSDKModuleBuilder.DefineType("CSDKParameters", TypeAttributes.Public, typeof(XMLParameter));
             ILGenerator ilconstructor = typebuilder.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, Type.EmptyTypes).GetILGenerator();
@@ -57,7 +65,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
             ilconstructor.Emit(OpCodes.Call, typeof(XMLParameter).GetConstructor(Type.EmptyTypes));
             foreach (string name in Names)
             {
-                ParameterMap[name] = name;
                 FieldBuilder field = typebuilder.DefineField("_" + name, typeof(string), FieldAttributes.Private);
                 ilconstructor.Emit(OpCodes.Ldarg_0);
                 ilconstructor.Emit(OpCodes.Ldstr, "");
