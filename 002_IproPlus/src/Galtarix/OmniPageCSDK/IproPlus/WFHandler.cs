@@ -624,7 +624,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public void AddWFInput([In] object InputObj, [In][Optional] object ImgPageList)
 		{
-			pInterface.AddWFInput(InputObj, ImgPageList);
+			pInterface.AddWFInput(PageUnwrapper.ObjectToObject(ImageFileUnwrapper.ObjectToObject(InputObj)), ImgPageList);
 		}
 
 		[SecuritySafeCritical]
