@@ -64,6 +64,9 @@ namespace IproPlusEngine
 		public void SetWFParam(string Name, object Value) => Current.wfParams[Name] = Value;
 		public object GetWFParam(string Name) => Current.wfParams.TryGetValue(Name, out object v) ? v : throw new ArgumentException("The workflow has no parameter \"" + Name + "\".", "Name");
 
+		/// <summary>A step's parameter as the run uses it: the workflow parameter of that name first (as QueryWFParam), else the step's; null when neither has it.</summary>
+		object Param(WFStep step, string Name) => Current.wfParams.TryGetValue(Name, out object v) ? v : step.Has(Name) ? step[Name] : null;
+
 		/// <summary>Makes wf the handler's workflow, with no pages or interventions of an earlier one.</summary>
 		IWFDescInfo Use(WFDescInfo wf)
 		{
@@ -415,10 +418,9 @@ namespace IproPlusEngine
 		void Save(int index, WFStep step, WFDescInfo wf, bool outputs)
 		{
 			var files = new List<(string file, string converter)>();
-			if (step != null && step.Has(WFStepParameters.SP_EXP_FILENAMEOUT))
+			if (step != null && Param(step, WFStepParameters.SP_EXP_FILENAMEOUT) is object names)
 			{
-				object names = step[WFStepParameters.SP_EXP_FILENAMEOUT];
-				string converter = step.Has(WFStepParameters.SP_EXP_CONVERTERNAME) ? step[WFStepParameters.SP_EXP_CONVERTERNAME] as string : null;
+				string converter = Param(step, WFStepParameters.SP_EXP_CONVERTERNAME) as string;
 				foreach (string f in names is string one ? new[] { one } : (names as string[] ?? new string[0]))
 					files.Add((f, converter));
 			}
@@ -463,7 +465,7 @@ namespace IproPlusEngine
 				case WFStepCLSIDs.CLSID_ClassifyPage:
 					if (!projects.TryGetValue(step, out IDocumentClassifierProject project))
 					{
-						string file = step.Has(WFStepParameters.SP_CLS_PROJECT) ? step[WFStepParameters.SP_CLS_PROJECT] as string : null;
+						string file = Param(step, WFStepParameters.SP_CLS_PROJECT) as string;
 						if (string.IsNullOrEmpty(file))
 							throw new InvalidOperationException("The classify step \"" + step.Name + "\" names no classifier project (" + WFStepParameters.SP_CLS_PROJECT + ").");
 						projects[step] = project = engine.DocumentClassifierProjects.Open(file, doc, null, false);

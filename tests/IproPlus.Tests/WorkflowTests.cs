@@ -69,7 +69,7 @@ namespace IproPlus.Tests
 		}
 
 		[Fact]
-		public void CreatedWorkflowReadsAnImageFileInput()
+		public void CreatedWorkflowReadsAnImageFileInputAndWritesTheOutputOfTheWorkflowParameters()
 		{
 			Document document = TestImage.NewDocument(out Engine engine);
 			string dir = TestImage.Folder(), output = Path.Combine(dir, "out.txt");
@@ -77,11 +77,9 @@ namespace IproPlus.Tests
 			files.Add(TestImage.Write(Path.Combine(dir, "page.png"), "GOOD EVENING"), out ImageFile image);
 			document.GetWFHandler(out WFHandler handler);
 			handler.CreateWF(1 | 1 << 4 | 1 << 8, "", "");
-			handler.FinalizeWF(false, out WFDescInfo created);
-			created.GetWFSteps(out WFSteps steps);
-			steps.GetItem(2, out WFStep save);
-			save[WFStepParameters.SP_EXP_FILENAMEOUT] = output;
-			save[WFStepParameters.SP_EXP_CONVERTERNAME] = "Text";
+			handler.FinalizeWF(false, out _);
+			handler.SetWFParam(WFStepParameters.SP_EXP_FILENAMEOUT, output);
+			handler.SetWFParam(WFStepParameters.SP_EXP_CONVERTERNAME, "Text");
 			handler.AddWFInput(image);
 			handler.StartWorkflow(true, WFPROCMODE.WFPROCMODE_PAGEBYPAGE, out WFProcInfo info);
 			Assert.Contains("GOOD EVENING", File.ReadAllText(output));
