@@ -343,7 +343,7 @@ namespace IproPlusEngine
 	}
 
 	/// <summary>
-	/// The engine's image files. Add opens a file (a new, empty one when it does not exist);
+	/// The engine's image files. Add opens a file (a new, empty one when it does not exist in an existing folder);
 	/// MaxPix, MaxInch and MinPix, when not 0, bound the page sizes that Add accepts.
 	/// </summary>
 	public class ImageFiles : ItemList<IImageFile>, IImageFiles
@@ -365,6 +365,8 @@ namespace IproPlusEngine
 			if (string.IsNullOrEmpty(FileName))
 				throw new ArgumentException("An image file needs a name.", "FileName");
 			var file = new ImageFile(engine, FileName) { AlwaysOpen = true };
+			if (!Directory.Exists(Path.GetDirectoryName(file.FileName)))
+				throw new DirectoryNotFoundException("The folder of the image file \"" + FileName + "\" does not exist.");
 			for (int i = 0; i < file.PageCount; i++)
 			{
 				IImageInfo info = file.Info(i);

@@ -38,6 +38,7 @@ namespace IproPlus.Tests
 				single.Info(0, out ImageInfo turnedInfo);
 				Assert.Equal(new[] { 270, 1200, 1 }, new[] { turnedInfo.Width, turnedInfo.Height, single.PageCount });
 				Assert.False(single.IsBlank(0));
+				Assert.Throws<DirectoryNotFoundException>(() => files.Add(Path.Combine(dir, "none", "new.png"), out ImageFile none));
 			}
 		}
 	}
