@@ -26,5 +26,22 @@ namespace IproPlus.Tests
 				Assert.Contains(typeof(IDocument).GUID, iids);
 			}
 		}
+
+		/// <summary>In a domain of its own, where no engine has loaded the engine's assembly.</summary>
+		[Fact]
+		public void ImageInfoIsCreatedBeforeAnyEngine()
+		{
+			AppDomain fresh = AppDomain.CreateDomain("fresh", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				fresh.DoCallBack(NewImageInfo);
+			}
+			finally
+			{
+				AppDomain.Unload(fresh);
+			}
+		}
+
+		static void NewImageInfo() => new ImageInfo().Dispose();
 	}
 }

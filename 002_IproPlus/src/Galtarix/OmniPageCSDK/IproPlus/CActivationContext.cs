@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
@@ -6,8 +8,9 @@ namespace Galtarix.OmniPageCSDK
 {
 	/// <summary>
 	/// The scope in which the engine's classes are activated. CoCreateInstance creates a class by
-	/// its CLSID: through COM where the runtime has it, otherwise the loaded class that carries
-	/// that GUID.
+	/// its CLSID: through COM where the runtime has it, otherwise the class that carries that GUID,
+	/// loaded or, as Mono finds a class by its ProgID, in an assembly of the program's or this
+	/// library's folder.
 	/// </summary>
 	internal class CActivationContext : IDisposable
 	{
@@ -22,7 +25,9 @@ namespace Galtarix.OmniPageCSDK
 			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
 				return OleCoCreateInstance(ref clsid, outer, clsctx, ref iid, out ppv);
 			ppv = null;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			var files = new[] { AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(typeof(CActivationContext).Assembly.Location) }
+				.SelectMany(d => Directory.GetFiles(d, "*.dll").Concat(Directory.GetFiles(d, "*.exe")));
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().Concat(files.Select(Load)).Where(a => a != null))
 			{
 				Type[] types;
 				try { types = a.GetTypes(); }
@@ -42,6 +47,12 @@ namespace Galtarix.OmniPageCSDK
 				}
 			}
 			return REGDB_E_CLASSNOTREG;
+		}
+
+		static Assembly Load(string file)
+		{
+			try { return Assembly.LoadFrom(file); }
+			catch (Exception) { return null; }
 		}
 
 		public void Dispose()
