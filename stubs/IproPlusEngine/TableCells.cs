@@ -202,7 +202,7 @@ namespace IproPlusEngine
 
 		/// <summary>
 		/// Splits a column (row) in two at Position, a page coordinate inside it; a negative Position
-		/// takes a line drawn inside it, else its widest blank gap, else its middle. The cells in the
+		/// takes a line drawn inside its content, else its widest blank gap, else its middle. The cells in the
 		/// row (column) Other are split, or all when -1; the others grow over both halves.
 		/// </summary>
 		void Split(int axis, int index, int position, int other, string name, string otherName)
@@ -216,7 +216,8 @@ namespace IproPlusEngine
 			{
 				Rectangle strip = axis == 0 ? Rectangle.FromLTRB(l[index], lines[1][0], l[index + 1], lines[1].Last()) : Rectangle.FromLTRB(lines[0][0], l[index], lines[0].Last(), l[index + 1]);
 				var ink = new Ink(zone.page.current, strip);
-				position = DrawnLines(ink, strip, axis, false).Concat(GapLines(ink, strip, axis, 1)).Where(p => p > l[index] && p < l[index + 1])
+				Rectangle content = ink.Box(strip);
+				position = DrawnLines(ink, content, axis, false).Concat(GapLines(ink, content, axis, 1)).Where(p => p > l[index] && p < l[index + 1])
 					.DefaultIfEmpty((l[index] + l[index + 1]) / 2).First();
 			}
 			if (position <= l[index] || position >= l[index + 1])

@@ -95,6 +95,28 @@ namespace IproPlus.Tests
 		}
 
 		[Fact]
+		public void AutomaticSplitTakesTheDrawnInnerLineOfATableInsideTheZone()
+		{
+			string image = Path.Combine(TestImage.Folder(), "ruled.png");
+			using (Bitmap b = TestImage.Draw("", "", "", "", ""))
+			using (Graphics g = Graphics.FromImage(b))
+			using (var pen = new Pen(Color.Black, 3))
+			{
+				g.DrawRectangle(pen, 100, 100, 1000, 500);
+				g.DrawLine(pen, 500, 100, 500, 600);
+				g.DrawLine(pen, 800, 100, 800, 600);
+				g.DrawLine(pen, 100, 350, 1100, 350);
+				b.Save(image, ImageFormat.Png);
+			}
+			TableCells cells = ZoneCells(image, Rect(40, 40, 1160, 660), out Engine engine);
+			cells.SplitColumn(0);
+			cells.SplitRow(0);
+			Assert.InRange(cells.GetColumnWidth(0), 458, 462);
+			Assert.InRange(cells.GetRowHeight(0), 308, 312);
+			engine.Dispose();
+		}
+
+		[Fact]
 		public void CellIndexOutOfRangeFails()
 		{
 			string image = TestImage.Write(Path.Combine(TestImage.Folder(), "page.png"), "GRID");
