@@ -127,9 +127,7 @@ namespace IproPlusEngine
 
 		public void MoveAt(object OldPosition, object NewPosition)
 		{
-			int from = Position(OldPosition), to = Convert.ToInt32(NewPosition);
-			if (to < 0 || to >= list.Count)
-				Position(to);
+			int from = Position(OldPosition), to = Position(NewPosition);
 			Remember();
 			Page p = list[from];
 			list.RemoveAt(from);

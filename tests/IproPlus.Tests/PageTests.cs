@@ -36,6 +36,10 @@ namespace IproPlus.Tests
 			pages.Redo();
 			Assert.Equal(new[] { ids[1], ids[2], ids[0] }, pages.UniqueIDs(0, 0));
 			Assert.Throws<ArgumentOutOfRangeException>(() => pages.GetItem(3, out Page none));
+			pages.GetItem(0, out Page second);
+			pages.GetItem(2, out Page first);
+			pages.MoveAt(first, second);
+			Assert.Equal(ids, pages.UniqueIDs(0, 0));
 			engine.Dispose();
 		}
 
