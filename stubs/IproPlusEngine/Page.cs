@@ -113,13 +113,13 @@ namespace IproPlusEngine
 		{
 			var to = (Document) Document;
 			int at = to.pages.InsertPosition(PageIndex);
-			if (document != null)
+			if (to == document)
+				to.pages.MoveAt(PageNumber, PageNumber < at ? at - 1 : at);
+			else
 			{
-				if (to == document && PageNumber < at)
-					at--;
-				document.pages.Remove(PageNumber);
+				document?.pages.Remove(PageNumber);
+				to.pages.Insert(new[] { this }, at);
 			}
-			to.pages.Insert(new[] { this }, at);
 		}
 	}
 }

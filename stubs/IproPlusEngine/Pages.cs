@@ -125,15 +125,25 @@ namespace IproPlusEngine
 			RemoveWhere(x => x == p);
 		}
 
-		public void MoveAt(object OldPosition, object NewPosition)
+		public void MoveAt(object OldPosition, object NewPosition) => Reorder(new List<Page> { list[Position(OldPosition)] }, Position(NewPosition));
+
+		/// <summary>
+		/// Moves pages of the document to position (counted without them) and tells the advised sinks.
+		/// </summary>
+		void Reorder(List<Page> moved, int position)
 		{
-			int from = Position(OldPosition), to = Position(NewPosition);
+			if (moved.Count == 0)
+				return;
 			Remember();
-			Page p = list[from];
-			list.RemoveAt(from);
-			list.Insert(to, p);
+			int[] ids = moved.Select(p => p.uniqueID).ToArray(), from = moved.Select(p => list.IndexOf(p)).ToArray();
+			list.RemoveAll(p => moved.Contains(p));
+			list.InsertRange(position, moved);
 			document.Modified = true;
-			Fire<IPagesEvents>(s => s.FirePageMoved(this, p.uniqueID, from, to));
+			int[] to = moved.Select(p => list.IndexOf(p)).ToArray();
+			if (moved.Count == 1)
+				Fire<IPagesEvents>(s => s.FirePageMoved(this, ids[0], from[0], to[0]));
+			else
+				Fire<IPagesEvents>(s => s.FirePagesMoved(this, ids, from, to));
 		}
 
 		static bool Matches(Page p, PAGESTATE flags, PAGESTATE mask) => (p.PageState & mask) == (flags & mask);
@@ -157,13 +167,14 @@ namespace IproPlusEngine
 			var chosen = list.Where(which).ToList();
 			Document to = (Document) target;
 			int at = to.pages.InsertPosition(PageIndex);
-			if (move)
+			if (move && to == document)
+				Reorder(chosen, at - chosen.Count(p => list.IndexOf(p) < at));
+			else
 			{
-				if (to == document)
-					at -= chosen.Count(p => list.IndexOf(p) < at);
-				RemoveWhere(p => chosen.Contains(p));
+				if (move)
+					RemoveWhere(p => chosen.Contains(p));
+				to.pages.Insert(move ? chosen : chosen.Select(p => p.Copy()), at);
 			}
-			to.pages.Insert(move ? chosen : chosen.Select(p => p.Copy()), at);
 		}
 
 		public void CopyPages(PAGESTATE PageFlags, PAGESTATE Mask, IDocument Document, object PageIndex) => Transfer(p => Matches(p, PageFlags, Mask), Document, PageIndex, false);

@@ -29,8 +29,16 @@ namespace IproPlus.Tests
 				int removed = -1;
 				pages.OnPageInserted += (p, id, index) => inserted.Add(index);
 				pages.OnPageRemoved += (p, id, index) => removed = index;
-				TestImage.LoadPages(document, "a", "b");
-				Assert.Equal(new[] { 0, 1 }, inserted);
+				TestImage.LoadPages(document, "a", "b", "c");
+				Assert.Equal(new[] { 0, 1, 2 }, inserted);
+				int[] movedTo = null;
+				pages.OnPagesMoved += (p, ids, from, to) => movedTo = to;
+				pages.GetItem(0, out Page first);
+				pages.GetItem(1, out Page second);
+				first.Selected = second.Selected = true;
+				pages.MoveSelectedPages(document);
+				Assert.Equal(new[] { 1, 2 }, movedTo);
+				Assert.Equal(3, inserted.Count);
 				pages.Remove(1);
 				Assert.Equal(1, removed);
 
