@@ -203,6 +203,7 @@ namespace IproPlusEngine
 		{
 			Modified = true;
 			Fire<IDocumentEvents>(s => s.FireStatisticsChanged(this, uniqueID));
+			pages.StatisticsChanged(p);
 		}
 
 		public void ClearModified() => Modified = false;

@@ -212,6 +212,15 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
+		/// Tells the advised sinks that a page's statistics changed.
+		/// </summary>
+		public void StatisticsChanged(Page p)
+		{
+			int i = list.IndexOf(p);
+			Fire<IPagesEvents>(s => s.FireStatisticsChanged(this, p.uniqueID, i));
+		}
+
+		/// <summary>
 		/// Tells the advised sinks that a page's image changed.
 		/// </summary>
 		public void ImageChanged(Page p)

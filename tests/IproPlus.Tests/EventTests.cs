@@ -42,6 +42,11 @@ namespace IproPlus.Tests
 				pages.Remove(1);
 				Assert.Equal(1, removed);
 
+				int recognized = -1;
+				pages.OnStatisticsChanged += (p, id, index) => recognized = index;
+				document.Recognize(1);
+				Assert.Equal(1, recognized);
+
 				documents.OnDocumentAdded -= onAdded;
 				documents.Add(out Document other);
 				Assert.Single(added);
