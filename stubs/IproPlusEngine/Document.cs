@@ -291,11 +291,12 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
-		/// Closes the document: its pages are dropped and it has no file any more.
+		/// Closes the document: its pages and their undo history are dropped and it has no file any more.
 		/// </summary>
 		public void Close()
 		{
 			pageList.Clear();
+			pages.ClearHistory();
 			FileName = "";
 			title = null;
 			Modified = false;

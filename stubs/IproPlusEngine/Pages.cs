@@ -203,6 +203,15 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
+		/// Forgets the undo history, as when the document is closed.
+		/// </summary>
+		public void ClearHistory()
+		{
+			undo.Clear();
+			redo.Clear();
+		}
+
+		/// <summary>
 		/// Tells the advised sinks of a page's state change.
 		/// </summary>
 		public void StateChanged(Page p, PAGESTATE old)

@@ -75,6 +75,9 @@ namespace IproPlus.Tests
 			Assert.Equal("?", copy.RejectionSymbol);
 			Assert.Equal("kept", copy.CDGetData(CD_TYPE.CD_CUSTOM, "note"));
 			Assert.Equal(file, copy.FileName);
+			document.Open(file);
+			document.GetPages(out Pages reopened);
+			Assert.False(reopened.CanUndo);
 			engine.Dispose();
 		}
 
