@@ -194,9 +194,12 @@ namespace IproPlusEngine
 		{
 			if (from.Count == 0)
 				throw new InvalidOperationException("There is nothing to " + (from == undo ? "undo." : "redo."));
+			List<Page> back = from.Pop();
+			foreach (Page p in back.Where(p => p.document != document))
+				p.document.pages.RemoveWhere(x => x == p);
 			to.Push(new List<Page>(list));
 			list.Clear();
-			list.AddRange(from.Pop());
+			list.AddRange(back);
 			list.ForEach(p => p.document = document);
 			document.Modified = true;
 			Fire<IPagesEvents>(s => s.FirePagesReordered(this));

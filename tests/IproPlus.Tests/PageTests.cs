@@ -68,6 +68,9 @@ namespace IproPlus.Tests
 			Assert.Equal(4, copies.Count);
 			Assert.Equal(new[] { ids[1] }, pages.UniqueIDs(0, 0));
 			Assert.Equal(new[] { ids[0], ids[2] }, copies.UniqueIDs(0, 0).Take(2));
+			pages.Undo();
+			Assert.Equal(ids, pages.UniqueIDs(0, 0));
+			Assert.Equal(2, copies.Count);
 			engine.Dispose();
 		}
 
