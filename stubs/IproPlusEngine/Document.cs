@@ -215,8 +215,8 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
-		/// Saves the document (settings, setting tree, custom data, pages with their images, custom
-		/// data and recognized words) as XML, to
+		/// Saves the document (settings, setting tree, custom data, pages with their images and their
+		/// resolutions, custom data and recognized words) as XML, to
 		/// DocName or, when not given, to the file it was opened from or saved to before.
 		/// </summary>
 		public void Save(object DocName)
@@ -231,7 +231,7 @@ namespace IproPlusEngine
 			new XElement("document", new XAttribute("title", Title), SettingsXml(), new XElement("settingtree", settingTree), customData.ToXml(),
 				pageList.Select(p => new XElement("page", p.customData.ToXml(),
 					new XAttribute("bpp", p.bitsPerPixel), new XAttribute("state", (int) p.PageState), new XAttribute("note", p.Note),
-					new XElement("original", Png(p.original)), new XElement("current", Png(p.current)),
+					Png("original", p.original), Png("current", p.current),
 					p.words?.Select(w => new XElement("word", new XAttribute("line", w.Line), new XAttribute("conf", w.Confidence),
 						new XAttribute("box", w.Box.X + " " + w.Box.Y + " " + w.Box.Width + " " + w.Box.Height), w.Text))))).Save(file);
 			FileName = file;
@@ -239,20 +239,19 @@ namespace IproPlusEngine
 			Fire<IDocumentEvents>(s => s.FireDocumentSaved(this, uniqueID));
 		}
 
-		static string Png(Bitmap b)
+		static XElement Png(string name, Bitmap b)
 		{
 			using (var m = new MemoryStream())
 			{
 				b.Save(m, ImageFormat.Png);
-				return Convert.ToBase64String(m.ToArray());
+				return new XElement(name, new XAttribute("dpix", b.HorizontalResolution), new XAttribute("dpiy", b.VerticalResolution), Convert.ToBase64String(m.ToArray()));
 			}
 		}
 
-		static Bitmap FromPng(string s, Bitmap like)
+		static Bitmap FromPng(XElement e)
 		{
-			var b = new Bitmap(new MemoryStream(Convert.FromBase64String(s)));
-			if (like != null)
-				b.SetResolution(like.HorizontalResolution, like.VerticalResolution);
+			var b = new Bitmap(new MemoryStream(Convert.FromBase64String((string) e)));
+			b.SetResolution((float) e.Attribute("dpix"), (float) e.Attribute("dpiy"));
 			return b;
 		}
 
@@ -271,9 +270,8 @@ namespace IproPlusEngine
 			var loaded = new List<Page>();
 			foreach (XElement e in d.Elements("page"))
 			{
-				Bitmap original = FromPng((string) e.Element("original"), null);
-				var p = new Page(engine, original, (int) e.Attribute("bpp")) { Note = (string) e.Attribute("note") };
-				p.current = FromPng((string) e.Element("current"), original);
+				var p = new Page(engine, FromPng(e.Element("original")), (int) e.Attribute("bpp")) { Note = (string) e.Attribute("note") };
+				p.current = FromPng(e.Element("current"));
 				p.customData.Load(e.Element("customdata"));
 				if (e.Elements("word").Any())
 					p.words = e.Elements("word").Select(w =>

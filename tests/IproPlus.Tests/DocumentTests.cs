@@ -57,6 +57,9 @@ namespace IproPlus.Tests
 			Document document = TestImage.NewDocument(out Engine engine);
 			string dir = TestImage.Folder(), file = Path.Combine(dir, "doc.xml");
 			TestImage.LoadPages(document, "first", "second");
+			document.GetActivePage(out Page first);
+			first.GetImage(out Image image);
+			image.Resolution = new IPROSIZE { cx = 300, cy = 300 };
 			document.Title = "Letters";
 			document.RejectionSymbol = "?";
 			document.CDSetData(CD_TYPE.CD_CUSTOM, "note", "kept");
@@ -71,6 +74,10 @@ namespace IproPlus.Tests
 
 			copy.GetPages(out Pages pages);
 			Assert.Equal(2, pages.Count);
+			pages.GetItem(0, out Page page);
+			page.GetImage(out image);
+			image.ImageInfo(IMAGEINDEX.IMG_ORIGINALIMAGE, out ImageInfo info);
+			Assert.Equal(300, info.DPIX);
 			Assert.Equal("Letters", copy.Title);
 			Assert.Equal("?", copy.RejectionSymbol);
 			Assert.Equal("kept", copy.CDGetData(CD_TYPE.CD_CUSTOM, "note"));
