@@ -215,8 +215,8 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
-		/// Saves the document (settings, setting tree, custom data, pages with their images and their
-		/// resolutions, custom data and recognized words) as XML, to
+		/// Saves the document (settings, setting tree, custom data, properties, pages with their images
+		/// and resolutions, custom data and recognized words) as XML, to
 		/// DocName or, when not given, to the file it was opened from or saved to before.
 		/// </summary>
 		public void Save(object DocName)
@@ -229,6 +229,7 @@ namespace IproPlusEngine
 			XElement settingTree = XElement.Load(tree);
 			File.Delete(tree);
 			new XElement("document", new XAttribute("title", Title), SettingsXml(), new XElement("settingtree", settingTree), customData.ToXml(),
+				properties.Select(kv => new XElement("property", new XAttribute("type", kv.Key), kv.Value)),
 				pageList.Select(p => new XElement("page", p.customData.ToXml(),
 					new XAttribute("bpp", p.bitsPerPixel), new XAttribute("state", (int) p.PageState), new XAttribute("note", p.Note),
 					Png("original", p.original), Png("current", p.current),
@@ -267,6 +268,9 @@ namespace IproPlusEngine
 			Settings.Load(tree);
 			File.Delete(tree);
 			customData.Load(d.Element("customdata"));
+			properties.Clear();
+			foreach (XElement e in d.Elements("property"))
+				properties[(DOCUMENT_PROPERTY) Enum.Parse(typeof(DOCUMENT_PROPERTY), (string) e.Attribute("type"))] = e.Value;
 			var loaded = new List<Page>();
 			foreach (XElement e in d.Elements("page"))
 			{
