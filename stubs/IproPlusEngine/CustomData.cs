@@ -69,10 +69,27 @@ namespace IproPlusEngine
 		/// <summary>Stores the bytes of a file as a byte array.</summary>
 		public void Import(CD_TYPE type, string name, string fileName) => Set(type, name, File.ReadAllBytes(fileName), System.IO.Path.GetFullPath(fileName));
 
-		/// <summary>The data as XML, for a saved document: bytes in base64, other values as text.</summary>
+		/// <summary>The data as XML, for a saved document: bytes in base64, other values with their type (see Typed).</summary>
 		public XElement ToXml() => new XElement("customdata", kinds.SelectMany(k => k.Value.Select(i =>
 			new XElement("item", new XAttribute("type", k.Key), new XAttribute("name", i.Name), new XAttribute("path", i.Path),
-				i.Data is byte[] bytes ? new XAttribute("base64", Convert.ToBase64String(bytes)) : new XAttribute("text", Convert.ToString(i.Data, CultureInfo.InvariantCulture))))));
+				i.Data is byte[] bytes ? new XAttribute("base64", Convert.ToBase64String(bytes)) : Typed(i.Data)))));
+
+		/// <summary>A value's type and text, or an array's type and items (as "value" elements), for Untyped.</summary>
+		static object[] Typed(object v) =>
+			new object[] { new XAttribute("class", v.GetType()), v is Array a ? (object) a.Cast<object>().Select(x => new XElement("value", Typed(x))) : new XAttribute("text", v) };
+
+		/// <summary>The value that Typed wrote into an element.</summary>
+		static object Untyped(XElement e)
+		{
+			Type t = Type.GetType((string) e.Attribute("class"));
+			if (!t.IsArray)
+				return Convert.ChangeType((string) e.Attribute("text"), t, CultureInfo.InvariantCulture);
+			XElement[] items = e.Elements("value").ToArray();
+			Array a = Array.CreateInstance(t.GetElementType(), items.Length);
+			for (int k = 0; k < items.Length; k++)
+				a.SetValue(Untyped(items[k]), k);
+			return a;
+		}
 
 		/// <summary>Replaces the data by that of ToXml's output.</summary>
 		public void Load(XElement xml)
@@ -80,7 +97,7 @@ namespace IproPlusEngine
 			kinds.Clear();
 			foreach (XElement i in xml?.Elements("item") ?? Enumerable.Empty<XElement>())
 				Set((CD_TYPE) Enum.Parse(typeof(CD_TYPE), (string) i.Attribute("type")), (string) i.Attribute("name"),
-					i.Attribute("base64") != null ? (object) Convert.FromBase64String((string) i.Attribute("base64")) : (string) i.Attribute("text"), (string) i.Attribute("path"));
+					i.Attribute("base64") != null ? Convert.FromBase64String((string) i.Attribute("base64")) : Untyped(i), (string) i.Attribute("path"));
 		}
 
 		/// <summary>Writes the data to a file: a byte array as it is, a string as UTF-8, other values as their invariant text.</summary>

@@ -63,6 +63,7 @@ namespace IproPlus.Tests
 			document.Title = "Letters";
 			document.RejectionSymbol = "?";
 			document.CDSetData(CD_TYPE.CD_CUSTOM, "note", "kept");
+			document.CDSetData(CD_TYPE.CD_CUSTOM, "numbers", new[] { 4, 2 });
 			document.SetDocumentProperty(DOCUMENT_PROPERTY.DOCUMENT_PROPERTY_AUTHOR, "Ann");
 			Assert.True(document.Modified);
 			Assert.Throws<ArgumentException>(() => document.Save());
@@ -82,6 +83,7 @@ namespace IproPlus.Tests
 			Assert.Equal("Letters", copy.Title);
 			Assert.Equal("?", copy.RejectionSymbol);
 			Assert.Equal("kept", copy.CDGetData(CD_TYPE.CD_CUSTOM, "note"));
+			Assert.Equal(new[] { 4, 2 }, (int[]) copy.CDGetData(CD_TYPE.CD_CUSTOM, "numbers"));
 			Assert.Equal("Ann", copy.GetDocumentProperty(DOCUMENT_PROPERTY.DOCUMENT_PROPERTY_AUTHOR));
 			Assert.Equal(file, copy.FileName);
 			document.Open(file);
