@@ -121,11 +121,19 @@ namespace IproPlusEngine
 		public void SetDefaults()
 		{
 			RememberDefaults();
+			Settings.SetDefaults();
 			ApplySettings(defaults);
 		}
 
-		XElement SettingsXml() => new XElement("settings",
-			SettingValues().Select(kv => new XElement("setting", new XAttribute("name", kv.Key), new XAttribute("value", Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture)))));
+		XElement SettingsXml()
+		{
+			string tree = Path.GetTempFileName();
+			Settings.Save(tree, true, false);
+			XElement settingTree = XElement.Load(tree);
+			File.Delete(tree);
+			return new XElement("settings", new XElement("settingtree", settingTree),
+				SettingValues().Select(kv => new XElement("setting", new XAttribute("name", kv.Key), new XAttribute("value", Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture)))));
+		}
 
 		void ReadSettingsXml(XElement settings)
 		{
@@ -138,6 +146,10 @@ namespace IproPlusEngine
 				string v = (string) s.Attribute("value");
 				values[p.Name] = p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, v) : Convert.ChangeType(v, p.PropertyType, System.Globalization.CultureInfo.InvariantCulture);
 			}
+			string tree = Path.GetTempFileName();
+			settings.Element("settingtree").Elements().First().Save(tree);
+			Settings.Load(tree);
+			File.Delete(tree);
 			ApplySettings(values);
 		}
 
@@ -224,11 +236,7 @@ namespace IproPlusEngine
 			string file = Arg.Given(DocName) ? (string) DocName : FileName;
 			if (string.IsNullOrEmpty(file))
 				throw new ArgumentException("The document has no file name yet.", "DocName");
-			string tree = Path.GetTempFileName();
-			Settings.Save(tree, true, false);
-			XElement settingTree = XElement.Load(tree);
-			File.Delete(tree);
-			new XElement("document", new XAttribute("title", Title), SettingsXml(), new XElement("settingtree", settingTree), customData.ToXml(),
+			new XElement("document", new XAttribute("title", Title), SettingsXml(), customData.ToXml(),
 				properties.Select(kv => new XElement("property", new XAttribute("type", kv.Key), kv.Value)),
 				pageList.Select(p => new XElement("page", p.customData.ToXml(),
 					new XAttribute("bpp", p.bitsPerPixel), new XAttribute("state", (int) p.PageState), new XAttribute("note", p.Note),
@@ -263,10 +271,6 @@ namespace IproPlusEngine
 			RememberDefaults();
 			ReadSettingsXml(d.Element("settings"));
 			title = (string) d.Attribute("title");
-			string tree = Path.GetTempFileName();
-			d.Element("settingtree").Elements().First().Save(tree);
-			Settings.Load(tree);
-			File.Delete(tree);
 			customData.Load(d.Element("customdata"));
 			properties.Clear();
 			foreach (XElement e in d.Elements("property"))

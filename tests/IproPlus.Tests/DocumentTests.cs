@@ -39,15 +39,20 @@ namespace IproPlus.Tests
 			int brightness = document.Brightness;
 			document.Brightness = brightness + 7;
 			document.MissingSymbol = "#";
+			document.GetRecognitionLanguages(out RecognitionLanguages languages);
+			languages.GetItem(2, out RecognitionLanguage german);
+			german.Enabled = true;
 			document.SaveSettings(file);
 
 			document.SetDefaults();
 			Assert.Equal(brightness, document.Brightness);
 			Assert.NotEqual("#", document.MissingSymbol);
+			Assert.False(german.Enabled);
 
 			document.LoadSettings(file);
 			Assert.Equal(brightness + 7, document.Brightness);
 			Assert.Equal("#", document.MissingSymbol);
+			Assert.True(german.Enabled);
 			engine.Dispose();
 		}
 
