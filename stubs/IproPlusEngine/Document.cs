@@ -121,11 +121,19 @@ namespace IproPlusEngine
 		public void SetDefaults()
 		{
 			RememberDefaults();
+			Settings.SetDefaults();
 			ApplySettings(defaults);
 		}
 
-		XElement SettingsXml() => new XElement("settings",
-			SettingValues().Select(kv => new XElement("setting", new XAttribute("name", kv.Key), new XAttribute("value", Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture)))));
+		XElement SettingsXml()
+		{
+			string tree = Path.GetTempFileName();
+			Settings.Save(tree, true, false);
+			XElement settingTree = XElement.Load(tree);
+			File.Delete(tree);
+			return new XElement("settings", new XElement("settingtree", settingTree),
+				SettingValues().Select(kv => new XElement("setting", new XAttribute("name", kv.Key), new XAttribute("value", Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture)))));
+		}
 
 		void ReadSettingsXml(XElement settings)
 		{
@@ -138,6 +146,10 @@ namespace IproPlusEngine
 				string v = (string) s.Attribute("value");
 				values[p.Name] = p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, v) : Convert.ChangeType(v, p.PropertyType, System.Globalization.CultureInfo.InvariantCulture);
 			}
+			string tree = Path.GetTempFileName();
+			settings.Element("settingtree").Elements().First().Save(tree);
+			Settings.Load(tree);
+			File.Delete(tree);
 			ApplySettings(values);
 		}
 
@@ -203,6 +215,7 @@ namespace IproPlusEngine
 		{
 			Modified = true;
 			Fire<IDocumentEvents>(s => s.FireStatisticsChanged(this, uniqueID));
+			pages.StatisticsChanged(p);
 		}
 
 		public void ClearModified() => Modified = false;
@@ -214,8 +227,8 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
-		/// Saves the document (settings, setting tree, custom data, pages with their images, custom
-		/// data and recognized words) as XML, to
+		/// Saves the document (settings, setting tree, custom data, properties, pages with their images
+		/// and resolutions, custom data and recognized words) as XML, to
 		/// DocName or, when not given, to the file it was opened from or saved to before.
 		/// </summary>
 		public void Save(object DocName)
@@ -223,14 +236,11 @@ namespace IproPlusEngine
 			string file = Arg.Given(DocName) ? (string) DocName : FileName;
 			if (string.IsNullOrEmpty(file))
 				throw new ArgumentException("The document has no file name yet.", "DocName");
-			string tree = Path.GetTempFileName();
-			Settings.Save(tree, true, false);
-			XElement settingTree = XElement.Load(tree);
-			File.Delete(tree);
-			new XElement("document", new XAttribute("title", Title), SettingsXml(), new XElement("settingtree", settingTree), customData.ToXml(),
+			new XElement("document", new XAttribute("title", Title), SettingsXml(), customData.ToXml(),
+				properties.Select(kv => new XElement("property", new XAttribute("type", kv.Key), kv.Value)),
 				pageList.Select(p => new XElement("page", p.customData.ToXml(),
 					new XAttribute("bpp", p.bitsPerPixel), new XAttribute("state", (int) p.PageState), new XAttribute("note", p.Note),
-					new XElement("original", Png(p.original)), new XElement("current", Png(p.current)),
+					Png("original", p.original), Png("current", p.current),
 					p.words?.Select(w => new XElement("word", new XAttribute("line", w.Line), new XAttribute("conf", w.Confidence),
 						new XAttribute("box", w.Box.X + " " + w.Box.Y + " " + w.Box.Width + " " + w.Box.Height), w.Text))))).Save(file);
 			FileName = file;
@@ -238,20 +248,19 @@ namespace IproPlusEngine
 			Fire<IDocumentEvents>(s => s.FireDocumentSaved(this, uniqueID));
 		}
 
-		static string Png(Bitmap b)
+		static XElement Png(string name, Bitmap b)
 		{
 			using (var m = new MemoryStream())
 			{
 				b.Save(m, ImageFormat.Png);
-				return Convert.ToBase64String(m.ToArray());
+				return new XElement(name, new XAttribute("dpix", b.HorizontalResolution), new XAttribute("dpiy", b.VerticalResolution), Convert.ToBase64String(m.ToArray()));
 			}
 		}
 
-		static Bitmap FromPng(string s, Bitmap like)
+		static Bitmap FromPng(XElement e)
 		{
-			var b = new Bitmap(new MemoryStream(Convert.FromBase64String(s)));
-			if (like != null)
-				b.SetResolution(like.HorizontalResolution, like.VerticalResolution);
+			var b = new Bitmap(new MemoryStream(Convert.FromBase64String((string) e)));
+			b.SetResolution((float) e.Attribute("dpix"), (float) e.Attribute("dpiy"));
 			return b;
 		}
 
@@ -262,17 +271,15 @@ namespace IproPlusEngine
 			RememberDefaults();
 			ReadSettingsXml(d.Element("settings"));
 			title = (string) d.Attribute("title");
-			string tree = Path.GetTempFileName();
-			d.Element("settingtree").Elements().First().Save(tree);
-			Settings.Load(tree);
-			File.Delete(tree);
 			customData.Load(d.Element("customdata"));
+			properties.Clear();
+			foreach (XElement e in d.Elements("property"))
+				properties[(DOCUMENT_PROPERTY) Enum.Parse(typeof(DOCUMENT_PROPERTY), (string) e.Attribute("type"))] = e.Value;
 			var loaded = new List<Page>();
 			foreach (XElement e in d.Elements("page"))
 			{
-				Bitmap original = FromPng((string) e.Element("original"), null);
-				var p = new Page(engine, original, (int) e.Attribute("bpp")) { Note = (string) e.Attribute("note") };
-				p.current = FromPng((string) e.Element("current"), original);
+				var p = new Page(engine, FromPng(e.Element("original")), (int) e.Attribute("bpp")) { Note = (string) e.Attribute("note") };
+				p.current = FromPng(e.Element("current"));
 				p.customData.Load(e.Element("customdata"));
 				if (e.Elements("word").Any())
 					p.words = e.Elements("word").Select(w =>
@@ -290,11 +297,12 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
-		/// Closes the document: its pages are dropped and it has no file any more.
+		/// Closes the document: its pages and their undo history are dropped and it has no file any more.
 		/// </summary>
 		public void Close()
 		{
 			pageList.Clear();
+			pages.ClearHistory();
 			FileName = "";
 			title = null;
 			Modified = false;

@@ -39,15 +39,20 @@ namespace IproPlus.Tests
 			int brightness = document.Brightness;
 			document.Brightness = brightness + 7;
 			document.MissingSymbol = "#";
+			document.GetRecognitionLanguages(out RecognitionLanguages languages);
+			languages.GetItem(2, out RecognitionLanguage german);
+			german.Enabled = true;
 			document.SaveSettings(file);
 
 			document.SetDefaults();
 			Assert.Equal(brightness, document.Brightness);
 			Assert.NotEqual("#", document.MissingSymbol);
+			Assert.False(german.Enabled);
 
 			document.LoadSettings(file);
 			Assert.Equal(brightness + 7, document.Brightness);
 			Assert.Equal("#", document.MissingSymbol);
+			Assert.True(german.Enabled);
 			engine.Dispose();
 		}
 
@@ -57,9 +62,14 @@ namespace IproPlus.Tests
 			Document document = TestImage.NewDocument(out Engine engine);
 			string dir = TestImage.Folder(), file = Path.Combine(dir, "doc.xml");
 			TestImage.LoadPages(document, "first", "second");
+			document.GetActivePage(out Page first);
+			first.GetImage(out Image image);
+			image.Resolution = new IPROSIZE { cx = 300, cy = 300 };
 			document.Title = "Letters";
 			document.RejectionSymbol = "?";
 			document.CDSetData(CD_TYPE.CD_CUSTOM, "note", "kept");
+			document.CDSetData(CD_TYPE.CD_CUSTOM, "numbers", new[] { 4, 2 });
+			document.SetDocumentProperty(DOCUMENT_PROPERTY.DOCUMENT_PROPERTY_AUTHOR, "Ann");
 			Assert.True(document.Modified);
 			Assert.Throws<ArgumentException>(() => document.Save());
 
@@ -71,10 +81,19 @@ namespace IproPlus.Tests
 
 			copy.GetPages(out Pages pages);
 			Assert.Equal(2, pages.Count);
+			pages.GetItem(0, out Page page);
+			page.GetImage(out image);
+			image.ImageInfo(IMAGEINDEX.IMG_ORIGINALIMAGE, out ImageInfo info);
+			Assert.Equal(300, info.DPIX);
 			Assert.Equal("Letters", copy.Title);
 			Assert.Equal("?", copy.RejectionSymbol);
 			Assert.Equal("kept", copy.CDGetData(CD_TYPE.CD_CUSTOM, "note"));
+			Assert.Equal(new[] { 4, 2 }, (int[]) copy.CDGetData(CD_TYPE.CD_CUSTOM, "numbers"));
+			Assert.Equal("Ann", copy.GetDocumentProperty(DOCUMENT_PROPERTY.DOCUMENT_PROPERTY_AUTHOR));
 			Assert.Equal(file, copy.FileName);
+			document.Open(file);
+			document.GetPages(out Pages reopened);
+			Assert.False(reopened.CanUndo);
 			engine.Dispose();
 		}
 
