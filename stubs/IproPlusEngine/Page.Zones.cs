@@ -120,7 +120,7 @@ namespace IproPlusEngine
 			if (zones.Count == 0)
 				zones.Add(new OCRZone(this, new List<Rectangle> { page }, new ZoneSettings { Type = ZONETYPE.ZONETYPE_Text }));
 			if (!KeepZoneOrder)
-				zones = zones.OrderBy(z => z.Bounds.Top).ThenBy(z => z.Bounds.Left).ToList();
+				zones = Area.Reading(zones, z => z.Bounds);
 			ocrZones.Set(zones);
 			backgroundZones.Set(Area.Connected(Area.Combine(new[] { page }, zones.SelectMany(z => z.rects))).Select(a => new BackgroundZone(this, a)));
 			locatedVersion = userZonesVersion;

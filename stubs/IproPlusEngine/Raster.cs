@@ -661,7 +661,7 @@ namespace IproPlusEngine
 				if (inner <= c.Length / 10 && new[] { top, bottom, left, right }.All(s => Covered(s) >= 0.8))
 					frames.Add(b);
 			}
-			return frames.OrderBy(f => f.Top).ThenBy(f => f.Left).ToList();
+			return Area.Reading(frames, f => f);
 		}
 	}
 }

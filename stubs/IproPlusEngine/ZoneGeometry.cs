@@ -154,6 +154,10 @@ namespace IproPlusEngine
 		/// <summary>True when the point lies in one of the rectangles.</summary>
 		public static bool Holds(IEnumerable<Rectangle> rects, Point p) => rects.Any(r => r.Contains(p));
 
+		/// <summary>The items in reading order: by text line (those whose heights overlap share the line of the highest of them), then left to right.</summary>
+		public static List<T> Reading<T>(List<T> items, Func<T, Rectangle> box) =>
+			items.OrderBy(i => items.Select(box).Where(o => o.Top < box(i).Bottom && o.Bottom > box(i).Top).Min(o => o.Top)).ThenBy(i => box(i).Left).ThenBy(i => box(i).Top).ToList();
+
 		public static Point Center(Rectangle r) => new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
 	}
 
@@ -272,8 +276,9 @@ namespace IproPlusEngine
 		}
 
 		/// <summary>
-		/// The blocks of ink: boxes of dark pixels, joined while they are less than gap apart, in
-		/// reading order (top to bottom, then left to right), each with its number of ink pixels.
+		/// The blocks of ink: boxes of dark pixels, joined while they are less than gap apart or side by side
+		/// on one text line (no blank row across both) less than the line's height apart, in reading order
+		/// (see Area.Reading), each with its number of ink pixels.
 		/// </summary>
 		public List<(Rectangle box, int ink)> Blocks(int gap)
 		{
@@ -316,8 +321,11 @@ namespace IproPlusEngine
 					}
 					blocks.Add((box, n));
 				}
+			var lines = new Dictionary<Rectangle, bool>();
+			bool Line(Rectangle r) => lines.TryGetValue(r, out bool one) ? one : lines[r] = Profile(r, 1).All(c => c > 0);
 			bool Near(Rectangle a, Rectangle b) =>
-				Math.Max(a.Left - b.Right, b.Left - a.Right) < gap && Math.Max(a.Top - b.Bottom, b.Top - a.Bottom) < gap;
+				Math.Max(a.Left - b.Right, b.Left - a.Right) < gap && Math.Max(a.Top - b.Bottom, b.Top - a.Bottom) < gap ||
+				Math.Max(a.Top - b.Bottom, b.Top - a.Bottom) < 0 && Math.Max(a.Left - b.Right, b.Left - a.Right) < Rectangle.Union(a, b).Height && Line(Rectangle.Union(a, b));
 			for (bool joined = true; joined;)
 			{
 				joined = false;
@@ -330,7 +338,7 @@ namespace IproPlusEngine
 							joined = true;
 						}
 			}
-			return blocks.OrderBy(k => k.box.Top).ThenBy(k => k.box.Left).ToList();
+			return Area.Reading(blocks, k => k.box);
 		}
 
 		/// <summary>The distance under which ink belongs to one block: a fifth of an inch.</summary>

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -38,6 +40,29 @@ namespace IproPlus.Tests
 			document.GetStatistics(out Statistics statistics);
 			Assert.Equal(4, statistics.WordNum);
 			Assert.Equal(21, statistics.CharNum);
+			engine.Dispose();
+		}
+
+		[Fact]
+		public void TheWordsOfALineAreExportedInOrderOnOneLine()
+		{
+			// At 96 dpi, the word spacing of this font is wider than a fifth of an inch.
+			Document document = TestImage.NewDocument(out Engine engine);
+			string dir = TestImage.Folder(), image = Path.Combine(dir, "line.png"), text = Path.Combine(dir, "line.txt");
+			using (var b = new Bitmap(1200, 200))
+			using (Graphics g = Graphics.FromImage(b))
+			using (var font = new Font("DejaVu Sans", 48, GraphicsUnit.Point))
+			{
+				g.Clear(Color.White);
+				g.DrawString("Delivery note 2025 shipped", font, Brushes.Black, 40, 50);
+				b.Save(image, ImageFormat.Png);
+			}
+			document.LoadImage(image, -1, -1, out Page page);
+			document.Recognize();
+			engine.GetConverters(out Converters converters);
+			converters.GetItem("Text", out Converter converter);
+			document.ConvertResults(text, converter);
+			Assert.Contains("Delivery note 2025 shipped", File.ReadAllText(text));
 			engine.Dispose();
 		}
 
