@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Galtarix.OmniPageCSDK.IproPlus;
 
@@ -141,7 +142,7 @@ namespace IproPlusEngine
 				for (int i = 0; i < pages.Count; i++)
 				{
 					if (i > 0)
-						o.Write((string) Option("PageSeparator"));
+						o.Write(Regex.Unescape((string) Option("PageSeparator")));
 					if ((bool) Option("PageNumbers"))
 						o.WriteLine("Page " + Number(pages[i], i));
 					foreach (Line line in Lines(pages[i]))

@@ -73,7 +73,7 @@ namespace IproPlusEngine
 			switch (format)
 			{
 				case "Text":
-					options.Add(ConverterProperty.Leaf("PageSeparator", "Text written between pages", PROPERTYTYPE_CONSTCHAR, "\f", PROPERTYCATEGORY_ESCAPEDSTRING));
+					options.Add(ConverterProperty.Leaf("PageSeparator", "Text written between pages", PROPERTYTYPE_CONSTCHAR, "\\f", PROPERTYCATEGORY_ESCAPEDSTRING));
 					options.Add(ConverterProperty.Leaf("PageNumbers", "A \"Page n\" line before each page", PROPERTYTYPE_BOOL, false));
 					options.Add(ConverterProperty.Leaf("MaxLineLength", "Wrap lines longer than this (0: no wrapping)", PROPERTYTYPE_INT, 0));
 					break;

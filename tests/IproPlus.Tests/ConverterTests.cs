@@ -24,6 +24,8 @@ namespace IproPlus.Tests
 			document.ConvertResults(plain, text);
 			Assert.Contains("FIRST PAGE", File.ReadAllText(plain));
 			Assert.Contains("SECOND PAGE", File.ReadAllText(plain));
+			Assert.Contains("\f", File.ReadAllText(plain));
+			text.SaveSettings(Path.Combine(dir, "text.xml"));
 
 			text["Text.PageNumbers"] = true;
 			Assert.Equal(true, text["Text.PageNumbers"]);
