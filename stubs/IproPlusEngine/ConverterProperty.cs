@@ -62,12 +62,6 @@ namespace IproPlusEngine
 				child.Attach(converter, name == "." ? null : fullName);
 		}
 
-		/// <summary>A copy with the same values, not yet attached to a converter.</summary>
-		internal ConverterProperty Copy()
-		{
-			return new ConverterProperty(name, displayName, type, defaultValue, category, enumValues, items.Cast<ConverterProperty>().Select(c => c.Copy())) { value = value };
-		}
-
 		/// <summary>The property and all properties below it.</summary>
 		internal IEnumerable<ConverterProperty> Tree()
 		{
