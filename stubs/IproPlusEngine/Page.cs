@@ -52,7 +52,7 @@ namespace IproPlusEngine
 
 		/// <summary>
 		/// Recognizes the page's OCR zones (locating them first when there are none) with the
-		/// document's enabled languages.
+		/// document's enabled languages and user dictionary.
 		/// </summary>
 		public void Recognize()
 		{
@@ -61,11 +61,12 @@ namespace IproPlusEngine
 			decompTime = (int) clock.ElapsedMilliseconds;
 			clock.Restart();
 			string language = document != null ? document.TesseractLanguages() : "eng";
+			List<string> userWords = document != null ? UDManager.Words(document) : null;
 			var result = new List<Word>();
 			foreach (Rectangle area in areas)
 			{
 				int lineBase = result.Count == 0 ? 0 : result[result.Count - 1].Line + 1;
-				foreach (Word w in Tesseract.Recognize(current, area, language))
+				foreach (Word w in Tesseract.Recognize(current, area, language, userWords))
 				{
 					w.Line += lineBase;
 					result.Add(w);

@@ -26,15 +26,16 @@ namespace IproPlusEngine
 
 		/// <summary>
 		/// Recognizes the area of the bitmap and returns its words in reading order, with page
-		/// coordinates. Language is tesseract's code ("eng", "deu", ...; joined by '+').
+		/// coordinates. Language is tesseract's code ("eng", "deu", ...; joined by '+'); userWords,
+		/// when there are any, are handed to tesseract as its user words.
 		/// </summary>
-		public static List<Word> Recognize(Bitmap page, Rectangle area, string language)
+		public static List<Word> Recognize(Bitmap page, Rectangle area, string language, IList<string> userWords = null)
 		{
 			area.Intersect(new Rectangle(0, 0, page.Width, page.Height));
 			var words = new List<Word>();
 			if (area.Width <= 0 || area.Height <= 0)
 				return words;
-			string file = Path.Combine(Path.GetTempPath(), "iproplus-" + Guid.NewGuid().ToString("N") + ".png");
+			string file = Path.Combine(Path.GetTempPath(), "iproplus-" + Guid.NewGuid().ToString("N") + ".png"), wordFile = Path.ChangeExtension(file, ".words");
 			try
 			{
 				// The zone is recognized as one block on white paper with a margin, as tesseract
@@ -49,7 +50,10 @@ namespace IproPlusEngine
 					}
 					part.Save(file, ImageFormat.Png);
 				}
-				var info = new ProcessStartInfo("tesseract", "\"" + file + "\" stdout -l " + language + " --psm 6 tsv")
+				bool withWords = userWords?.Count > 0;
+				if (withWords)
+					File.WriteAllLines(wordFile, userWords);
+				var info = new ProcessStartInfo("tesseract", "\"" + file + "\" stdout -l " + language + " --psm 6" + (withWords ? " --user-words \"" + wordFile + "\"" : "") + " tsv")
 				{
 					UseShellExecute = false,
 					RedirectStandardOutput = true,
@@ -91,6 +95,7 @@ namespace IproPlusEngine
 			finally
 			{
 				File.Delete(file);
+				File.Delete(wordFile);
 			}
 			return words;
 		}

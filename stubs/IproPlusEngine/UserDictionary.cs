@@ -86,6 +86,16 @@ namespace IproPlusEngine
 			dirty = false;
 		}
 
+		/// <summary>The words of the user dictionary that the document recognizes with (see Document.SetUserDictionary); none when it has none.</summary>
+		internal static List<string> Words(Document document)
+		{
+			document.GetUserDictionary(out string name, out bool embedded, out _);
+			var dictionary = new UDManager((Engine) document.Engine);
+			if (name.Length > 0)
+				dictionary.Open(name, embedded ? document : null);
+			return dictionary.sections.All.SelectMany(s => s.items.All.Select(i => i.Value)).ToList();
+		}
+
 		/// <summary>
 		/// Writes a plain word list: one word a line; UDS_SECTIONS puts a [section] line before each
 		/// section's words and a tab and the attribute after a word that has one.

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using Galtarix.OmniPageCSDK.IproPlus;
 using Xunit;
@@ -44,13 +46,29 @@ namespace IproPlus.Tests
 			Assert.Equal("Zeta", second.Value);
 			Assert.Equal(ITEMATTRIBUTE.ITA_CONFIDENT, second.Attribute);
 
+			Items(sections, "Imported").Add("clonk", ITEMATTRIBUTE.ITA_NONE, out item);
 			dictionary.SaveAs("embedded", document);
 			document.SetUserDictionary("embedded", true, "Imported");
 			dictionary.Close();
 			document.GetUserDictionary(out string name, out bool embedded, out object section);
 			dictionary.Open(name, embedded ? document : null);
 			Assert.True(dictionary.Embedded);
-			Assert.Equal(2, Items(sections, section).Count);
+			Assert.Equal(3, Items(sections, section).Count);
+
+			// Drawn this small, "clonk" is read as "clone" without the user dictionary.
+			string image = Path.Combine(dir, "small.png");
+			using (var b = new Bitmap(300, 100))
+			using (Graphics g = Graphics.FromImage(b))
+			using (var font = new Font("DejaVu Sans", 7, GraphicsUnit.Point))
+			{
+				g.Clear(Color.White);
+				g.DrawString("clonk", font, Brushes.Black, 40, 40);
+				b.Save(image, ImageFormat.Png);
+			}
+			document.LoadImage(image, -1, -1, out Page page);
+			document.Recognize();
+			document.GetFindText(0, 0, "clonk", FINDTEXTFLAG.FTF_WHOLEWORD, 0, out SearchText search);
+			Assert.NotNull(search.FindText(out FINDTEXTCONTEXT found));
 			engine.Dispose();
 		}
 	}
