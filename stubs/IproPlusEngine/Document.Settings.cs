@@ -46,12 +46,24 @@ namespace IproPlusEngine
 
 		/// <summary>
 		/// The enabled languages as tesseract's language argument ("eng+deu"), leaving out those
-		/// whose data tesseract lacks; "eng" when none is left.
+		/// whose data tesseract lacks; "eng" when none is left, to find the words (see Reject).
 		/// </summary>
 		public string TesseractLanguages()
 		{
 			string[] codes = EnabledLanguages().Where(l => l.Installed).Select(l => l.Tesseract).ToArray();
 			return codes.Length == 0 ? "eng" : string.Join("+", codes);
+		}
+
+		/// <summary>Substitutes the rejection symbol for the letters of the word that no enabled language has; such a word is rejected (confidence 0).</summary>
+		internal void Reject(Word w)
+		{
+			List<LanguageInfo> enabled = EnabledLanguages();
+			string text = string.Concat(w.Text.Select(c => !char.IsLetter(c) || enabled.Any(l => l.Supports(c)) ? c.ToString() : RejectionSymbol));
+			if (text != w.Text)
+			{
+				w.Text = text;
+				w.Confidence = 0;
+			}
 		}
 
 		/// <summary>One of the spell languages (the Kernel.SpellLanguage setting).</summary>

@@ -69,6 +69,7 @@ namespace IproPlusEngine
 				foreach (Word w in Tesseract.Recognize(current, area, language, userWords))
 				{
 					w.Line += lineBase;
+					document?.Reject(w);
 					result.Add(w);
 				}
 			}

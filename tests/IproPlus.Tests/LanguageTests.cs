@@ -27,6 +27,15 @@ namespace IproPlus.Tests
 			Assert.Equal(new[] { true, true, false }, languages.EnabledCharacters(chars));
 			Assert.Equal(new[] { "LANG_ENG=False", "LANG_GER=True" }, changes);
 
+			// Tesseract has no Greek data here: the Latin letters are found, and come back rejected.
+			german.Enabled = false;
+			languages.GetItem(16, out RecognitionLanguage greek);
+			greek.Enabled = true;
+			TestImage.LoadPages(document, "HELLO");
+			document.Recognize();
+			document.GetStatistics(out Statistics statistics);
+			Assert.Equal(5, statistics.RejectedCharNum);
+
 			other.GetRecognitionLanguages(out RecognitionLanguages otherLanguages);
 			Assert.Equal(new[] { true, false, false }, otherLanguages.EnabledCharacters(chars));
 			otherLanguages.GetItem(2, out RecognitionLanguage otherGerman);
