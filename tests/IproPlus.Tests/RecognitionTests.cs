@@ -1,5 +1,3 @@
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -49,14 +47,7 @@ namespace IproPlus.Tests
 			// At 96 dpi, the word spacing of this font is wider than a fifth of an inch.
 			Document document = TestImage.NewDocument(out Engine engine);
 			string dir = TestImage.Folder(), image = Path.Combine(dir, "line.png"), text = Path.Combine(dir, "line.txt");
-			using (var b = new Bitmap(1200, 200))
-			using (Graphics g = Graphics.FromImage(b))
-			using (var font = new Font("DejaVu Sans", 48, GraphicsUnit.Point))
-			{
-				g.Clear(Color.White);
-				g.DrawString("Delivery note 2025 shipped", font, Brushes.Black, 40, 50);
-				b.Save(image, ImageFormat.Png);
-			}
+			TestImage.WriteText(image, 1200, 200, 48, "Delivery note 2025 shipped");
 			document.LoadImage(image, -1, -1, out Page page);
 			document.Recognize();
 			engine.GetConverters(out Converters converters);

@@ -43,6 +43,22 @@ namespace IproPlus.Tests
 		}
 
 		/// <summary>
+		/// Writes a PNG of that size, at 96 dpi (no resolution in the file), with the text drawn in that point size.
+		/// </summary>
+		public static string WriteText(string file, int width, int height, float points, string text)
+		{
+			using (var b = new Bitmap(width, height))
+			using (Graphics g = Graphics.FromImage(b))
+			using (var font = new Font("DejaVu Sans", points, GraphicsUnit.Point))
+			{
+				g.Clear(Color.White);
+				g.DrawString(text, font, Brushes.Black, 40, height / 4);
+				b.Save(file, ImageFormat.Png);
+			}
+			return file;
+		}
+
+		/// <summary>
 		/// Loads one page per text at the end of the document, from image files drawn here.
 		/// </summary>
 		public static void LoadPages(Document document, params string[] pageTexts)

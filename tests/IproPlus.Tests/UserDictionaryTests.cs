@@ -1,5 +1,3 @@
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using Galtarix.OmniPageCSDK.IproPlus;
 using Xunit;
@@ -56,15 +54,7 @@ namespace IproPlus.Tests
 			Assert.Equal(3, Items(sections, section).Count);
 
 			// Drawn this small, "clonk" is read as "clone" without the user dictionary.
-			string image = Path.Combine(dir, "small.png");
-			using (var b = new Bitmap(300, 100))
-			using (Graphics g = Graphics.FromImage(b))
-			using (var font = new Font("DejaVu Sans", 7, GraphicsUnit.Point))
-			{
-				g.Clear(Color.White);
-				g.DrawString("clonk", font, Brushes.Black, 40, 40);
-				b.Save(image, ImageFormat.Png);
-			}
+			string image = TestImage.WriteText(Path.Combine(dir, "small.png"), 300, 100, 7, "clonk");
 			document.LoadImage(image, -1, -1, out Page page);
 			document.Recognize();
 			document.GetFindText(0, 0, "clonk", FINDTEXTFLAG.FTF_WHOLEWORD, 0, out SearchText search);
