@@ -149,4 +149,9 @@ public class BarcodeType : IproPlusClass, IDisposable
 		Dispose(true);
 		GC.SuppressFinalize(this);
 	}
+
+	~BarcodeType()
+	{
+		Dispose(false);
+	}
 }
