@@ -52,5 +52,26 @@ namespace IproPlus.Tests
 				Assert.Single(added);
 			}
 		}
+
+		[Fact]
+		public void AHandlerHearsNoMoreOnceTheWrapperIsDisposedAndARemoveOfAnotherDoesNotSilenceIt()
+		{
+			using (var engine = new Engine())
+			{
+				engine.GetDocuments(out Documents documents);
+				var added = 0;
+				Documents.DocumentAddedHandler onAdded = (d, id) => added++;
+				documents.OnDocumentAdded += onAdded;
+				documents.OnDocumentRemoved -= (d, id) => { };
+				documents.Add(out Document first);
+				Assert.Equal(1, added);
+
+				documents.Dispose();
+				engine.GetDocuments(out Documents others);
+				others.Add(out Document second);
+				Assert.Equal(1, added);
+				documents.OnDocumentAdded -= onAdded;
+			}
+		}
 	}
 }

@@ -189,10 +189,10 @@ public class Converters : IproPlusClass, System.IDisposable
 		[SecuritySafeCritical]
 		remove
 		{
-			pConverterAddedHandler = (ConverterAddedHandler) Delegate.Remove(pConverterAddedHandler, value);
-			// Each remove lowers the count even when value was never added, so removes that do not
-			// match adds can drop the connection early.
-			Unadvise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount);
+			// A remove lowers the count only when value was added, so removes that do not match
+			// adds cannot drop the connection early.
+			if (pConverterAddedHandler != (pConverterAddedHandler = (ConverterAddedHandler) Delegate.Remove(pConverterAddedHandler, value)))
+				Unadvise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount);
 		}
 	}
 
@@ -207,8 +207,8 @@ public class Converters : IproPlusClass, System.IDisposable
 		[SecuritySafeCritical]
 		remove
 		{
-			pConverterRemovedHandler = (ConverterRemovedHandler) Delegate.Remove(pConverterRemovedHandler, value);
-			Unadvise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount);
+			if (pConverterRemovedHandler != (pConverterRemovedHandler = (ConverterRemovedHandler) Delegate.Remove(pConverterRemovedHandler, value)))
+				Unadvise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount);
 		}
 	}
 	
@@ -268,8 +268,8 @@ public class Converters : IproPlusClass, System.IDisposable
 				if (Marshal.IsComObject(IConnectionPoint_temp)) Marshal.ReleaseComObject(IConnectionPoint_temp);
 				iCookie = 0;
 			}
-			// Decrements even when nothing is connected, so an extra remove can drive the count
-			// below zero.
+			// Decrements even when nothing is connected; the remove accessors call this only for
+			// a handler that was added.
 			iRefCount += -1;
 		}
 		finally
@@ -283,6 +283,10 @@ public class Converters : IproPlusClass, System.IDisposable
 	{
 		if (A_0)
 		{
+			// Unadvise disconnects at a count of one, whatever number of handlers is still
+			// attached.
+			iCookieIConvertersEventsRefCount = 1;
+			Unadvise(typeof(IConvertersEvents), ref iCookieIConvertersEvents, ref iCookieIConvertersEventsRefCount);
 			ReleaseInterface();
 		}
 		else
@@ -315,7 +319,7 @@ public class Converters : IproPlusClass, System.IDisposable
 			{
 				// Handlers are called one at a time, and each call's exceptions are swallowed so
 				// one failing handler does not stop the rest or reach the engine.
-				foreach (Delegate handler in pParent.pConverterAddedHandler.GetInvocationList())
+				foreach (Delegate handler in pParent.pConverterAddedHandler?.GetInvocationList() ?? new Delegate[0])
 				{
 					if (handler != null)
 					{
@@ -336,7 +340,7 @@ public class Converters : IproPlusClass, System.IDisposable
 		{
 			if (pParent.pConverterRemovedHandler != null)
 			{
-				foreach (Delegate handler in pParent.pConverterRemovedHandler.GetInvocationList())
+				foreach (Delegate handler in pParent.pConverterRemovedHandler?.GetInvocationList() ?? new Delegate[0])
 				{
 					if (handler != null)
 					{

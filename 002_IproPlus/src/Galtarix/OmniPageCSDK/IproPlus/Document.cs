@@ -1757,10 +1757,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                // The delegate is trimmed whether or not the handler was present, but Unadvise
-                // still lowers the shared count. Add and remove must be paired per handler.
-                pDocumentLoadedHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                // Unadvise lowers the shared count only when the handler was present and is
+                // trimmed from the delegate.
+                if (pDocumentLoadedHandler != (pDocumentLoadedHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1777,8 +1777,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pDocumentSavedHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                if (pDocumentSavedHandler != (pDocumentSavedHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1795,8 +1795,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pDocumentClosedHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                if (pDocumentClosedHandler != (pDocumentClosedHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1813,8 +1813,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pThumbnailsChangedHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                if (pThumbnailsChangedHandler != (pThumbnailsChangedHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1831,8 +1831,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pStatisticsChangedHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                if (pStatisticsChangedHandler != (pStatisticsChangedHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1849,8 +1849,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pTitleChangedHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                if (pTitleChangedHandler != (pTitleChangedHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1867,8 +1867,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pZoningSettingsChangedHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                if (pZoningSettingsChangedHandler != (pZoningSettingsChangedHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1885,8 +1885,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pCanContinueHandler -= value;
-                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                if (pCanContinueHandler != (pCanContinueHandler -= value))
+                    Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
             }
         }
         /// <summary>
@@ -1905,8 +1905,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pCheckHandler -= value;
-                Unadvise(typeof(IDocumentCheckEvents), ref iCookieIDocumentCheckEvents, ref iCookieIDocumentCheckEventsRefCount);
+                if (pCheckHandler != (pCheckHandler -= value))
+                    Unadvise(typeof(IDocumentCheckEvents), ref iCookieIDocumentCheckEvents, ref iCookieIDocumentCheckEventsRefCount);
             }
         }
         #endregion
@@ -1974,10 +1974,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // subscription after the last removal reconnects the sink.
                     iCookie = 0;
                 }
-                // The count drops on every remove, even when no connection was ever made or the
-                // handler was never added. Removing an unknown handler can therefore push the
-                // count to zero or below. Once that happens, a later remove never meets the count
-                // of 1 and the sink is not disconnected.
+                // The count drops on every remove of a handler that was attached, so it returns
+                // to zero together with the cookie.
                 iRefCount = iRefCount - 1;
             }
             finally
@@ -1988,13 +1986,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
         /// <summary>
         /// When disposing is true, the caller's thread releases the reference; otherwise the
-        /// finalizer path runs. Both clear pInterface. Event sinks are not unadvised here.
+        /// finalizer path runs. Both clear pInterface. An explicit Dispose first unadvises the
+        /// event sinks that are still connected.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             if (disposing)
             {
+                // Unadvise disconnects at a count of one, whatever number of handlers is still
+                // attached.
+                iCookieIDocumentEventsRefCount = iCookieIDocumentCheckEventsRefCount = 1;
+                Unadvise(typeof(IDocumentEvents), ref iCookieIDocumentEvents, ref iCookieIDocumentEventsRefCount);
+                Unadvise(typeof(IDocumentCheckEvents), ref iCookieIDocumentCheckEvents, ref iCookieIDocumentCheckEventsRefCount);
                 ReleaseComReference();
             }
             else
@@ -2036,7 +2040,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // snapshot. Handlers added or removed while the loop runs do not change this pass.
                 if ((pParent.pDocumentLoadedHandler != null))
                 {
-                    foreach (DocumentLoadedHandler x in pParent.pDocumentLoadedHandler.GetInvocationList())
+                    foreach (DocumentLoadedHandler x in pParent.pDocumentLoadedHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2064,7 +2068,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pDocumentSavedHandler != null))
                 {
-                    foreach (DocumentSavedHandler x in pParent.pDocumentSavedHandler.GetInvocationList())
+                    foreach (DocumentSavedHandler x in pParent.pDocumentSavedHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2083,7 +2087,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pDocumentClosedHandler != null))
                 {
-                    foreach (DocumentClosedHandler x in pParent.pDocumentClosedHandler.GetInvocationList())
+                    foreach (DocumentClosedHandler x in pParent.pDocumentClosedHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2102,7 +2106,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pThumbnailsChangedHandler != null))
                 {
-                    foreach (ThumbnailsChangedHandler x in pParent.pThumbnailsChangedHandler.GetInvocationList())
+                    foreach (ThumbnailsChangedHandler x in pParent.pThumbnailsChangedHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2121,7 +2125,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pStatisticsChangedHandler != null))
                 {
-                    foreach (StatisticsChangedHandler x in pParent.pStatisticsChangedHandler.GetInvocationList())
+                    foreach (StatisticsChangedHandler x in pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2140,7 +2144,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pTitleChangedHandler != null))
                 {
-                    foreach (TitleChangedHandler x in pParent.pTitleChangedHandler.GetInvocationList())
+                    foreach (TitleChangedHandler x in pParent.pTitleChangedHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2159,7 +2163,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pZoningSettingsChangedHandler != null))
                 {
-                    foreach (ZoningSettingsChangedHandler x in pParent.pZoningSettingsChangedHandler.GetInvocationList())
+                    foreach (ZoningSettingsChangedHandler x in pParent.pZoningSettingsChangedHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2178,7 +2182,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pCanContinueHandler != null))
                 {
-                    foreach (CanContinueHandler x in pParent.pCanContinueHandler.GetInvocationList())
+                    foreach (CanContinueHandler x in pParent.pCanContinueHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {
@@ -2219,7 +2223,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pCheckHandler != null))
                 {
-                    foreach (CheckHandler x in pParent.pCheckHandler.GetInvocationList())
+                    foreach (CheckHandler x in pParent.pCheckHandler?.GetInvocationList() ?? new Delegate[0])
                         if (x != null)
                             try
                             {

@@ -193,9 +193,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical()]
         public override int GetHashCode()
         {
-            // The pointer is narrowed to int. On 64-bit processes, distinct IDs can collide, which
-            // is allowed for hash codes.
-            return ((int)(UniqueID));
+            // IntPtr's own hash narrows the pointer to int without an overflow check. On 64-bit
+            // processes, distinct IDs can collide, which is allowed for hash codes.
+            return UniqueID.GetHashCode();
         }
         
         public string Name
@@ -311,10 +311,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical()]
             remove
             {
-                // Delegate.Remove leaves the chain unchanged if the handler was never added.
-                // Unadvise still runs and lowers the shared count.
-                this.pDocumentAddedHandler = ((DocumentClassifierClass.DocumentAddedHandler)(global::System.Delegate.Remove(this.pDocumentAddedHandler, value)));
-                Unadvise(typeof(global::Galtarix.OmniPageCSDK.IproPlus.IDocumentClassifierClassEvents), ref this.iCookieIDocumentClassifierClassEvents, ref this.iCookieIDocumentClassifierClassEventsRefCount);
+                // Delegate.Remove leaves the chain unchanged if the handler was never added, and
+                // Unadvise then does not run, so the shared count stays.
+                if (this.pDocumentAddedHandler != (this.pDocumentAddedHandler = ((DocumentClassifierClass.DocumentAddedHandler)(global::System.Delegate.Remove(this.pDocumentAddedHandler, value)))))
+                    Unadvise(typeof(global::Galtarix.OmniPageCSDK.IproPlus.IDocumentClassifierClassEvents), ref this.iCookieIDocumentClassifierClassEvents, ref this.iCookieIDocumentClassifierClassEventsRefCount);
             }
         }
         
@@ -329,8 +329,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical()]
             remove
             {
-                this.pDocumentRemovedHandler = ((DocumentClassifierClass.DocumentRemovedHandler)(global::System.Delegate.Remove(this.pDocumentRemovedHandler, value)));
-                Unadvise(typeof(global::Galtarix.OmniPageCSDK.IproPlus.IDocumentClassifierClassEvents), ref this.iCookieIDocumentClassifierClassEvents, ref this.iCookieIDocumentClassifierClassEventsRefCount);
+                if (this.pDocumentRemovedHandler != (this.pDocumentRemovedHandler = ((DocumentClassifierClass.DocumentRemovedHandler)(global::System.Delegate.Remove(this.pDocumentRemovedHandler, value)))))
+                    Unadvise(typeof(global::Galtarix.OmniPageCSDK.IproPlus.IDocumentClassifierClassEvents), ref this.iCookieIDocumentClassifierClassEvents, ref this.iCookieIDocumentClassifierClassEventsRefCount);
             }
         }
 
@@ -420,6 +420,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             if ((disposing == true))
             {
+                // Unadvise disconnects at a count of one, whatever number of handlers is still
+                // attached.
+                this.iCookieIDocumentClassifierClassEventsRefCount = 1;
+                Unadvise(typeof(global::Galtarix.OmniPageCSDK.IproPlus.IDocumentClassifierClassEvents), ref this.iCookieIDocumentClassifierClassEvents, ref this.iCookieIDocumentClassifierClassEventsRefCount);
                 this.ReleaseInterface();
             }
             else
@@ -456,7 +460,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // taken by GetInvocationList.
                 if ((this.pParent.pDocumentAddedHandler != null))
                 {
-                    global::System.Delegate[] local = this.pParent.pDocumentAddedHandler.GetInvocationList();
+                    global::System.Delegate[] local = this.pParent.pDocumentAddedHandler?.GetInvocationList() ?? new Delegate[0];
                     int local2 = 0;
                     for (; (local2 < local.Length); local2 = (local2 + 1))
                     {
@@ -487,7 +491,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((this.pParent.pDocumentRemovedHandler != null))
                 {
-                    global::System.Delegate[] local = this.pParent.pDocumentRemovedHandler.GetInvocationList();
+                    global::System.Delegate[] local = this.pParent.pDocumentRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     int local2 = 0;
                     for (; (local2 < local.Length); local2 = (local2 + 1))
                     {

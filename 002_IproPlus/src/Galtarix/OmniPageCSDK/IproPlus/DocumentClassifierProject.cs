@@ -138,10 +138,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         public override int GetHashCode()
         {
             // The hash is taken from the same UniqueID that Equals compares, so equal wrappers
-            // always hash the same. On a 64-bit process the cast to int can throw
-            // OverflowException if the pointer value does not fit in 32 bits, because IntPtr's
-            // explicit conversion is checked there.
-            return (int)UniqueID;
+            // always hash the same. IntPtr's own hash narrows a 64-bit value without the overflow
+            // check of its explicit conversion to int.
+            return UniqueID.GetHashCode();
         }
 
         public bool Editable
@@ -431,10 +430,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                // The handler is removed before Unadvise is called. If Unadvise throws, the
-                // handler is already gone but the count is not decremented.
-                pClassAddedHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
+                // The handler is removed before Unadvise is called, and Unadvise runs only when it
+                // was in the list. If Unadvise throws, the handler is already gone but the count is
+                // not decremented.
+                if (pClassAddedHandler != (pClassAddedHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
             }
         }
 
@@ -449,8 +449,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pClassRemovedHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
+                if (pClassRemovedHandler != (pClassRemovedHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
             }
         }
 
@@ -465,8 +465,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pClassNameChangedHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
+                if (pClassNameChangedHandler != (pClassNameChangedHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
             }
         }
 
@@ -481,8 +481,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pProjectTrainedHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
+                if (pProjectTrainedHandler != (pProjectTrainedHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
             }
         }
 
@@ -497,8 +497,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pProgressHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
+                if (pProgressHandler != (pProgressHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
             }
         }
 
@@ -513,8 +513,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pClassificationReadyHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
+                if (pClassificationReadyHandler != (pClassificationReadyHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
             }
         }
 
@@ -581,9 +581,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     if (Marshal.IsComObject(_IConnectionPoint)) Marshal.ReleaseComObject(_IConnectionPoint);
                     iCookie = 0;
                 }
-                // The count is decremented on every remove, even when no connection exists.
-                // Removing a handler that was never added therefore drives the count below zero,
-                // and later subscribers must push it back up before a connection can be closed.
+                // The count is decremented on every remove of an attached handler, even when no
+                // connection exists.
                 iRefCount--;
             }
             finally
@@ -597,6 +596,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             if (disposing)
             {
+                // Unadvise disconnects at a count of one, whatever number of handlers is still
+                // attached.
+                iCookieIDocumentClassifierProjectEventsRefCount = 1;
+                Unadvise(typeof(IDocumentClassifierProjectEvents), ref iCookieIDocumentClassifierProjectEvents, ref iCookieIDocumentClassifierProjectEventsRefCount);
                 // Releasing the COM reference ends this wrapper's use. Any call made afterwards
                 // will fail because pInterface is null.
                 ReleaseInterface();
@@ -679,7 +682,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // Each handler runs inside its own empty catch block, so an exception in one
                     // handler is discarded. The remaining handlers still run, and no exception
                     // ever propagates back into the engine.
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassAddedHandler.GetInvocationList())
+                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassAddedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
                         if (_MulticastDelegate != null)
                         {
@@ -701,7 +704,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pClassRemovedHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassRemovedHandler.GetInvocationList())
+                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassRemovedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
                         if (_MulticastDelegate != null)
                         {
@@ -723,7 +726,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pClassNameChangedHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassNameChangedHandler.GetInvocationList())
+                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassNameChangedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
                         if (_MulticastDelegate != null)
                         {
@@ -747,7 +750,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // handlers run.
                 if (pParent.pProjectTrainedHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pProjectTrainedHandler.GetInvocationList())
+                    foreach (MulticastDelegate _MulticastDelegate in pParent.pProjectTrainedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
                         if (_MulticastDelegate != null)
                         {
@@ -768,7 +771,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pProgressHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pProgressHandler.GetInvocationList())
+                    foreach (MulticastDelegate _MulticastDelegate in pParent.pProgressHandler?.GetInvocationList() ?? new Delegate[0])
                     {
                         if (_MulticastDelegate != null)
                         {
@@ -789,7 +792,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pClassificationReadyHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassificationReadyHandler.GetInvocationList())
+                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassificationReadyHandler?.GetInvocationList() ?? new Delegate[0])
                     {
                         if (_MulticastDelegate != null)
                         {

@@ -155,10 +155,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pProjectAddedHandler -= value;
-                // Unadvise lowers the count even if the delegate was never subscribed, so an
-                // unmatched remove can drop the connection while other handlers remain.
-                Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
+                // Unadvise lowers the count only when the delegate was subscribed, so an unmatched
+                // remove cannot drop the connection while other handlers remain.
+                if (pProjectAddedHandler != (pProjectAddedHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
             }
         }
 
@@ -173,8 +173,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pProjectRemovedHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
+                if (pProjectRemovedHandler != (pProjectRemovedHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
             }
         }
 
@@ -189,8 +189,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pProjectNameChangedHandler -= value;
-                Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
+                if (pProjectNameChangedHandler != (pProjectNameChangedHandler -= value))
+                    Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
             }
         }
         [EditorBrowsable(EditorBrowsableState.Never), SecuritySafeCritical]
@@ -243,7 +243,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // Reset to zero so the next Advise reconnects.
                     iCookie = 0;
                 }
-                // Decrements unconditionally; with no prior Advise the count goes negative.
+                // Decrements on each removal of an attached handler, even with no cookie held.
                 iRefCount += -1;
             }
             finally
@@ -259,7 +259,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
             if (A_0)
+            {
+                // Unadvise disconnects at a count of one, whatever number of handlers is still
+                // attached.
+                iCookieIDocumentClassifierProjectsEventsRefCount = 1;
+                Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
                 jt();
+            }
             else
                 ju();
         }
@@ -284,7 +290,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 {
                     // Invokes a snapshot of handlers one by one so an exception in one handler
                     // neither stops the others nor reaches the COM caller.
-                    Delegate[] invokeList = pParent.pProjectAddedHandler.GetInvocationList();
+                    Delegate[] invokeList = pParent.pProjectAddedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
                         Delegate delegate2 = invokeList[i];
@@ -307,7 +313,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pProjectRemovedHandler != null)
                 {
-                    Delegate[] invokeList = pParent.pProjectRemovedHandler.GetInvocationList();
+                    Delegate[] invokeList = pParent.pProjectRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
                         Delegate delegate2 = invokeList[i];
@@ -328,7 +334,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pProjectNameChangedHandler != null)
                 {
-                    Delegate[] invokeList = pParent.pProjectNameChangedHandler.GetInvocationList();
+                    Delegate[] invokeList = pParent.pProjectNameChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
                         Delegate delegate2 = invokeList[i];

@@ -190,10 +190,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pDocumentAddedHandler -= value;
         // The handler is taken out before Unadvise runs. A remove for a handler that was never
-        // added still lowers the shared count.
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        // added leaves the list as it was and the shared count alone.
+        if (this.pDocumentAddedHandler != (this.pDocumentAddedHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -208,8 +208,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pDocumentRemovedHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pDocumentRemovedHandler != (this.pDocumentRemovedHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -224,8 +224,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pDocumentClosedHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pDocumentClosedHandler != (this.pDocumentClosedHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -240,8 +240,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pWaitForUIModeHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pWaitForUIModeHandler != (this.pWaitForUIModeHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -256,8 +256,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pEnterUIModeHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pEnterUIModeHandler != (this.pEnterUIModeHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -272,8 +272,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pLeaveUIModeHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pLeaveUIModeHandler != (this.pLeaveUIModeHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -288,8 +288,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pDocumentActivatedHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pDocumentActivatedHandler != (this.pDocumentActivatedHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -304,8 +304,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pDocumentTitleChangedHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pDocumentTitleChangedHandler != (this.pDocumentTitleChangedHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -320,8 +320,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       [SecuritySafeCritical]
       remove
       {
-        this.pDocumentChangedHandler -= value;
-        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
+        if (this.pDocumentChangedHandler != (this.pDocumentChangedHandler -= value))
+          this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
       }
     }
 
@@ -369,9 +369,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       try
       {
         // The connection point is unadvised only when the last subscription goes, so removing one
-        // handler of several keeps the engine sending events. The count still drops on every
-        // remove, so a remove without a matching add pushes it below zero and later adds cannot
-        // restore the balance.
+        // handler of several keeps the engine sending events. The remove accessors call this only
+        // for a handler that was in the list, so the count matches the handlers attached.
         if (iCookie != 0 && iRefCount == 1)
         {
           IConnectionPoint ppCP = (IConnectionPoint) null;
@@ -391,14 +390,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     }
 
     /// <summary>
-    /// The disposing flag only picks which release helper runs. Neither path unadvises any event
-    /// subscription.
+    /// The disposing flag picks which release helper runs. An explicit Dispose first unadvises the
+    /// event subscription that is still open.
     /// </summary>
     [HandleProcessCorruptedStateExceptions]
     protected virtual void Dispose(bool disposing)
     {
       if (disposing)
       {
+        // Unadvise disconnects at a count of one, whatever number of handlers is still attached.
+        this.iCookieIDocumentsEventsRefCount = 1;
+        this.Unadvise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount);
         this.ReleaseInterface();
       }
       else
@@ -433,7 +435,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         // change this dispatch.
         if (this.pParent.pDocumentAddedHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pDocumentAddedHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pDocumentAddedHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -466,7 +468,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pDocumentRemovedHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pDocumentRemovedHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pDocumentRemovedHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -492,7 +494,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pDocumentClosedHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pDocumentClosedHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pDocumentClosedHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -518,7 +520,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pWaitForUIModeHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pWaitForUIModeHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pWaitForUIModeHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -544,7 +546,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pEnterUIModeHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pEnterUIModeHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pEnterUIModeHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -570,7 +572,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pLeaveUIModeHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pLeaveUIModeHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pLeaveUIModeHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -596,7 +598,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pDocumentActivatedHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pDocumentActivatedHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pDocumentActivatedHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -622,7 +624,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pDocumentTitleChangedHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pDocumentTitleChangedHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pDocumentTitleChangedHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {
@@ -648,7 +650,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       {
         if (this.pParent.pDocumentChangedHandler != null)
         {
-          Delegate[] invocationList = this.pParent.pDocumentChangedHandler.GetInvocationList();
+          Delegate[] invocationList = this.pParent.pDocumentChangedHandler?.GetInvocationList() ?? new Delegate[0];
           int index = 0;
           while (index < invocationList.Length)
           {

@@ -36,7 +36,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				{
 					// A snapshot of the invocation list is taken, so handlers added or removed
 					// while the event is being raised do not change this dispatch.
-					Delegate[] invocationList = pParent.pLibraryAddedHandler.GetInvocationList();
+					Delegate[] invocationList = pParent.pLibraryAddedHandler?.GetInvocationList() ?? new Delegate[0];
 					int i = 0;
 					while (true)
 					{
@@ -71,7 +71,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pLibraryRemovedHandler != null)
 				{
-					Delegate[] invocationList = pParent.pLibraryRemovedHandler.GetInvocationList();
+					Delegate[] invocationList = pParent.pLibraryRemovedHandler?.GetInvocationList() ?? new Delegate[0];
 					int i = 0;
 					while (true)
 					{
@@ -105,7 +105,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pLibraryNameChangedHandler != null)
 				{
-					Delegate[] invocationList = pParent.pLibraryNameChangedHandler.GetInvocationList();
+					Delegate[] invocationList = pParent.pLibraryNameChangedHandler?.GetInvocationList() ?? new Delegate[0];
 					int i = 0;
 					while (true)
 					{
@@ -222,18 +222,18 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			add
 			{
 				pLibraryAddedHandler = (LibraryAddedHandler)Delegate.Combine(pLibraryAddedHandler, value);
-				// Every add calls Advise, even for a null value, so each add must be paired with a
-				// remove. Otherwise the reference count never drops back to one and the sink stays
-				// connected.
+				// Every add calls Advise, even for a null value, and raises the reference count;
+				// only the removal of an added handler lowers it again, and the sink stays
+				// connected until the count drops back to one.
 				Advise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount, pIFormTemplateLibrariesEventsClass);
 			}
 			[SecuritySafeCritical]
 			remove
 			{
-				pLibraryAddedHandler = (LibraryAddedHandler)Delegate.Remove(pLibraryAddedHandler, value);
-				// Unadvise decrements the count even when the value was not subscribed, so extra
-				// removes can push the count below zero.
-				Unadvise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount);
+				// Unadvise runs only when the value was subscribed, so extra removes leave the
+				// count alone.
+				if (pLibraryAddedHandler != (pLibraryAddedHandler = (LibraryAddedHandler)Delegate.Remove(pLibraryAddedHandler, value)))
+					Unadvise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount);
 			}
 		}
 
@@ -248,8 +248,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pLibraryRemovedHandler = (LibraryRemovedHandler)Delegate.Remove(pLibraryRemovedHandler, value);
-				Unadvise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount);
+				if (pLibraryRemovedHandler != (pLibraryRemovedHandler = (LibraryRemovedHandler)Delegate.Remove(pLibraryRemovedHandler, value)))
+					Unadvise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount);
 			}
 		}
 
@@ -264,8 +264,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pLibraryNameChangedHandler = (LibraryNameChangedHandler)Delegate.Remove(pLibraryNameChangedHandler, value);
-				Unadvise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount);
+				if (pLibraryNameChangedHandler != (pLibraryNameChangedHandler = (LibraryNameChangedHandler)Delegate.Remove(pLibraryNameChangedHandler, value)))
+					Unadvise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount);
 			}
 		}
 
@@ -508,7 +508,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 					iCookie = 0;
 				}
 				// The count is decremented on every call, including when the cookie is already
-				// zero.
+				// zero; the remove accessors call this only for a handler that was subscribed.
 				iRefCount--;
 			}
 			finally
@@ -524,6 +524,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// strStack when it is set.
 			if (disposing)
 			{
+				// Unadvise disconnects at a count of one, whatever number of handlers is still
+				// attached.
+				iCookieIFormTemplateLibrariesEventsRefCount = 1;
+				Unadvise(typeof(IFormTemplateLibrariesEvents), ref iCookieIFormTemplateLibrariesEvents, ref iCookieIFormTemplateLibrariesEventsRefCount);
 				ReleaseInterface();
 			}
 			else

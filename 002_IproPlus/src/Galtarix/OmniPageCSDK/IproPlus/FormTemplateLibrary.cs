@@ -82,7 +82,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 IFormTemplateLibrary pInterface = this.pInterface;
                 if (pInterface != null)
                 {
-                    // Release failures are swallowed; a still-advised sink is not unadvised here.
+                    // Release failures are swallowed; Dispose has already unadvised the sink.
                     Marshal.ReleaseComObject(pInterface);
                 }
             }
@@ -259,11 +259,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                // The delegate is removed even if value was never added, while Unadvise below
-                // still lowers the count, so unmatched removes can unbalance it.
-                this.pTemplateAddedHandler -= value;
-                // Disconnects only when this is the last handler across all five events.
-                this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
+                // Unadvise below lowers the count only when value was added and is removed from
+                // the delegate. It disconnects only when this is the last handler across all five
+                // events.
+                if (this.pTemplateAddedHandler != (this.pTemplateAddedHandler -= value))
+                    this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
             }
         }
 
@@ -278,8 +278,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                this.pTemplateRemovedHandler -= value;
-                this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
+                if (this.pTemplateRemovedHandler != (this.pTemplateRemovedHandler -= value))
+                    this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
             }
         }
 
@@ -294,8 +294,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                this.pTemplateNameChangedHandler -= value;
-                this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
+                if (this.pTemplateNameChangedHandler != (this.pTemplateNameChangedHandler -= value))
+                    this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
             }
         }
 
@@ -310,8 +310,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                this.pTemplateFolderChangedHandler -= value;
-                this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
+                if (this.pTemplateFolderChangedHandler != (this.pTemplateFolderChangedHandler -= value))
+                    this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
             }
         }
 
@@ -326,8 +326,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                this.pTemplatePageChangedHandler -= value;
-                this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
+                if (this.pTemplatePageChangedHandler != (this.pTemplatePageChangedHandler -= value))
+                    this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
             }
         }
 
@@ -385,8 +385,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // Reset so the next subscriber reconnects.
                     iCookie = 0;
                 }
-                // Lowered even when no connection exists, so a remove without a matching add can
-                // push the count below zero.
+                // Lowered on each remove of an added handler, even when no connection exists.
                 iRefCount--;
             }
             finally
@@ -400,6 +399,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     {
         if (disposing)
         {
+            // Unadvise disconnects at a count of one, whatever number of handlers is still
+            // attached.
+            this.iCookieIFormTemplateLibraryEventsRefCount = 1;
+            this.Unadvise(typeof(IFormTemplateLibraryEvents), ref this.iCookieIFormTemplateLibraryEvents, ref this.iCookieIFormTemplateLibraryEventsRefCount);
             ReleaseInterface();
         }
         else
@@ -443,12 +446,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             public virtual void FireTemplateAdded(IFormTemplate FormTemplate, IntPtr UniqueID)
             {
                 // The handler field is read on each use, so a handler removed between the null
-                // check and the walk can still be called once from the copied invocation list.
+                // check and the walk can still be called once from the copied invocation list,
+                // and an empty list is walked when the last one was removed there.
                 if (this.pParent.pTemplateAddedHandler != null)
                 {
                     // Each delegate is invoked separately so one handler's exception cannot keep
                     // the others from running.
-                    Delegate[] invocationList = this.pParent.pTemplateAddedHandler.GetInvocationList();
+                    Delegate[] invocationList = this.pParent.pTemplateAddedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
                         Delegate delegate2 = invocationList[i];
@@ -474,7 +478,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (this.pParent.pTemplateRemovedHandler != null)
                 {
-                    Delegate[] invocationList = this.pParent.pTemplateRemovedHandler.GetInvocationList();
+                    Delegate[] invocationList = this.pParent.pTemplateRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
                         Delegate delegate2 = invocationList[i];
@@ -498,7 +502,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (this.pParent.pTemplateNameChangedHandler != null)
                 {
-                    Delegate[] invocationList = this.pParent.pTemplateNameChangedHandler.GetInvocationList();
+                    Delegate[] invocationList = this.pParent.pTemplateNameChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
                         Delegate delegate2 = invocationList[i];
@@ -522,7 +526,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (this.pParent.pTemplateFolderChangedHandler != null)
                 {
-                    Delegate[] invocationList = this.pParent.pTemplateFolderChangedHandler.GetInvocationList();
+                    Delegate[] invocationList = this.pParent.pTemplateFolderChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
                         Delegate delegate2 = invocationList[i];
@@ -546,7 +550,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (this.pParent.pTemplatePageChangedHandler != null)
                 {
-                    Delegate[] invocationList = this.pParent.pTemplatePageChangedHandler.GetInvocationList();
+                    Delegate[] invocationList = this.pParent.pTemplatePageChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
                         Delegate delegate2 = invocationList[i];

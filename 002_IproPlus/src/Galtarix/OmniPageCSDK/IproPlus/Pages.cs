@@ -384,8 +384,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 // The delegate is removed before the shared count is lowered, so the last remove
                 // detaches it before the sink is disconnected.
-                pPageStateChangedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pPageStateChangedHandler != (pPageStateChangedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -400,8 +400,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pActivePageChangedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pActivePageChangedHandler != (pActivePageChangedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -416,8 +416,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pStatisticsChangedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pStatisticsChangedHandler != (pStatisticsChangedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -432,8 +432,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pPageInsertedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pPageInsertedHandler != (pPageInsertedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -448,8 +448,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pPageRemovedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pPageRemovedHandler != (pPageRemovedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -464,8 +464,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pPagesRemovedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pPagesRemovedHandler != (pPagesRemovedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -480,8 +480,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pPageMovedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pPageMovedHandler != (pPageMovedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -496,8 +496,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pPagesMovedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pPagesMovedHandler != (pPagesMovedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -512,8 +512,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pImageChangedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pImageChangedHandler != (pImageChangedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -528,8 +528,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             remove
             {
-                pPagesReorderedHandler -= value;
-                Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
+                if (pPagesReorderedHandler != (pPagesReorderedHandler -= value))
+                    Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             }
         }
 
@@ -602,9 +602,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // never called.
                     iCookie = 0;
                 }
-                // The count is lowered on every remove, even when no cookie is held or the removed
-                // handler was never added. Because of that, removes that do not match adds can
-                // take the count below zero, and the check above then never sees 1 again.
+                // The count is lowered on every remove of a handler that was attached, even when
+                // no cookie is held.
                 iRefCount--;
             }
             finally
@@ -624,6 +623,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 ReleaseOnFinalize();
                 return;
             }
+            // Unadvise disconnects at a count of one, whatever number of handlers is still
+            // attached.
+            iCookieIPagesEventsRefCount = 1;
+            Unadvise(typeof(IPagesEvents), ref iCookieIPagesEvents, ref iCookieIPagesEventsRefCount);
             ReleaseOnDispose();
         }
 
@@ -660,7 +663,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 {
                     // The invocation list is copied into an array, so the loop walks a fixed
                     // snapshot even if handlers are added or removed while it runs.
-                    Delegate[] array = pParent.pPageStateChangedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pPageStateChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -689,7 +692,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pActivePageChangedHandler != null)
                 {
-                    Delegate[] array = pParent.pActivePageChangedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pActivePageChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -714,7 +717,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pStatisticsChangedHandler != null)
                 {
-                    Delegate[] array = pParent.pStatisticsChangedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -739,7 +742,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPageInsertedHandler != null)
                 {
-                    Delegate[] array = pParent.pPageInsertedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pPageInsertedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -764,7 +767,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPageRemovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPageRemovedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pPageRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -789,7 +792,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPagesRemovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPagesRemovedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pPagesRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -814,7 +817,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPageMovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPageMovedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pPageMovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -839,7 +842,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPagesMovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPagesMovedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pPagesMovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -864,7 +867,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pImageChangedHandler != null)
                 {
-                    Delegate[] array = pParent.pImageChangedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pImageChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];
@@ -889,7 +892,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPagesReorderedHandler != null)
                 {
-                    Delegate[] array = pParent.pPagesReorderedHandler.GetInvocationList();
+                    Delegate[] array = pParent.pPagesReorderedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < array.Length; i++)
                     {
                         Delegate obj = array[i];

@@ -182,10 +182,10 @@ public delegate void LanguageChangedHandler([In]LANGUAGES Language,[In, MarshalA
 public event LanguageChangedHandler OnLanguageChanged{
 [SecuritySafeCritical]
 add{	pLanguageChangedHandler += value; Advise(typeof(IRecognitionLanguagesEvents), ref iCookieIRecognitionLanguagesEvents, ref iCookieIRecognitionLanguagesEventsRefCount, pIRecognitionLanguagesEventsClass);}
-// Each remove decrements the count. The connection point is unadvised only when the count is
-// exactly one, meaning the last subscriber is leaving.
+// Each remove of a subscribed handler decrements the count. The connection point is unadvised
+// only when the count is exactly one, meaning the last subscriber is leaving.
 [SecuritySafeCritical]
-remove{	pLanguageChangedHandler -= value; Unadvise(typeof(IRecognitionLanguagesEvents), ref iCookieIRecognitionLanguagesEvents, ref iCookieIRecognitionLanguagesEventsRefCount);}
+remove{	if (pLanguageChangedHandler != (pLanguageChangedHandler -= value)) Unadvise(typeof(IRecognitionLanguagesEvents), ref iCookieIRecognitionLanguagesEvents, ref iCookieIRecognitionLanguagesEventsRefCount);}
 }
 [EditorBrowsable(EditorBrowsableState.Never)][DebuggerBrowsable(DebuggerBrowsableState.Never)]
 internal LanguageChangedHandler pLanguageChangedHandler;
@@ -235,8 +235,8 @@ internal void Unadvise(Type type, ref int iCookie, ref int iRefCount)
 			if (System.Runtime.InteropServices.Marshal.IsComObject(pConnectionPoint)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pConnectionPoint);
 			iCookie=0;
 		}
-		// Runs even when no cookie exists. For example, removing a handler that was never added
-		// drives the count from 0 to -1.
+		// Runs even when no cookie exists; the remove accessor calls this only for a handler that
+		// was added.
 		iRefCount--;
 	}
 }
@@ -261,7 +261,7 @@ internal class IRecognitionLanguagesEventsClass : CEventClass,  IRecognitionLang
 		{
 			// Takes a snapshot of the invocation list, so handlers added or removed during
 			// dispatch do not change this round.
-			Delegate [] cel=pParent.pLanguageChangedHandler.GetInvocationList();
+			Delegate [] cel=pParent.pLanguageChangedHandler?.GetInvocationList() ?? new Delegate[0];
 			for(int Index=0; Index<cel.Length; Index++)
 			{
 				Delegate d=cel[Index];
@@ -284,6 +284,9 @@ internal class IRecognitionLanguagesEventsClass : CEventClass,  IRecognitionLang
 protected virtual void Dispose([In, MarshalAs(UnmanagedType.U1)]bool disposing)
 {
 	if(disposing){
+		// Unadvise disconnects at a count of one, whatever number of handlers is still attached.
+		iCookieIRecognitionLanguagesEventsRefCount=1;
+		Unadvise(typeof(IRecognitionLanguagesEvents), ref iCookieIRecognitionLanguagesEvents, ref iCookieIRecognitionLanguagesEventsRefCount);
 		ReleaseInterface();
 	}else{
 		ReleaseInterfaceOnFinalize();

@@ -155,7 +155,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
       /// <summary>
       /// Each add and remove also counts the shared subscription. Removing a handler that was never
-      /// added still decrements the count.
+      /// added leaves the count alone.
       /// </summary>
       public event ScanWizardFinishedHandler OnScanWizardFinished {
          [SecuritySafeCritical]
@@ -165,8 +165,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          }
          [SecuritySafeCritical]
          remove {
-            this.pScanWizardFinishedHandler -= value;
-            this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
+            if (this.pScanWizardFinishedHandler != (this.pScanWizardFinishedHandler -= value))
+               this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
          }
       }
       public event SettingsLoadedHandler OnSettingsLoaded {
@@ -177,8 +177,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          }
          [SecuritySafeCritical]
          remove {
-            this.pSettingsLoadedHandler -= value;
-            this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
+            if (this.pSettingsLoadedHandler != (this.pSettingsLoadedHandler -= value))
+               this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
          }
       }
       public event SelectionChangedHandler OnSelectionChanged {
@@ -189,8 +189,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          }
          [SecuritySafeCritical]
          remove {
-            this.pSelectionChangedHandler -= value;
-            this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
+            if (this.pSelectionChangedHandler != (this.pSelectionChangedHandler -= value))
+               this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
          }
       }
       [SecuritySafeCritical, EditorBrowsable(EditorBrowsableState.Never)]
@@ -239,6 +239,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       [HandleProcessCorruptedStateExceptions]
       protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
          if (disposing) {
+            // Unadvise disconnects at a count of one, whatever number of handlers is still attached.
+            this.iCookieIScannersEventsRefCount = 1;
+            this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
             this.DisposeManaged();
          }
          else {
@@ -262,7 +265,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
                // Invokes each handler separately and swallows its exceptions. A failing handler
                // therefore skips none of the others and sends no exception back into the COM
                // caller.
-               Delegate[] invocationList = this.pParent.pScanWizardFinishedHandler.GetInvocationList();
+               Delegate[] invocationList = this.pParent.pScanWizardFinishedHandler?.GetInvocationList() ?? new Delegate[0];
                for (int num = 0; num < invocationList.Length; num++) {
                   Delegate obj = invocationList[num];
                   if (obj != null) {
@@ -281,7 +284,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          [SecuritySafeCritical]
          public virtual void FireSettingsLoaded(IScanners Scanners) {
             if (this.pParent.pSettingsLoadedHandler != null) {
-               Delegate[] invocationList = this.pParent.pSettingsLoadedHandler.GetInvocationList();
+               Delegate[] invocationList = this.pParent.pSettingsLoadedHandler?.GetInvocationList() ?? new Delegate[0];
                for (int num = 0; num < invocationList.Length; num++) {
                   Delegate obj = invocationList[num];
                   if (obj != null) {
@@ -298,7 +301,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          [SecuritySafeCritical]
          public virtual void FireSelectionChanged(IScanners Scanners, IScanner Scanner) {
             if (this.pParent.pSelectionChangedHandler != null) {
-               Delegate[] invocationList = this.pParent.pSelectionChangedHandler.GetInvocationList();
+               Delegate[] invocationList = this.pParent.pSelectionChangedHandler?.GetInvocationList() ?? new Delegate[0];
                for (int num = 0; num < invocationList.Length; num++) {
                   Delegate obj = invocationList[num];
                   if (obj != null) {

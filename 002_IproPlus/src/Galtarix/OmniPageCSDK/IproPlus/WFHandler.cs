@@ -50,7 +50,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 					// The invocation list is snapshotted from the field first. A subscriber that
 					// adds or removes handlers during dispatch therefore does not change this
 					// loop.
-					Delegate[] array = pParent.pWorkflowBeginHandler.GetInvocationList();
+					Delegate[] array = pParent.pWorkflowBeginHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int i = 0; i < array.Length; i++)
 					{
 						Delegate @delegate = array[i];
@@ -80,7 +80,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pWorkflowEndHandler != null)
 				{
-					Delegate[] array = pParent.pWorkflowEndHandler.GetInvocationList();
+					Delegate[] array = pParent.pWorkflowEndHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int i = 0; i < array.Length; i++)
 					{
 						Delegate @delegate = array[i];
@@ -105,7 +105,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pWorkflowInfoHandler != null)
 				{
-					Delegate[] array = pParent.pWorkflowInfoHandler.GetInvocationList();
+					Delegate[] array = pParent.pWorkflowInfoHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int i = 0; i < array.Length; i++)
 					{
 						Delegate @delegate = array[i];
@@ -133,7 +133,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pEnterInteractiveModeHandler != null)
 				{
-					Delegate[] array = pParent.pEnterInteractiveModeHandler.GetInvocationList();
+					Delegate[] array = pParent.pEnterInteractiveModeHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int i = 0; i < array.Length; i++)
 					{
 						Delegate @delegate = array[i];
@@ -158,7 +158,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pLeaveInteractiveModeHandler != null)
 				{
-					Delegate[] array = pParent.pLeaveInteractiveModeHandler.GetInvocationList();
+					Delegate[] array = pParent.pLeaveInteractiveModeHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int i = 0; i < array.Length; i++)
 					{
 						Delegate @delegate = array[i];
@@ -183,7 +183,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pNewWorkflowObjectHandler != null)
 				{
-					Delegate[] array = pParent.pNewWorkflowObjectHandler.GetInvocationList();
+					Delegate[] array = pParent.pNewWorkflowObjectHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int i = 0; i < array.Length; i++)
 					{
 						Delegate @delegate = array[i];
@@ -211,7 +211,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pWorkflowStateChangedHandler != null)
 				{
-					Delegate[] array = pParent.pWorkflowStateChangedHandler.GetInvocationList();
+					Delegate[] array = pParent.pWorkflowStateChangedHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int i = 0; i < array.Length; i++)
 					{
 						Delegate @delegate = array[i];
@@ -340,9 +340,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			remove
 			{
 				// The handler is removed before Unadvise, so no dispatch reaches it even while the
-				// connection is still open for other subscribers.
-				pWorkflowBeginHandler = (WorkflowBeginHandler)Delegate.Remove(pWorkflowBeginHandler, value);
-				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
+				// connection is still open for other subscribers. A handler that was never added
+				// leaves the count alone.
+				if (pWorkflowBeginHandler != (pWorkflowBeginHandler = (WorkflowBeginHandler)Delegate.Remove(pWorkflowBeginHandler, value)))
+					Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 			}
 		}
 
@@ -357,8 +358,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pWorkflowEndHandler = (WorkflowEndHandler)Delegate.Remove(pWorkflowEndHandler, value);
-				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
+				if (pWorkflowEndHandler != (pWorkflowEndHandler = (WorkflowEndHandler)Delegate.Remove(pWorkflowEndHandler, value)))
+					Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 			}
 		}
 
@@ -373,8 +374,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pWorkflowInfoHandler = (WorkflowInfoHandler)Delegate.Remove(pWorkflowInfoHandler, value);
-				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
+				if (pWorkflowInfoHandler != (pWorkflowInfoHandler = (WorkflowInfoHandler)Delegate.Remove(pWorkflowInfoHandler, value)))
+					Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 			}
 		}
 
@@ -389,8 +390,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pEnterInteractiveModeHandler = (EnterInteractiveModeHandler)Delegate.Remove(pEnterInteractiveModeHandler, value);
-				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
+				if (pEnterInteractiveModeHandler != (pEnterInteractiveModeHandler = (EnterInteractiveModeHandler)Delegate.Remove(pEnterInteractiveModeHandler, value)))
+					Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 			}
 		}
 
@@ -405,8 +406,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pLeaveInteractiveModeHandler = (LeaveInteractiveModeHandler)Delegate.Remove(pLeaveInteractiveModeHandler, value);
-				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
+				if (pLeaveInteractiveModeHandler != (pLeaveInteractiveModeHandler = (LeaveInteractiveModeHandler)Delegate.Remove(pLeaveInteractiveModeHandler, value)))
+					Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 			}
 		}
 
@@ -421,8 +422,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pNewWorkflowObjectHandler = (NewWorkflowObjectHandler)Delegate.Remove(pNewWorkflowObjectHandler, value);
-				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
+				if (pNewWorkflowObjectHandler != (pNewWorkflowObjectHandler = (NewWorkflowObjectHandler)Delegate.Remove(pNewWorkflowObjectHandler, value)))
+					Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 			}
 		}
 
@@ -437,8 +438,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[SecuritySafeCritical]
 			remove
 			{
-				pWorkflowStateChangedHandler = (WorkflowStateChangedHandler)Delegate.Remove(pWorkflowStateChangedHandler, value);
-				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
+				if (pWorkflowStateChangedHandler != (pWorkflowStateChangedHandler = (WorkflowStateChangedHandler)Delegate.Remove(pWorkflowStateChangedHandler, value)))
+					Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 			}
 		}
 
@@ -705,10 +706,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			try
 			{
 				// The connection is torn down only when the last subscription leaves, with count
-				// 1, and the cookie is cleared so a later add advises afresh. The decrement below
-				// runs even when the cookie is zero, so removing a handler that was never added
-				// pushes the count below zero. After that, later Unadvise calls never reach the
-				// count of 1 that they need.
+				// 1, and the cookie is cleared so a later add advises afresh. The remove accessors
+				// call this only for a handler that was added, so the count follows them.
 				if (iCookie != 0 && iRefCount == 1)
 				{
 					IConnectionPoint ppCP = null;
@@ -732,6 +731,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// An explicit Dispose releases quietly. Any other caller gets the traced variant.
 			if (disposing)
 			{
+				// Unadvise disconnects at a count of one, whatever number of handlers is still
+				// attached.
+				iCookieIWFHandlerEventsRefCount = 1;
+				Unadvise(typeof(IWFHandlerEvents), ref iCookieIWFHandlerEvents, ref iCookieIWFHandlerEventsRefCount);
 				ReleaseInterface();
 				return;
 			}

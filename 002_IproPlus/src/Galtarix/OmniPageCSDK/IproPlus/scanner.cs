@@ -631,10 +631,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      [SecuritySafeCritical]
 	      remove
 	      {
-	        // Every remove takes one from the shared count, whether or not the delegate was
-	        // actually attached. Adds and removes must therefore stay paired.
-	        pScanInitFinishedHandler -= value;
-	        Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
+	        // A remove takes one from the shared count only when the delegate was actually
+	        // attached.
+	        if (pScanInitFinishedHandler != (pScanInitFinishedHandler -= value))
+	          Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
 	      }
 	    }
 
@@ -649,8 +649,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      [SecuritySafeCritical]
 	      remove
 	      {
-	        pScanFinishedHandler -= value;
-	        Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
+	        if (pScanFinishedHandler != (pScanFinishedHandler -= value))
+	          Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
 	      }
 	    }
 
@@ -665,8 +665,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      [SecuritySafeCritical]
 	      remove
 	      {
-	        pScanContinueHandler -= value;
-	        Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
+	        if (pScanContinueHandler != (pScanContinueHandler -= value))
+	          Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
 	      }
 	    }
 
@@ -681,8 +681,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      [SecuritySafeCritical]
 	      remove
 	      {
-	        pScanProgressHandler -= value;
-	        Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
+	        if (pScanProgressHandler != (pScanProgressHandler -= value))
+	          Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
 	      }
 	    }
 
@@ -745,7 +745,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	          iCookie = 0;
 	        }
 	        // The count is lowered on every call, including the one that unsubscribes, so it
-	        // returns to zero together with the cookie.
+	        // returns to zero together with the cookie; the remove accessors call this only for
+	        // a delegate that was attached.
 	        --iRefCount;
 	      }
 	      finally
@@ -757,10 +758,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
 		{
-			// The same split as in VerticalDictionary. The native event subscription is not
-			// touched here.
+			// The same split as in VerticalDictionary. An explicit Dispose first closes the native
+			// event subscription.
 			if (A_0)
 			{
+				// Unadvise disconnects at a count of one, whatever number of handlers is still
+				// attached.
+				iCookieIScannerEventsRefCount = 1;
+				Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
 				hs();
 			}
 			else
@@ -792,7 +797,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				{
 					// The invocation list is taken as a snapshot, so handlers added or removed
 					// during dispatch do not change this round.
-					Delegate[] y = ((MulticastDelegate)pParent.pScanInitFinishedHandler).GetInvocationList();
+					Delegate[] y = ((MulticastDelegate)pParent.pScanInitFinishedHandler)?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
@@ -818,7 +823,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanFinishedHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanFinishedHandler).GetInvocationList();
+					Delegate[] y = ((MulticastDelegate)pParent.pScanFinishedHandler)?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
@@ -842,7 +847,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanContinueHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanContinueHandler).GetInvocationList();
+					Delegate[] y = ((MulticastDelegate)pParent.pScanContinueHandler)?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
@@ -866,7 +871,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanProgressHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanProgressHandler).GetInvocationList();
+					Delegate[] y = ((MulticastDelegate)pParent.pScanProgressHandler)?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
