@@ -108,7 +108,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 					typeName = "C# Script";
 					break;
 			}
-			TextView view = new TextView(persist);
+			using TextView view = new TextView(persist);
 			view.Text = typeName;
 			// Only OK writes back; cancelling or closing the dialog leaves Text unchanged.
 			if (view.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;

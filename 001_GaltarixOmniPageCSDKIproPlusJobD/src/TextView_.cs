@@ -72,7 +72,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                         buttonName = "C# Script";
                         break;
                 }
-                TextView form1 = new TextView(persistText);
+                using TextView form1 = new TextView(persistText);
                 form1.Text = buttonName;
                 if (form1.ShowDialog() != DialogResult.OK)
                     return;

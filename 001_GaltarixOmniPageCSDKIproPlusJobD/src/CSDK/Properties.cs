@@ -151,8 +151,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                 // when the user has no converters
                 if (cvlist.Count == 0)
                 {
-                    XmlReader reader = XmlReader.Create(new StringReader((string)BuiltIn.Properties.Settings.Default.Properties["Converters"].DefaultValue));
                     XmlSerializer serializer = new XmlSerializer(typeof(StringCollection));
+                    using (XmlReader reader = XmlReader.Create(new StringReader((string)BuiltIn.Properties.Settings.Default.Properties["Converters"].DefaultValue)))
                     foreach (string converter in (StringCollection)serializer.Deserialize(reader))
                     {
                         OmniPageCSDK.IproPlus.Converter cvter = null;
@@ -322,7 +322,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                     {
                         ConverterListText.Add(name);
                     }
-                    else
+                    else if (name.Contains(".Image."))
                     {
                         ConverterListImage.Add(name);
                     }

@@ -171,17 +171,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 										{
 											do
 											{
-												r.MoveToFirstAttribute();
+												r.MoveToAttribute("class");
 												if (r.HasAttributes &&
 													r.Name == "class" &&
 													r.Value == "contents")
 												{
 													break;
 												}
-												if (!r.MoveToElement())
-												{
-													break;
-												}
+												r.MoveToElement();
 												r.Skip();
 											} while (r.ReadToNextSibling("div"));
 											if (r.MoveToElement())
@@ -197,7 +194,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 								{
 									foreach (XElement desc in (IEnumerable)content.XPathEvaluate(@".//sts:table/sts:tr/sts:td[1]", ns))
 									{
-										XElement hint = ((IEnumerable)desc.Parent.XPathEvaluate(@"sts:td[5]", ns)).Cast<XElement>().First();
+										XElement hint = ((IEnumerable)desc.Parent.XPathEvaluate(@"sts:td[5]", ns)).Cast<XElement>().FirstOrDefault();
 										if (hint != null)
 										{
 											IEnumerable<XElement> l_listItems = ((IEnumerable)desc.Parent.XPathEvaluate(@".//sts:li", ns)).Cast<XElement>();
