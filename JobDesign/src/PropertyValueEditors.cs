@@ -15,7 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Galtarix.CaptureSS.Util;
-using Galtarix.OmniPageCSDK.IproPlus.JobDesign.Core_.Design;
+using Galtarix.OmniPageCSDK.IproPlus.JobDesign.Core.Design;
 using WinForms = System.Windows.Forms;
 
 namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
@@ -233,7 +233,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
     }
 }
 
-namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.Core_.Design
+namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.Core.Design
 {
     using Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn;
     using Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK;

@@ -1,5 +1,5 @@
 using Galtarix.OmniPageCSDK.IproPlus.JobDesign;
-using Galtarix.OmniPageCSDK.IproPlus.JobDesign.Core_.Design;
+using Galtarix.OmniPageCSDK.IproPlus.JobDesign.Core.Design;
 using System;
 using System.Activities.Presentation.Converters;
 using System.Activities.Presentation.Model;
