@@ -13,10 +13,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 
 	using IproPlus;
 	using JobDesign;
-	using JobDesign.Constraints;
-	using JobDesign.Dialogs;
-	using JobDesign.Interfaces;
-	using JobDesign.Services;
 
 	/// <summary>
 	/// A QualifiedNamedZone describes a geometric rectangle with a name and associated properties.

@@ -14,10 +14,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 
 	using IproPlus;
 	using JobDesign;
-	using JobDesign.Constraints;
-	using JobDesign.Dialogs;
-	using JobDesign.Interfaces;
-	using JobDesign.Services;
 
 	/// <summary>
 	/// A QualifiedZone describes a geometric rectangle and associated properties.

@@ -10,9 +10,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 	using System.Linq;
 
 	using IproPlus;
-	using JobDesign.Constraints;
-	using JobDesign.Dialogs;
-	using JobDesign.Interfaces;
 
 	/// <summary>
 	/// A Zone describes a geometric rectangle and associated properties.
