@@ -119,7 +119,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                     {
                         using (wfstep)
                         {
-                            IProPlus.WFPARAMETER[] CSDKpawfsp = wfstep.Parameters;
+                            IProPlus.WFPARAMETER[] stepparameters = wfstep.Parameters;
 
                             WORKFLOWTYPE workflowtype = WORKFLOWTYPE.CWFF_UNKNOWN;
 
@@ -200,36 +200,36 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                                     workflowitems.Add(workflowitem);
                                 }
 
-                                foreach (IProPlus.WFPARAMETER parameter in CSDKpawfsp)
+                                foreach (IProPlus.WFPARAMETER parameter in stepparameters)
                                 {
                                     if (parameter.Name == IProPlus.WFStepParameters.SP_EXP_FILENAMEOUT)
                                     {
-                                        string[] array = (string[])parameter.Value;
+                                        string[] outputnames = (string[])parameter.Value;
 
-                                        if (array == null || array.Length == 0)
+                                        if (outputnames == null || outputnames.Length == 0)
                                         {
                                             break;
                                         }
 
                                         // Several output names are accepted only if all equal the
                                         // first one; any differing name throws.
-                                        if(array.Length > 1)
+                                        if(outputnames.Length > 1)
                                         {
-                                            foreach(string name in array)
+                                            foreach(string name in outputnames)
                                             {
-                                                if(name != array[0])
+                                                if(name != outputnames[0])
                                                 {
                                                     throw new Exception(String.Format("Multiple output files are not allowed.", wfstep.Name));
                                                 }
                                             }
                                         }
 
-                                        workflowitem.Output = array[0];
+                                        workflowitem.Output = outputnames[0];
 
                                         break;
                                     }
                                 }
-                                foreach (IProPlus.WFPARAMETER parameter in CSDKpawfsp)
+                                foreach (IProPlus.WFPARAMETER parameter in stepparameters)
                                 {
                                     if (parameter.Name == IProPlus.WFStepParameters.SP_EXP_CONVERTERNAME)
                                     {
@@ -282,19 +282,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                             workflowitem.Type |= workflowtype;
 
                             //Fill parameters
-                            foreach (IProPlus.WFPARAMETER v in CSDKpawfsp)
+                            foreach (IProPlus.WFPARAMETER parameter in stepparameters)
                             {
-                                if (CSDK.Parameters.ParameterMap.ContainsKey(v.Name))
+                                if (CSDK.Parameters.ParameterMap.ContainsKey(parameter.Name))
                                 {
-                                    PropertyInfo ppi = workflowitem.Parameters.Parameter.GetType().GetProperty(CSDK.Parameters.ParameterMap[v.Name]);
+                                    PropertyInfo ppi = workflowitem.Parameters.Parameter.GetType().GetProperty(CSDK.Parameters.ParameterMap[parameter.Name]);
                                     if (ppi != null)
                                     {
                                         Type ppi_type = null;
                                         bool is_forced = false;
-                                        object value = v.Value;
-                                        if (CSDK.Parameters.ParameterTypes.ContainsKey(CSDK.Parameters.ParameterMap[v.Name]))
+                                        object value = parameter.Value;
+                                        if (CSDK.Parameters.ParameterTypes.ContainsKey(CSDK.Parameters.ParameterMap[parameter.Name]))
                                         {
-                                            ppi_type = CSDK.Parameters.ParameterTypes[CSDK.Parameters.ParameterMap[v.Name]];
+                                            ppi_type = CSDK.Parameters.ParameterTypes[CSDK.Parameters.ParameterMap[parameter.Name]];
                                             is_forced = true;
                                         }
                                         else
@@ -576,14 +576,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                 XElement converter = new XElement("Converter");
                 converter.Add(new XAttribute("value", Converter));
 
-                CSDK.Properties cp = Properties;
-                if (cp != null)
+                CSDK.Properties properties = Properties;
+                if (properties != null)
                 {
                     // The settings objects are locked while their XML is built so they are not
                     // read mid-change.
-                    lock (cp)
+                    lock (properties)
                     {
-                        XElement converterproperties = cp.GetXML(VerboseXMLInput, Converter);
+                        XElement converterproperties = properties.GetXML(VerboseXMLInput, Converter);
                         if (converterproperties != null)
                         {
                             converter.Add(converterproperties);
@@ -630,12 +630,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                 }
             }
 
-            CSDK.Settings cds = Settings;
-            if (cds != null)
+            CSDK.Settings settings = Settings;
+            if (settings != null)
             {
-                lock (cds)
+                lock (settings)
                 {
-                    XElement settingsvalue = cds.GetXML(VerboseXMLInput, null);
+                    XElement settingsvalue = settings.GetXML(VerboseXMLInput, null);
                     if (settingsvalue != null)
                     {
                         value.AddFirst(settingsvalue);
@@ -649,12 +649,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                 }
             }
 
-            CSDK.Parameters pcsdks = Parameters;
-            if (pcsdks != null)
+            CSDK.Parameters parameters = Parameters;
+            if (parameters != null)
             {
-                lock (pcsdks)
+                lock (parameters)
                 {
-                    XElement parametersvalue = pcsdks.GetXML(VerboseXMLInput, null);
+                    XElement parametersvalue = parameters.GetXML(VerboseXMLInput, null);
                     if (parametersvalue != null)
                     {
                         value.AddFirst(parametersvalue);
@@ -781,15 +781,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             Inputs = new List<FilePages>();
             Type = WORKFLOWTYPE.CWFF_UNKNOWN;
 
-            XAttribute xpathnavigator = ((IEnumerable)node.XPathEvaluate(".//Converter/@value")).Cast<XAttribute>().FirstOrDefault();
-            if (xpathnavigator != null)
+            XAttribute attribute = ((IEnumerable)node.XPathEvaluate(".//Converter/@value")).Cast<XAttribute>().FirstOrDefault();
+            if (attribute != null)
             {
                 //Converter names are compared case-insensitively, e.g. gifconverter:GIF and gifconverter:Gif
                 bool foundMatch = false;
 
                 foreach (string knownConverter in CSDK.Properties.ConverterListAll)
                 {
-                    if(knownConverter.ToLower() == xpathnavigator.Value.ToLower())
+                    if(knownConverter.ToLower() == attribute.Value.ToLower())
                     {
                         this.Converter = knownConverter;
                         foundMatch = true;
@@ -799,7 +799,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 
                 if(foundMatch == false)
                 {
-                    throw new Exception(String.Format("Unknown converter:\"{0}\".", xpathnavigator.Value));
+                    throw new Exception(String.Format("Unknown converter:\"{0}\".", attribute.Value));
                 }
 
                 // Converter properties are read only after the converter is known, since they are
@@ -807,10 +807,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                 Properties.SetXML(node, Converter);
             }
 
-            xpathnavigator = ((IEnumerable)node.XPathEvaluate(".//Output/@value")).Cast<XAttribute>().FirstOrDefault();
-            if (xpathnavigator != null)
+            attribute = ((IEnumerable)node.XPathEvaluate(".//Output/@value")).Cast<XAttribute>().FirstOrDefault();
+            if (attribute != null)
             {
-                Output = xpathnavigator.Value;
+                Output = attribute.Value;
             }
 
             Settings.SetXML(node, null);
@@ -827,11 +827,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                 Inputs.Add(item);
             }
 
-            XAttribute xpathnavigator1 = ((IEnumerable)node.XPathEvaluate(".//Type/@value")).Cast<XAttribute>().FirstOrDefault();
-            if (xpathnavigator1 != null)
+            XAttribute typeattribute = ((IEnumerable)node.XPathEvaluate(".//Type/@value")).Cast<XAttribute>().FirstOrDefault();
+            if (typeattribute != null)
             {
                 int value = 0;
-                if (Int32.TryParse(xpathnavigator1.Value, out value))
+                if (Int32.TryParse(typeattribute.Value, out value))
                 {
                     // The stored integer has bit 0x10000000 cleared before the cast, so a value
                     // saved with the direct-workflow flag combined into it maps back to plain step
@@ -844,7 +844,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                     // pipes become commas and the direct marker is dropped in either position so
                     // Enum.Parse sees only WORKFLOWTYPE names. Any other unknown name makes
                     // Enum.Parse throw.
-                    Type = (WORKFLOWTYPE)Enum.Parse(typeof(WORKFLOWTYPE), (xpathnavigator1.Value.Replace('|', ',')
+                    Type = (WORKFLOWTYPE)Enum.Parse(typeof(WORKFLOWTYPE), (typeattribute.Value.Replace('|', ',')
                                                    .Replace(",IWFT_WFS_DIRECT", "")
                                                    .Replace("IWFT_WFS_DIRECT,", "")));
                 }
@@ -878,14 +878,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             XPathNavigator xpathnavigator = xdocument.Root.CreateNavigator();
             foreach (KeyValuePair<string, string> keyValuePair in xpathnavigator.GetNamespacesInScope(XmlNamespaceScope.All))
             {
-                string[] array = keyValuePair.Value.Split(new char[]
+                string[] segments = keyValuePair.Value.Split(new char[]
                 {
                     ';'
                 });
                 // Namespaces whose last segment is "assembly=Converters" or "assembly=CSDK" are
                 // rewritten on the root and on every element using them, so the old assembly names
                 // resolve. The test is exact, so already upgraded names are not matched again.
-                if (array.Last<string>() == "assembly=Converters")
+                if (segments.Last<string>() == "assembly=Converters")
                 {
                     upgraded = true;
 
@@ -902,7 +902,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                     }
                 }
 
-                if (array.Last<string>() == "assembly=CSDK")
+                if (segments.Last<string>() == "assembly=CSDK")
                 {
                     upgraded = true;
 
@@ -928,90 +928,90 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 
                 // Old FileName lists become FilePages lists, each text entry moving into a Name
                 // attribute.
-                foreach (XElement element1 in ((IEnumerable)element.XPathEvaluate(".//scg:List[@x:TypeArguments=\"FileName\"]", manager)).Cast<XElement>())
+                foreach (XElement filenamelist in ((IEnumerable)element.XPathEvaluate(".//scg:List[@x:TypeArguments=\"FileName\"]", manager)).Cast<XElement>())
                 {
                     upgraded = true;
 
                     //Upgrade element type
                     //<scg:List x:TypeArguments="FileName"> to <scg:List x:TypeArguments="FilePages">
-                    ((IEnumerable)element1.XPathEvaluate("./@x:TypeArguments", manager)).Cast<XAttribute>().FirstOrDefault<XAttribute>().Value = "FilePages";
+                    ((IEnumerable)filenamelist.XPathEvaluate("./@x:TypeArguments", manager)).Cast<XAttribute>().FirstOrDefault<XAttribute>().Value = "FilePages";
 
-                    foreach (XElement element2 in ((IEnumerable)element1.XPathEvaluate(".//upgrade:FileName", manager)).Cast<XElement>())
+                    foreach (XElement filename in ((IEnumerable)filenamelist.XPathEvaluate(".//upgrade:FileName", manager)).Cast<XElement>())
                     {
                         //<upgrade:FileName>test2.tif</upgrade:FileName> to <upgrade:FilePages Name="test2.tif"/>
-                        element2.Name = XName.Get("FilePages", element2.Name.NamespaceName);
-                        element2.Add(new XAttribute("Name", element2.Value));
-                        element2.Value = "";
+                        filename.Name = XName.Get("FilePages", filename.Name.NamespaceName);
+                        filename.Add(new XAttribute("Name", filename.Value));
+                        filename.Value = "";
                     }
                 }
 
-                XNamespace xmlns = "http://schemas.microsoft.com/winfx/2006/xaml";
-                XNamespace xnamespace2 = "clr-namespace:System;assembly=mscorlib";
+                XNamespace xamlnamespace = "http://schemas.microsoft.com/winfx/2006/xaml";
+                XNamespace systemnamespace = "clr-namespace:System;assembly=mscorlib";
                 // Page lists of unsigned integers inside FilePages lists are converted to Int32 to
                 // match the current page type.
-                IEnumerable<XElement> elements2 = ((IEnumerable)element.XPathEvaluate(".//scg:List[@x:TypeArguments=\"FilePages\"]//upgrade:ClonableList[@x:TypeArguments=\"s:UInt32\"]", manager)).Cast<XElement>();
-                foreach (XElement element4 in elements2)
+                IEnumerable<XElement> pagelists = ((IEnumerable)element.XPathEvaluate(".//scg:List[@x:TypeArguments=\"FilePages\"]//upgrade:ClonableList[@x:TypeArguments=\"s:UInt32\"]", manager)).Cast<XElement>();
+                foreach (XElement pagelist in pagelists)
                 {
                     upgraded = true;
 
                     //<upgrade:ClonableList x:TypeArguments="s:UInt32"> to <upgrade:ClonableList x:TypeArguments="s:Int32">
                     //<s:UInt32 to <s:Int32
-                    element4.SetAttributeValue(xmlns + "TypeArguments", "s:Int32");
+                    pagelist.SetAttributeValue(xamlnamespace + "TypeArguments", "s:Int32");
 
-                    foreach (XElement element5 in ((IEnumerable)element4.XPathEvaluate(".//s:UInt32", manager)).Cast<XElement>())
+                    foreach (XElement page in ((IEnumerable)pagelist.XPathEvaluate(".//s:UInt32", manager)).Cast<XElement>())
                     {
-                        element5.Name = xnamespace2 + "Int32";
+                        page.Name = systemnamespace + "Int32";
                     }
                 }
 
-                XNamespace xnamespace3 = "clr-namespace:;assembly=CSDKWorkflow";
+                XNamespace workflownamespace = "clr-namespace:;assembly=CSDKWorkflow";
                 // <Setting> to <CSDKSettings>
-                foreach (XElement element6 in ((IEnumerable)element.XPathEvaluate(".//local:Setting", manager)).Cast<XElement>())
+                foreach (XElement setting in ((IEnumerable)element.XPathEvaluate(".//local:Setting", manager)).Cast<XElement>())
                 {
                     upgraded = true;
 
-                    element6.Name = xnamespace3 + "CSDKSettings";
-                    foreach (XElement element7 in element6.Elements())
+                    setting.Name = workflownamespace + "CSDKSettings";
+                    foreach (XElement child in setting.Elements())
                     {
-                        element7.Name = xnamespace3 + element7.Name.LocalName.Replace("Setting", "CSDKSettings");
+                        child.Name = workflownamespace + child.Name.LocalName.Replace("Setting", "CSDKSettings");
                     }
                 }
 
                 // <Settings> to <CSDKSettings>
-                foreach (XElement element8 in ((IEnumerable)element.XPathEvaluate(".//local:Settings", manager)).Cast<XElement>())
+                foreach (XElement settings in ((IEnumerable)element.XPathEvaluate(".//local:Settings", manager)).Cast<XElement>())
                 {
                     upgraded = true;
 
-                    element8.Name = xnamespace3 + "CSDKSettings";
-                    foreach (XElement element9 in element8.Elements())
+                    settings.Name = workflownamespace + "CSDKSettings";
+                    foreach (XElement child in settings.Elements())
                     {
-                        element9.Name = xnamespace3 + element9.Name.LocalName.Replace("Settings", "CSDKSettings");
+                        child.Name = workflownamespace + child.Name.LocalName.Replace("Settings", "CSDKSettings");
                     }
                 }
 
                 // <Parameters> to <CSDKParameters>
-                foreach (XElement element10 in ((IEnumerable)element.XPathEvaluate(".//local:Parameters", manager)).Cast<XElement>())
+                foreach (XElement parameters in ((IEnumerable)element.XPathEvaluate(".//local:Parameters", manager)).Cast<XElement>())
                 {
                     upgraded = true;
 
-                    element10.Name = xnamespace3 + "CSDKParameters";
-                    foreach (XElement element11 in element10.Elements())
+                    parameters.Name = workflownamespace + "CSDKParameters";
+                    foreach (XElement child in parameters.Elements())
                     {
-                        element11.Name = xnamespace3 + element11.Name.LocalName.Replace("Parameters", "CSDKParameters");
+                        child.Name = workflownamespace + child.Name.LocalName.Replace("Parameters", "CSDKParameters");
                     }
                 }
 
                 // <Converters> to <OutputConverters>
-                IEnumerable<XElement> elements12 = ((IEnumerable)element.XPathEvaluate(".//local1:Converters", manager)).Cast<XElement>();
+                IEnumerable<XElement> converterselements = ((IEnumerable)element.XPathEvaluate(".//local1:Converters", manager)).Cast<XElement>();
                 XNamespace xoutputnamespace = "clr-namespace:;assembly=CSDKConverters";
-                foreach (XElement element13 in elements12)
+                foreach (XElement converters in converterselements)
                 {
                     upgraded = true;
 
-                    element13.Name = xoutputnamespace + "OutputConverters";
-                    foreach (XElement element14 in element13.Elements())
+                    converters.Name = xoutputnamespace + "OutputConverters";
+                    foreach (XElement child in converters.Elements())
                     {
-                        element14.Name = xoutputnamespace + element14.Name.LocalName.Replace("Converters.", "OutputConverters.");
+                        child.Name = xoutputnamespace + child.Name.LocalName.Replace("Converters.", "OutputConverters.");
                     }
                 }
             }
