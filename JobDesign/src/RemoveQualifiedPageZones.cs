@@ -155,12 +155,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 			// sources.
 			foreach (XAttribute xsourceattribute in from xattribute in ((System.Collections.IEnumerable)node.XPathEvaluate(".//Source/@value")).Cast<XAttribute>() select xattribute)
 			{
-				FileIndices TFileIndices = new FileIndices() { File = xsourceattribute.Value };
+				FileIndices fileindices = new FileIndices() { File = xsourceattribute.Value };
 				foreach (XAttribute xpageattribute in from xattribute in ((System.Collections.IEnumerable)xsourceattribute.Parent.XPathEvaluate(".//Page/@value")).Cast<XAttribute>() select xattribute)
 				{
-					TFileIndices.Pages.Add(Index.Parse(xpageattribute.Value));
+					fileindices.Pages.Add(Index.Parse(xpageattribute.Value));
 				}
-				Pages.Add(TFileIndices);
+				Pages.Add(fileindices);
 			}
 		}
 	}
@@ -333,14 +333,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 		{
 			XContainer xml = base.InputXMLContainer(ref inputfileindex, ref outputfileindex, ref xmlfileindex);
 			{
-				var withBlock = Settings;
-				if (null != withBlock)
+				var settings = Settings;
+				if (null != settings)
 				{
 					// The Settings instance is locked while its XML is built, so other code
 					// locking the same instance cannot run alongside GetXML.
-					lock (withBlock)
+					lock (settings)
 					{
-						XElement settings_xml = withBlock.GetXML(VerboseXMLInput, null);
+						XElement settings_xml = settings.GetXML(VerboseXMLInput, null);
 						if (null != settings_xml)
 						{
 							// The base output is already in the container. AddFirst puts Settings
@@ -360,12 +360,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 				}
 			}
 			{
-				var withBlock1 = Parameters;
-				if (null != withBlock1)
+				var parameters = Parameters;
+				if (null != parameters)
 				{
-					lock (withBlock1)
+					lock (parameters)
 					{
-						XElement parameters_xml = withBlock1.GetXML(VerboseXMLInput, null);
+						XElement parameters_xml = parameters.GetXML(VerboseXMLInput, null);
 						if (null != parameters_xml)
 						{
 							xml.AddFirst(parameters_xml);
@@ -603,12 +603,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 			// sources.
 			foreach (XAttribute xsourceattribute in from xattribute in ((System.Collections.IEnumerable)node.XPathEvaluate(".//Source/@value")).Cast<XAttribute>() select xattribute)
 			{
-				FileIndices TFileIndices = new FileIndices() { File = xsourceattribute.Value };
+				FileIndices fileindices = new FileIndices() { File = xsourceattribute.Value };
 				foreach (XAttribute xpageattribute in from xattribute in ((System.Collections.IEnumerable)xsourceattribute.Parent.XPathEvaluate(".//Page/@value")).Cast<XAttribute>() select xattribute)
 				{
-					TFileIndices.Pages.Add(Index.Parse(xpageattribute.Value));
+					fileindices.Pages.Add(Index.Parse(xpageattribute.Value));
 				}
-				Pages.Add(TFileIndices);
+				Pages.Add(fileindices);
 			}
 		}
 	}
