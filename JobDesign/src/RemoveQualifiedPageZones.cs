@@ -185,8 +185,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 			// (null instance) get the default descriptor.
 			if (instance != null && typeof(PageWorkflow).IsAssignableFrom(instance.GetType()))
 			{
-				ICustomTypeDescriptor newtypedescriptor = new PageWorkflowCustomTypeDescriptor(typedescriptor, instance as PageWorkflow);
-				return newtypedescriptor;
+				return new PageWorkflowCustomTypeDescriptor(typedescriptor, instance as PageWorkflow);
 			}
 			return typedescriptor;
 		}
@@ -446,13 +445,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 			{
 				XElement xpages = new XElement("Pages");
 				xpages.Add(new XAttribute("type", "array"));
-				foreach (Index Index_loopVariable in Pages)
+				foreach (Index index in Pages)
 				{
 					// Null entries are dropped from the output, and the written order follows the
 					// list.
-					if (null != Index_loopVariable)
+					if (null != index)
 					{
-						var index = Index_loopVariable;
 						XElement xpage = new XElement("Page");
 						xpage.Add(new XAttribute("type", "integer"));
 						xpage.Add(new XAttribute("value", index.ToString()));

@@ -156,8 +156,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 								System.Runtime.InteropServices.ComTypes.STATSTG s = new System.Runtime.InteropServices.ComTypes.STATSTG();
 								istream.Stat(out s, 0);
 								byte[] b = new byte[s.cbSize];
-								IntPtr l = new IntPtr();
-								istream.Read(b, (int)s.cbSize, l);
+								istream.Read(b, (int)s.cbSize, IntPtr.Zero);
 								XElement content = null;
 								XmlNamespaceManager ns = null;
 								using (System.IO.MemoryStream ms = new System.IO.MemoryStream(b))
@@ -495,8 +494,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 				Object pvarDescriptions = null;
 				if (setting.HasValue)
 				{
-					STSTYPES lType = (STSTYPES)0;
-					lType = settingnode.Type;
+					STSTYPES lType = settingnode.Type;
 					switch (lType)
 					{
 						case STSTYPES.STSTYPE_NONE:
@@ -819,12 +817,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 							Type.EmptyTypes);
 
 						SettingWrapper.CreateClass(childBuilder, child, childcon);
-						Type childProvider = childBuilder;
-						FieldBuilder childField = typebuilder.DefineField("_" + child.Name, childProvider, FieldAttributes.Private);
+						FieldBuilder childField = typebuilder.DefineField("_" + child.Name, childBuilder, FieldAttributes.Private);
 						childField.SetCustomAttribute(editorBrowsable);
 						childField.SetCustomAttribute(debuggerBrowsable);
 
-						PropertyBuilder childProperty = typebuilder.DefineProperty(child.Name, PropertyAttributes.None, childProvider, null);
+						PropertyBuilder childProperty = typebuilder.DefineProperty(child.Name, PropertyAttributes.None, childBuilder, null);
 						var typeconvertor = new CustomAttributeBuilder(typeof(TypeConverterAttribute).GetConstructor(new Type[] { typeof(Type) }), new object[] { typeof(ExpandableObjectConverter) });
 						childProperty.SetCustomAttribute(typeconvertor);
 						if (!String.IsNullOrEmpty(child.DisplayName))
@@ -841,14 +838,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 						xPropXMLDoc.Add(new XElement("summary", s_Description));
 						CSDK.XMLDocumentation.Add(xPropXMLDoc);
 
-						MethodBuilder getter = typebuilder.DefineMethod("get_" + child.Name, getSetAttr, childProvider, Type.EmptyTypes);
+						MethodBuilder getter = typebuilder.DefineMethod("get_" + child.Name, getSetAttr, childBuilder, Type.EmptyTypes);
 						ILGenerator ilget = getter.GetILGenerator();
 						ilget.Emit(OpCodes.Ldarg_0);
 						ilget.Emit(OpCodes.Ldfld, childField);
 						ilget.Emit(OpCodes.Ret);
 						childProperty.SetGetMethod(getter);
 
-						MethodBuilder setter = typebuilder.DefineMethod("set_" + child.Name, getSetAttr, null, new Type[] { childProvider });
+						MethodBuilder setter = typebuilder.DefineMethod("set_" + child.Name, getSetAttr, null, new Type[] { childBuilder });
 						ILGenerator ilset = setter.GetILGenerator();
 						ilset.Emit(OpCodes.Ldarg_0);
 						ilset.Emit(OpCodes.Ldarg_1);
