@@ -189,14 +189,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             new CSDK.Properties();
             new CSDK.Parameters();
             // Register JobItems.
-            Assembly callingassembly = Assembly.GetExecutingAssembly();
-            foreach (Type type in callingassembly.GetExportedTypes())
+            Assembly executingassembly = Assembly.GetExecutingAssembly();
+            foreach (Type type in executingassembly.GetExportedTypes())
             {
                 if (typeof(JobItem).IsAssignableFrom(type))
                 {
                     if (!type.IsAbstract)
                     {
-                        JobItem item = callingassembly.CreateInstance(type.FullName) as JobItem;
+                        JobItem item = executingassembly.CreateInstance(type.FullName) as JobItem;
                         if (item != null)
                             Register(item);
                     }
@@ -485,9 +485,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
             }
             internal set
             {
-                bool state = jobstate != value;
+                bool changed = jobstate != value;
                 jobstate = value;
-                if (state)
+                if (changed)
                 {
                     if (StateChanged != null)
                     {

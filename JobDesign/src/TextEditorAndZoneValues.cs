@@ -52,7 +52,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                     return; 
 
                 PersistText persistText = null;
-                string buttonName = null;
+                string caption = null;
 
                 // Evaluate the attribute
                 var value = propertyValue.Value as String;
@@ -64,21 +64,21 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
                     case TextType.XML:
                         persistText = new XMLPersistText(value, true);
                         persistText.Editor = global::Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties.Settings.Default.XMLEditor;
-                        buttonName = "XML Script";
+                        caption = "XML Script";
                         break;
                     case TextType.CSharp:
                         persistText = new CSharpPersistText(value, true);
                         persistText.Editor = global::Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.Properties.Settings.Default.CSEditor;
-                        buttonName = "C# Script";
+                        caption = "C# Script";
                         break;
                 }
-                using TextView form1 = new TextView(persistText);
-                form1.Text = buttonName;
-                if (form1.ShowDialog() != DialogResult.OK)
+                using TextView view = new TextView(persistText);
+                view.Text = caption;
+                if (view.ShowDialog() != DialogResult.OK)
                     return;
 
                 // Let the PropertyValue.Value be the Text
-                propertyValue.Value = form1.PersistText.Text;
+                propertyValue.Value = view.PersistText.Text;
             }, propertyValue);
         }
     }

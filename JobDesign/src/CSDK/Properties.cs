@@ -194,12 +194,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                 // fields.
                 ilconstructor.Emit(OpCodes.Call, typeof(object).GetConstructor(Type.EmptyTypes));
 
-                foreach (string ps in cvlist)
+                foreach (string convertername in cvlist)
                 {
                     OmniPageCSDK.IproPlus.Converter rootcvter = null;
                     // Each converter is fetched again because the handles opened in the collection
                     // loops were already disposed.
-                    converters.GetItem(ps, out rootcvter);
+                    converters.GetItem(convertername, out rootcvter);
 
                     using (rootcvter)
                     {

@@ -153,13 +153,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 							l_StructuredSystem.OpenStream("ALLSTS_DESC.html", 0, 0, 0, out istream);
 							if (istream != null)
 							{
-								System.Runtime.InteropServices.ComTypes.STATSTG s = new System.Runtime.InteropServices.ComTypes.STATSTG();
-								istream.Stat(out s, 0);
-								byte[] b = new byte[s.cbSize];
-								istream.Read(b, (int)s.cbSize, IntPtr.Zero);
+								System.Runtime.InteropServices.ComTypes.STATSTG stat = new System.Runtime.InteropServices.ComTypes.STATSTG();
+								istream.Stat(out stat, 0);
+								byte[] buffer = new byte[stat.cbSize];
+								istream.Read(buffer, (int)stat.cbSize, IntPtr.Zero);
 								XElement content = null;
 								XmlNamespaceManager ns = null;
-								using (System.IO.MemoryStream ms = new System.IO.MemoryStream(b))
+								using (System.IO.MemoryStream ms = new System.IO.MemoryStream(buffer))
 								{
 									XmlReaderSettings settings = new XmlReaderSettings();
 									settings.DtdProcessing = DtdProcessing.Ignore;
