@@ -450,7 +450,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn
 
             base.CacheMetadata(metadata);
 
-            if (Type == 0)
+            if (Type == WORKFLOWTYPE.CWFF_UNKNOWN)
             {
                 metadata.AddValidationError("Type is required.");
             }
