@@ -229,25 +229,25 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                         fb.SetCustomAttribute(debuggerbrowsablebuilder);
 
                         PropertyBuilder pb = tb.DefineProperty(cvname, PropertyAttributes.None, pvtb, null);
-                        var typeconverterattributebuilder = new CustomAttributeBuilder(
+                        var attributebuilder = new CustomAttributeBuilder(
                                                             typeof(TypeConverterAttribute).GetConstructor(new Type[] { typeof(Type) }),
                                                             new object[] { typeof(ExpandableObjectConverter) });
-                        pb.SetCustomAttribute(typeconverterattributebuilder);
+                        pb.SetCustomAttribute(attributebuilder);
 
-                        typeconverterattributebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                                                         typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }),
                                                         new object[] { rootcvter.DisplayName });
-                        pb.SetCustomAttribute(typeconverterattributebuilder);
+                        pb.SetCustomAttribute(attributebuilder);
 
-                        typeconverterattributebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                                                         typeof(DeveloperDisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }),
                                                         new object[] { cpw.Name });
-                        pb.SetCustomAttribute(typeconverterattributebuilder);
+                        pb.SetCustomAttribute(attributebuilder);
 
-                        typeconverterattributebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                                                         typeof(BrowsableAttribute).GetConstructor(new Type[] { typeof(bool) }),
                                                         new object[] { true });
-                        pb.SetCustomAttribute(typeconverterattributebuilder);
+                        pb.SetCustomAttribute(attributebuilder);
 
                         // get method
                         MethodBuilder mtb = tb.DefineMethod("get_" + cvname, sma, pvtb, Type.EmptyTypes);
@@ -658,7 +658,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                 Type vartype = null;
                 TypeBuilder enumtypebuilder = null;
                 FieldBuilder fieldbuilder = null;
-                CustomAttributeBuilder defvaluebuilder = null;
+                CustomAttributeBuilder attributebuilder = null;
                 // this is pushed before the switch; each case pushes the initial value and the
                 // Stfld after the switch stores it, so every case must push exactly one value or
                 // return.
@@ -672,7 +672,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                         // Ldc_I4 with 0 or 1 is the IL form of a bool constant.
                         ilconstructor.Emit(OpCodes.Ldc_I4, Convert.ToInt32((bool)converter.Value));
                         vartype = typeof(bool);
-                        defvaluebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                             typeof(DefaultValueAttribute).GetConstructor(new Type[] { vartype }),
                             new object[] { (bool)converter.Value });
                         break;
@@ -681,7 +681,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                     case OmniPageCSDK.IproPlus.PROPERTYTYPE.PROPERTYTYPE_INT:
                         ilconstructor.Emit(OpCodes.Ldc_I4, (int)converter.Value);
                         vartype = typeof(int);
-                        defvaluebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                             typeof(DefaultValueAttribute).GetConstructor(new Type[] { vartype }),
                             new object[] { (int)converter.Value });
                         break;
@@ -690,7 +690,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                     case OmniPageCSDK.IproPlus.PROPERTYTYPE.PROPERTYTYPE_DOUBLE:
                         ilconstructor.Emit(OpCodes.Ldc_R8, (double)converter.Value);
                         vartype = typeof(double);
-                        defvaluebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                             typeof(DefaultValueAttribute).GetConstructor(new Type[] { vartype }),
                             new object[] { (double)converter.Value });
                         break;
@@ -699,7 +699,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                     case OmniPageCSDK.IproPlus.PROPERTYTYPE.PROPERTYTYPE_CONSTCHAR:
                         vartype = typeof(string);
                         ilconstructor.Emit(OpCodes.Ldstr, (string)converter.Value);
-                        defvaluebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                             typeof(DefaultValueAttribute).GetConstructor(new Type[] { vartype }),
                             new object[] { (string)converter.Value });
                         break;
@@ -719,19 +719,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                             fieldbuilder.SetConstant(converter.EnumValues[index]);
                             if (!string.IsNullOrEmpty(converter.EnumDescriptions[index]))
                             {
-                                defvaluebuilder = new CustomAttributeBuilder(
+                                attributebuilder = new CustomAttributeBuilder(
                                 typeof(System.ComponentModel.DescriptionAttribute).GetConstructor(new Type[] { typeof(string) }),
                                 new object[] { converter.EnumDescriptions[index] });
-                                fieldbuilder.SetCustomAttribute(defvaluebuilder);
+                                fieldbuilder.SetCustomAttribute(attributebuilder);
                             }
                         }
                         // The converter is named by an assembly-qualified string because the enum
                         // is still a TypeBuilder and has no finished runtime type that could be
                         // passed as a Type argument.
                         Type customizedenumconverter = typeof(CustomizedEnumConverter<>).MakeGenericType(enumtypebuilder);
-                        defvaluebuilder = new CustomAttributeBuilder(typeof(TypeConverterAttribute).GetConstructor(new Type[] { typeof(string) }),
+                        attributebuilder = new CustomAttributeBuilder(typeof(TypeConverterAttribute).GetConstructor(new Type[] { typeof(string) }),
                                                                    new object[] { customizedenumconverter.AssemblyQualifiedName });
-                        enumtypebuilder.SetCustomAttribute(defvaluebuilder);
+                        enumtypebuilder.SetCustomAttribute(attributebuilder);
                         // The nested enum must be created before the property is typed with it;
                         // the outer type's CreateType happens later in CreateClass.
                         enumtypebuilder.CreateType();
@@ -739,7 +739,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                         vartype = enumtypebuilder;
                         // The default is stored as int, not as the enum, and XMLProperty.GetXML
                         // compares the raw int against this value.
-                        defvaluebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                                      typeof(DefaultValueAttribute).GetConstructor(new Type[] { typeof(int) }),
                                      new object[] { (int)converter.Value });
                         break;
@@ -769,30 +769,30 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                 // The DefaultValueAttribute on the property is what GetXML reads to decide whether
                 // a value changed.
                 PropertyBuilder pb = typebuilder.DefineProperty(name, PropertyAttributes.HasDefault, vartype, null);
-                pb.SetCustomAttribute(defvaluebuilder);
+                pb.SetCustomAttribute(attributebuilder);
                 if (!string.IsNullOrEmpty(converter.DisplayName))
                 {
-                    defvaluebuilder = new CustomAttributeBuilder(
+                    attributebuilder = new CustomAttributeBuilder(
                                                     typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }),
                                                     new object[] { converter.DisplayName });
-                    pb.SetCustomAttribute(defvaluebuilder);
+                    pb.SetCustomAttribute(attributebuilder);
                 }
 
                 // the "PropertyCategory" feature is only applied to the "Password" field
                 if (converter.PropertyCategory == PROPERTYCATEGORY.PROPERTYCATEGORY_PASSWORD)
                 {
-                    defvaluebuilder = new CustomAttributeBuilder(
+                    attributebuilder = new CustomAttributeBuilder(
                         typeof(EditorAttribute).GetConstructor(new Type[] { typeof(Type), typeof(Type) }),
                         new object[] { typeof(PasswordPropertyValueEditor), typeof(System.Activities.Presentation.PropertyEditing.PropertyValueEditor) });
-                    pb.SetCustomAttribute(defvaluebuilder);
-                    defvaluebuilder = new CustomAttributeBuilder(
+                    pb.SetCustomAttribute(attributebuilder);
+                    attributebuilder = new CustomAttributeBuilder(
                         typeof(HintTextAttribute).GetConstructor(new Type[] { typeof(string) }),
                         new object[] { @"Enter password" });
-                    pb.SetCustomAttribute(defvaluebuilder);
-                    defvaluebuilder = new CustomAttributeBuilder(
+                    pb.SetCustomAttribute(attributebuilder);
+                    attributebuilder = new CustomAttributeBuilder(
                         typeof(ToolTipTextAttribute).GetConstructor(new Type[] { typeof(string) }),
                         new object[] { @"Enter password" });
-                    pb.SetCustomAttribute(defvaluebuilder);
+                    pb.SetCustomAttribute(attributebuilder);
                 }
 
                 MethodBuilder mb = typebuilder.DefineMethod("get_" + name, sma, vartype, Type.EmptyTypes);
@@ -857,7 +857,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                 var debuggerbrowsablebuilder = new CustomAttributeBuilder(
                                           typeof(DebuggerBrowsableAttribute).GetConstructor(new Type[] { typeof(DebuggerBrowsableState) }),
                                           new object[] { DebuggerBrowsableState.Never });
-                CustomAttributeBuilder typeconverterattributebuilder = null;
+                CustomAttributeBuilder attributebuilder = null;
 
                 fb.SetCustomAttribute(editorbrowsablebuilder);
                 fb.SetCustomAttribute(debuggerbrowsablebuilder);
@@ -892,17 +892,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
                     fb.SetCustomAttribute(debuggerbrowsablebuilder);
 
                     PropertyBuilder pb = typebuilder.DefineProperty(subclass.Name, PropertyAttributes.None, subclasstype, null);
-                    typeconverterattributebuilder = new CustomAttributeBuilder(
+                    attributebuilder = new CustomAttributeBuilder(
                                                     typeof(TypeConverterAttribute).GetConstructor(new Type[] { typeof(Type) }),
                                                     new object[] { typeof(ExpandableObjectConverter) });
-                    pb.SetCustomAttribute(typeconverterattributebuilder);
+                    pb.SetCustomAttribute(attributebuilder);
 
                     if (!string.IsNullOrEmpty(subclass.DisplayName))
                     {
-                        typeconverterattributebuilder = new CustomAttributeBuilder(
+                        attributebuilder = new CustomAttributeBuilder(
                                                         typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }),
                                                         new object[] { subclass.DisplayName });
-                        pb.SetCustomAttribute(typeconverterattributebuilder);
+                        pb.SetCustomAttribute(attributebuilder);
                     }
 
                     MethodBuilder mb = typebuilder.DefineMethod("get_" + subclass.Name, sma, subclasstype, Type.EmptyTypes);
@@ -937,17 +937,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 
                 ilconstructor.Emit(OpCodes.Ret);
 
-                typeconverterattributebuilder = new CustomAttributeBuilder(
+                attributebuilder = new CustomAttributeBuilder(
                                                 typeof(TypeDescriptionProviderAttribute).GetConstructor(new Type[] { typeof(string) }),
                                                 new object[] { typeof(CustomizedClassTypeDescriptonProvider<>).MakeGenericType(typebuilder).AssemblyQualifiedName });
-                typebuilder.SetCustomAttribute(typeconverterattributebuilder);
+                typebuilder.SetCustomAttribute(attributebuilder);
 
-                typeconverterattributebuilder = new CustomAttributeBuilder(
+                attributebuilder = new CustomAttributeBuilder(
                                                 typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }),
                                                 new object[] { string.Empty });
                 // The empty display name keeps the class from showing its own label; the parent
                 // property's DisplayName labels it instead.
-                typebuilder.SetCustomAttribute(typeconverterattributebuilder); //this class have no display name, it is addressed by a property in parent class
+                typebuilder.SetCustomAttribute(attributebuilder); //this class have no display name, it is addressed by a property in parent class
 
                 return typebuilder.CreateType();
             }

@@ -630,7 +630,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 				}
 				Type proptype = null;
 				TypeBuilder enumBuilder = null;
-				CustomAttributeBuilder defVal = null;
+				CustomAttributeBuilder attributeBuilder = null;
                 CustomAttributeBuilder attrForInt = null;
 				ilconstructor.Emit(OpCodes.Ldarg_0);
 				
@@ -640,21 +640,21 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 						{
 							proptype = typeof(int);
 							ilconstructor.Emit(OpCodes.Ldc_I4, (int)setting.Value);
-							defVal = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] {(int)setting.Value});
+							attributeBuilder = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] {(int)setting.Value});
 						}
 						break;
 					case STSTYPES.STSTYPE_BOOL:
 						{
 							proptype = typeof(bool);
 							ilconstructor.Emit(OpCodes.Ldc_I4, Convert.ToInt32((bool)setting.Value));
-							defVal = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] { (bool)setting.Value });
+							attributeBuilder = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] { (bool)setting.Value });
 						}
 						break;
 					case STSTYPES.STSTYPE_FLOAT:
 						{
 							proptype = typeof(double);
 							ilconstructor.Emit(OpCodes.Ldc_R8, (double)setting.Value);
-							defVal = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] { (double)setting.Value });
+							attributeBuilder = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] { (double)setting.Value });
 						}
 						break;
 					case STSTYPES.STSTYPE_STRING:
@@ -662,7 +662,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 						{
 							proptype = typeof(string);
 							ilconstructor.Emit(OpCodes.Ldstr, (string)setting.Value);
-							defVal = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] { (string)setting.Value });
+							attributeBuilder = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { proptype }), new object[] { (string)setting.Value });
 						}
 						break;
 					case STSTYPES.STSTYPE_ENUM:
@@ -718,7 +718,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 							ilconstructor.Emit(OpCodes.Ldc_I4, (int)setting.Value); // Push Default Value
 
 							proptype = enumBuilder;
-							defVal = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { typeof(int) }), new object[] { (int)setting.Value });
+							attributeBuilder = new CustomAttributeBuilder(typeof(DefaultValueAttribute).GetConstructor(new Type[] { typeof(int) }), new object[] { (int)setting.Value });
                         }
 						break;
 					default:
@@ -733,7 +733,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 				
 				ilconstructor.Emit(OpCodes.Stfld, propfield);
 				PropertyBuilder propinfo = typebuilder.DefineProperty(name, PropertyAttributes.HasDefault, proptype, null);
-				propinfo.SetCustomAttribute(defVal);
+				propinfo.SetCustomAttribute(attributeBuilder);
 				if(attrForInt != null)
 				{
 					propinfo.SetCustomAttribute(attrForInt);
@@ -741,16 +741,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 				
 				if (!String.IsNullOrEmpty(displayname))
 				{
-					defVal = new CustomAttributeBuilder(typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { displayname });
-					propinfo.SetCustomAttribute(defVal);
+					attributeBuilder = new CustomAttributeBuilder(typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { displayname });
+					propinfo.SetCustomAttribute(attributeBuilder);
                 }
 				String description = null;
 				if (!Settings.HintMap.TryGetValue(setting.FullName.ToLower(), out description))
 				{
 					description = String.Format("Set '{0}' setting.", setting.FullName);
 				}
-				defVal = new CustomAttributeBuilder(typeof(DescriptionAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { description });
-				propinfo.SetCustomAttribute(defVal);
+				attributeBuilder = new CustomAttributeBuilder(typeof(DescriptionAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { description });
+				propinfo.SetCustomAttribute(attributeBuilder);
 				XElement xPropXMLDoc = new XElement("member");
 				xPropXMLDoc.Add(new XAttribute("name", "P:" + propinfo.DeclaringType.FullName + "." + propinfo.Name));
 				xPropXMLDoc.Add(new XElement("summary", description));
@@ -822,16 +822,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus.JobDesign.BuiltIn.CSDK
 						childField.SetCustomAttribute(debuggerBrowsable);
 
 						PropertyBuilder childProperty = typebuilder.DefineProperty(child.Name, PropertyAttributes.None, childBuilder, null);
-						var typeconvertor = new CustomAttributeBuilder(typeof(TypeConverterAttribute).GetConstructor(new Type[] { typeof(Type) }), new object[] { typeof(ExpandableObjectConverter) });
-						childProperty.SetCustomAttribute(typeconvertor);
+						var attributeBuilder = new CustomAttributeBuilder(typeof(TypeConverterAttribute).GetConstructor(new Type[] { typeof(Type) }), new object[] { typeof(ExpandableObjectConverter) });
+						childProperty.SetCustomAttribute(attributeBuilder);
 						if (!String.IsNullOrEmpty(child.DisplayName))
 						{
-							typeconvertor = new CustomAttributeBuilder(typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { child.DisplayName });
-							childProperty.SetCustomAttribute(typeconvertor);
+							attributeBuilder = new CustomAttributeBuilder(typeof(DisplayNameAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { child.DisplayName });
+							childProperty.SetCustomAttribute(attributeBuilder);
 						}
 						String s_Description = String.Format("Edit settings in '{0}' namespace.", child.FullName);
-						typeconvertor = new CustomAttributeBuilder(typeof(DescriptionAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { s_Description });
-						childProperty.SetCustomAttribute(typeconvertor);
+						attributeBuilder = new CustomAttributeBuilder(typeof(DescriptionAttribute).GetConstructor(new Type[] { typeof(string) }), new object[] { s_Description });
+						childProperty.SetCustomAttribute(attributeBuilder);
 
 						XElement xPropXMLDoc = new XElement("member");
 						xPropXMLDoc.Add(new XAttribute("name", "P:" + childProperty.DeclaringType.FullName + "." + childProperty.Name));
