@@ -210,9 +210,9 @@ internal class DocumentClassifierProjectUnwrapper
 }
 
 /// <summary>
-/// Same shape as ComEnumerator, with the item conversion handed in.
+/// Reuses DocumentEnumerator's MoveNext, Reset and Dispose, with the item conversion handed in.
 /// </summary>
-internal class ConvertingEnumerator : ComEnumerator
+internal class ConvertingEnumerator : DocumentEnumerator
 {
 	private readonly IEnumerator pItems;
 	private readonly Func<object, object> pConvert;
@@ -237,10 +237,10 @@ internal class DocumentClassifierDocumentEnumerator : ConvertingEnumerator
 	public DocumentClassifierDocumentEnumerator(IEnumerator pEnumerator) : base(pEnumerator, DocumentClassifierDocumentConverter.ObjectToObject) { }
 }
 
-internal class EnumeratorWrapper : ConvertingEnumerator
+internal class DocumentClassifierClassEnumerator : ConvertingEnumerator
 {
 	[SecuritySafeCritical]
-	public EnumeratorWrapper(IEnumerator pEnumerator) : base(pEnumerator, DocumentClassifierClassConverter.ObjectToObject) { }
+	public DocumentClassifierClassEnumerator(IEnumerator pEnumerator) : base(pEnumerator, DocumentClassifierClassConverter.ObjectToObject) { }
 }
 
 internal class DocumentClassifierProjectEnumerator : ConvertingEnumerator
@@ -249,16 +249,16 @@ internal class DocumentClassifierProjectEnumerator : ConvertingEnumerator
 	public DocumentClassifierProjectEnumerator(IEnumerator pEnumerator) : base(pEnumerator, DocumentClassifierProjectConverter.ObjectToObject) { }
 }
 
+internal class FormTemplateEnumerator : ConvertingEnumerator
+{
+	[SecuritySafeCritical]
+	public FormTemplateEnumerator(IEnumerator pEnumerator) : base(pEnumerator, FormTemplateConverter.ObjectToObject) { }
+}
+
 internal class FormTemplateLibraryEnumerator : ConvertingEnumerator
 {
 	[SecuritySafeCritical]
-	public FormTemplateLibraryEnumerator(IEnumerator pEnumerator) : base(pEnumerator, FormTemplateConverter.ObjectToObject) { }
-}
-
-internal class FormTemplateLibraryEnumerator2 : ConvertingEnumerator
-{
-	[SecuritySafeCritical]
-	public FormTemplateLibraryEnumerator2(IEnumerator pEnumerator) : base(pEnumerator, FormTemplateLibraryConverter.ObjectToObject) { }
+	public FormTemplateLibraryEnumerator(IEnumerator pEnumerator) : base(pEnumerator, FormTemplateLibraryConverter.ObjectToObject) { }
 }
 
 internal class LinkEnumerator : ConvertingEnumerator
@@ -267,8 +267,8 @@ internal class LinkEnumerator : ConvertingEnumerator
 	public LinkEnumerator(IEnumerator pEnumerator) : base(pEnumerator, LinkWrapper.ObjectToObject) { }
 }
 
-internal class MatchingFormTemplatesEnumerator : ConvertingEnumerator
+internal class MatchingFormTemplateEnumerator : ConvertingEnumerator
 {
 	[SecuritySafeCritical]
-	public MatchingFormTemplatesEnumerator(IEnumerator pEnumerator) : base(pEnumerator, MatchingFormTemplateConverter.ObjectToObject) { }
+	public MatchingFormTemplateEnumerator(IEnumerator pEnumerator) : base(pEnumerator, MatchingFormTemplateConverter.ObjectToObject) { }
 }

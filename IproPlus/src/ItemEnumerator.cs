@@ -6,7 +6,7 @@ using System.Security;
 /// <summary>
 /// Enumerates items, converting each one through MemoryBitmapConverter.
 /// </summary>
-internal class ItemEnumerator : IEnumerator, IDisposable
+internal class MemoryBitmapEnumerator : IEnumerator, IDisposable
 {
 	private IEnumerator pEnum;
 
@@ -15,7 +15,7 @@ internal class ItemEnumerator : IEnumerator, IDisposable
 	/// </summary>
 	/// <param name="pEnumerator">The enumerator to read from.</param>
 	[SecuritySafeCritical]
-	public ItemEnumerator(IEnumerator pEnumerator)
+	public MemoryBitmapEnumerator(IEnumerator pEnumerator)
 	{
 		pEnum = pEnumerator;
 	}

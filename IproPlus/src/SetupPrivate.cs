@@ -6,12 +6,12 @@ using Galtarix.OmniPageCSDK.IproPlus;
 /// <summary>
 /// Wraps a COM enumerator and maps Page interfaces to Page wrappers as they are read.
 /// </summary>
-internal class EnumeratorAdapter : IEnumerator, IDisposable
+internal class PageEnumerator : IEnumerator, IDisposable
 {
     private IEnumerator pEnum;
 
     [System.Security.SecuritySafeCritical]
-    public EnumeratorAdapter(IEnumerator pEnumerator)
+    public PageEnumerator(IEnumerator pEnumerator)
     {
         pEnum = pEnumerator;
     }

@@ -7,12 +7,12 @@ using Galtarix.OmniPageCSDK.IproPlus;
 /// interface. Dispose is the only place the underlying COM enumerator is released, so callers
 /// should dispose this (foreach does it for an IDisposable enumerator).
 /// </summary>
-class ComEnumerator : System.Collections.IEnumerator, System.IDisposable
+class DocumentEnumerator : System.Collections.IEnumerator, System.IDisposable
 {
     private System.Collections.IEnumerator pEnum;
 
     [System.Security.SecuritySafeCritical]
-    public ComEnumerator(System.Collections.IEnumerator pEnumerator)
+    public DocumentEnumerator(System.Collections.IEnumerator pEnumerator)
     {
         pEnum = pEnumerator;
     }
@@ -76,7 +76,7 @@ class ComEnumerator : System.Collections.IEnumerator, System.IDisposable
 }
 
 /// <summary>
-/// Same shape as ComEnumerator, but items are converted through ScannerConverter.
+/// Same shape as DocumentEnumerator, but items are converted through ScannerConverter.
 /// </summary>
 class ScannerEnumerator : System.Collections.IEnumerator, System.IDisposable
 {
@@ -993,12 +993,12 @@ class ImageInterfaceConverter
 /// Items are handed to UDItemWrapper.ObjectToObject, not to one of the converters here, so what
 /// Current yields depends on that method.
 /// </summary>
-class CustomEnumerator : System.Collections.IEnumerator, System.IDisposable
+class UDItemEnumerator : System.Collections.IEnumerator, System.IDisposable
 {
     private System.Collections.IEnumerator pEnum;
 
     [System.Security.SecuritySafeCritical]
-    public CustomEnumerator(System.Collections.IEnumerator pEnumerator)
+    public UDItemEnumerator(System.Collections.IEnumerator pEnumerator)
     {
         pEnum = pEnumerator;
     }

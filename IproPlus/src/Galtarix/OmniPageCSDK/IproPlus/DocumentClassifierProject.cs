@@ -87,7 +87,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Enumeration is delegated to the COM enumerator, wrapped so that it can be used from
             // foreach.
-            return new EnumeratorWrapper(pInterface.GetEnumerator());
+            return new DocumentClassifierClassEnumerator(pInterface.GetEnumerator());
         }
 
         [SecuritySafeCritical]

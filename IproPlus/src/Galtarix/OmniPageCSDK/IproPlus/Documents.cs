@@ -127,7 +127,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     {
       // Enumeration goes through the engine's own enumerator, so it reflects the collection as it
       // is while iterating.
-      return (IEnumerator) new ComEnumerator(this.pInterface.GetEnumerator());
+      return (IEnumerator) new DocumentEnumerator(this.pInterface.GetEnumerator());
     }
 
     [SecuritySafeCritical]

@@ -337,7 +337,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public IEnumerator GetEnumerator()
 		{
-			return new FormTemplateLibraryEnumerator2(pInterface.GetEnumerator());
+			return new FormTemplateLibraryEnumerator(pInterface.GetEnumerator());
 		}
 
 		/// <summary>

@@ -117,7 +117,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         public IEnumerator GetEnumerator()
         {
             // A new COM enumerator is obtained on each call, so enumerations are independent.
-            return new FormTemplateLibraryEnumerator(this.pInterface.GetEnumerator());
+            return new FormTemplateEnumerator(this.pInterface.GetEnumerator());
         }
 
         [SecuritySafeCritical]

@@ -1257,7 +1257,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
               SuppressMessage("Microsoft.Interoperability", "CA1402:AvoidOverloadsInComVisibleInterfaces"),
               SuppressMessage("Microsoft.Design", "CA1043:UseIntegralOrStringArgumentForIndexers")
             ]
-            public IEnumerator GetEnumerator() { return new CustomEnumerator(pInterface.GetEnumerator()); }
+            public IEnumerator GetEnumerator() { return new UDItemEnumerator(pInterface.GetEnumerator()); }
 
             /// <summary>
             /// Returns reference to the <see cref="UDItem"/> object that has the specified index from the <see cref="UDItems"/> object.

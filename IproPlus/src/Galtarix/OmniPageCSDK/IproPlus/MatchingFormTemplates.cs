@@ -91,7 +91,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Each enumeration wraps a fresh COM enumerator, so two loops over one collection do
             // not share a position.
-            return new MatchingFormTemplatesEnumerator(this.pInterface.GetEnumerator());
+            return new MatchingFormTemplateEnumerator(this.pInterface.GetEnumerator());
         }
 
         [SecuritySafeCritical]

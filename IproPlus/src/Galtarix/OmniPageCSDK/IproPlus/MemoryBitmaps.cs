@@ -101,7 +101,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Each enumerator wraps a fresh COM enumerator, so separate enumerations do not share
             // position.
-            return new ItemEnumerator(this.pInterface.GetEnumerator());
+            return new MemoryBitmapEnumerator(this.pInterface.GetEnumerator());
         }
 
         [SecuritySafeCritical]

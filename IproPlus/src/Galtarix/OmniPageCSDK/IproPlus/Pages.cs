@@ -159,8 +159,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         public IEnumerator GetEnumerator()
         {
             // Enumeration goes through the native enumerator, and each item comes back through
-            // EnumeratorAdapter rather than as a raw COM object.
-            return new EnumeratorAdapter(pInterface.GetEnumerator());
+            // PageEnumerator rather than as a raw COM object.
+            return new PageEnumerator(pInterface.GetEnumerator());
         }
 
         [SecuritySafeCritical]
