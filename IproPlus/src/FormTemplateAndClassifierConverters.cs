@@ -129,7 +129,7 @@ internal class MatchingFormTemplatesConverter
 	}
 }
 
-internal class DocumentClassifierClassBridge
+internal class DocumentClassifierClassUnwrapper
 {
 	[SecuritySafeCritical]
 	public static object ObjectToObject(object obj)
@@ -145,7 +145,7 @@ internal class DocumentClassifierClassBridge
 	}
 }
 
-internal class FormTemplateIndexConverter
+internal class FormTemplateUnwrapper
 {
 	[SecuritySafeCritical]
 	public static object ObjectToObject(object obj)
@@ -161,7 +161,7 @@ internal class FormTemplateIndexConverter
 	}
 }
 
-internal class VariantConverter
+internal class FormTemplateLibraryUnwrapper
 {
 	[SecuritySafeCritical]
 	public static object ObjectToObject(object obj)
@@ -177,7 +177,7 @@ internal class VariantConverter
 	}
 }
 
-internal class ObjectUnwrapper
+internal class DocumentClassifierDocumentUnwrapper
 {
 	[SecuritySafeCritical]
 	public static object ObjectToObject(object obj)

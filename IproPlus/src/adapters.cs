@@ -153,7 +153,7 @@ class ScannerConverter
     }
 }
 
-class SettingManagerConverter
+class SettingManagerUnwrapper
 {
     /// <summary>
     /// Unwraps in the other direction: it hands back the interface the wrapper already holds,
@@ -792,7 +792,7 @@ class UserZoneConverter
 /// Reverse of UserZoneConverter: it turns a UserZone wrapper back into IUserZone so it can go to
 /// the engine. Other values, including raw IUserZone objects, are passed through as they came.
 /// </summary>
-class UserZoneInterfaceConverter
+class UserZoneUnwrapper
 {
     [System.Security.SecuritySafeCritical]
     public static object ObjectToObject(object obj)
@@ -800,7 +800,7 @@ class UserZoneInterfaceConverter
         UserZone o = obj as UserZone;
         // The check is on the managed wrapper type, so an item that is already an interface skips
         // this branch and is returned unchanged.
-        if (o != null) return UserZoneInterfaceConverter.ClassToInterface(o);
+        if (o != null) return UserZoneUnwrapper.ClassToInterface(o);
         return obj;
     }
 
@@ -979,7 +979,7 @@ class MemoryBitmapConverter
 /// <summary>
 /// Returns the IImage stored inside the Image wrapper; a null Image gives null instead of throwing.
 /// </summary>
-class ImageInterfaceConverter
+class ImageUnwrapper
 {
     [System.Security.SecuritySafeCritical]
     public static IImage ClassToInterface(Image pClass)

@@ -222,19 +222,19 @@ public class Converter : IproPlusClass, System.IDisposable
 	{
 		// The SettingManager is unwrapped to its COM interface; the returned clone becomes a new
 		// Converter owned by the caller.
-		Result = ConverterWrapper.InterfaceToClass(pInterface.CloneAt(SettingManagerConverter.ClassToInterface(SettingManager)));
+		Result = ConverterWrapper.InterfaceToClass(pInterface.CloneAt(SettingManagerUnwrapper.ClassToInterface(SettingManager)));
 	}
 
 	[SecuritySafeCritical]
 	public void CopyTo([In] SettingManager SettingManager)
 	{
-		pInterface.CopyTo(SettingManagerConverter.ClassToInterface(SettingManager));
+		pInterface.CopyTo(SettingManagerUnwrapper.ClassToInterface(SettingManager));
 	}
 
 	[SecuritySafeCritical]
 	public void CopyFrom([In] SettingManager SettingManager)
 	{
-		pInterface.CopyFrom(SettingManagerConverter.ClassToInterface(SettingManager));
+		pInterface.CopyFrom(SettingManagerUnwrapper.ClassToInterface(SettingManager));
 	}
 
 	[SecuritySafeCritical]

@@ -271,7 +271,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical()]
         public void Remove([In()] object IndexOrDocument)
         {
-            this.pInterface.Remove(ObjectUnwrapper.ObjectToObject(IndexOrDocument));
+            this.pInterface.Remove(DocumentClassifierDocumentUnwrapper.ObjectToObject(IndexOrDocument));
         }
         
         [SecuritySafeCritical()]

@@ -319,7 +319,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// The class wrapper is converted back into its underlying interface before it is
 			// passed to the engine.
-			pInterface.SetClass(DocumentClassifierClassBridge.ClassToInterface(Class));
+			pInterface.SetClass(DocumentClassifierClassUnwrapper.ClassToInterface(Class));
 		}
 
 		[HandleProcessCorruptedStateExceptions]

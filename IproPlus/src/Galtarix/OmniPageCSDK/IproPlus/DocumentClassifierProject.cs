@@ -315,7 +315,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // The argument can be either an index or a class wrapper. The bridge turns it into a
             // value the COM Remove call accepts.
-            pInterface.Remove(DocumentClassifierClassBridge.ObjectToObject(IndexOrClass));
+            pInterface.Remove(DocumentClassifierClassUnwrapper.ObjectToObject(IndexOrClass));
         }
 
         [SecuritySafeCritical]
@@ -363,7 +363,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public DCMatchDecision GetDecision(DocumentClassifierClass PredictedClass, DocumentClassifierClass TargetClass, int Confidence, [Optional] object Treshold, [Optional] object ProjectType)
         {
-            return pInterface.GetDecision(DocumentClassifierClassBridge.ClassToInterface(PredictedClass), DocumentClassifierClassBridge.ClassToInterface(TargetClass), Confidence, Treshold, ProjectType);
+            return pInterface.GetDecision(DocumentClassifierClassUnwrapper.ClassToInterface(PredictedClass), DocumentClassifierClassUnwrapper.ClassToInterface(TargetClass), Confidence, Treshold, ProjectType);
         }
 
         [SecuritySafeCritical]

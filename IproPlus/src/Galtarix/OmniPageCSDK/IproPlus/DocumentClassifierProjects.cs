@@ -112,7 +112,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         public void Add([In] string Name, [In, Optional, DefaultParameterValue(null)] SettingManager SettingManager, out DocumentClassifierProject DocumentClassifierProject)
         {
             // A null SettingManager is passed through as a null interface.
-            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Add(Name, SettingManagerConverter.ClassToInterface(SettingManager)));
+            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Add(Name, SettingManagerUnwrapper.ClassToInterface(SettingManager)));
         }
 
         [SecuritySafeCritical]
@@ -133,7 +133,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Null EmbeddingDocument and SettingManager become null interfaces; Editable is
             // marshalled as a one-byte bool.
-            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Open(Project, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerConverter.ClassToInterface(SettingManager), Editable));
+            DocumentClassifierProject = DocumentClassifierProjectConverter.InterfaceToClass(pInterface.Open(Project, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerUnwrapper.ClassToInterface(SettingManager), Editable));
         }
 
         [SecuritySafeCritical]

@@ -395,7 +395,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// The item can be an index or a name. It is converted to a variant-compatible object
 			// before the call.
-			pInterface.Remove(VariantConverter.ObjectToObject(Item));
+			pInterface.Remove(FormTemplateLibraryUnwrapper.ObjectToObject(Item));
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// A null EmbeddingDocument or SettingManager is passed through the unwrappers as an
 			// optional argument.
-			FormTemplateLibrary = FormTemplateLibraryConverter.InterfaceToClass(pInterface.Open(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerConverter.ClassToInterface(SettingManager), Editable));
+			FormTemplateLibrary = FormTemplateLibraryConverter.InterfaceToClass(pInterface.Open(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerUnwrapper.ClassToInterface(SettingManager), Editable));
 		}
 
 		/// <summary>

@@ -210,7 +210,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Both optional arguments default to null and are unwrapped before the call; what the
             // engine does with null is up to it.
-            this.pInterface.Save(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerConverter.ClassToInterface(SettingManager));
+            this.pInterface.Save(Library, DocumentUnwrapper.ClassToInterface(EmbeddingDocument), SettingManagerUnwrapper.ClassToInterface(SettingManager));
         }
 
         [SecuritySafeCritical]
@@ -227,7 +227,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Accepts either an index or a FormTemplate; the converter turns the wrapper into its
             // COM interface before removal.
-            this.pInterface.Remove(FormTemplateIndexConverter.ObjectToObject(IndexOrFormTemplate));
+            this.pInterface.Remove(FormTemplateUnwrapper.ObjectToObject(IndexOrFormTemplate));
         }
 
         [SecuritySafeCritical]

@@ -884,7 +884,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             [
               SuppressMessage("Microsoft.Design", "CA1045:DoNotPassTypesByReference")
             ]
-            public void Copy([In] ref IPRORECT RectTarget, [In] Image ImageSource, [In] ref IPRORECT RectSource) { pInterface.Copy(ref RectTarget, ImageInterfaceConverter.ClassToInterface(ImageSource), ref RectSource); }
+            public void Copy([In] ref IPRORECT RectTarget, [In] Image ImageSource, [In] ref IPRORECT RectSource) { pInterface.Copy(ref RectTarget, ImageUnwrapper.ClassToInterface(ImageSource), ref RectSource); }
 
             /// <summary>
             /// Copies a rectangular block from source image to target image, combining images using the specified logical operation.
@@ -913,7 +913,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             [
               SuppressMessage("Microsoft.Design", "CA1045:DoNotPassTypesByReference")
             ]
-            public void Merge([In] ref IPRORECT RectTarget, [In] Image ImageSource, [In] ref IPRORECT RectSource, [In] UInt32 Color) { pInterface.Merge(ref RectTarget, ImageInterfaceConverter.ClassToInterface(ImageSource), ref RectSource, Color); }
+            public void Merge([In] ref IPRORECT RectTarget, [In] Image ImageSource, [In] ref IPRORECT RectSource, [In] UInt32 Color) { pInterface.Merge(ref RectTarget, ImageUnwrapper.ClassToInterface(ImageSource), ref RectSource, Color); }
 
             /// <summary>
             /// Removes all horizontal and vertical lines in the specified rectangle and returns information aboud the lines.

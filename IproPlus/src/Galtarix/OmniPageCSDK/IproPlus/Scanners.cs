@@ -145,7 +145,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       public void Selected([In, Optional, DefaultParameterValue(null)] SettingManager Setting, out Scanner Scanner) {
          // A null Setting is unwrapped and passed on as is, and the COM side picks what that
          // means.
-         Scanner = ScannerConverter.InterfaceToClass(this.pInterface.Selected(SettingManagerConverter.ClassToInterface(Setting)));
+         Scanner = ScannerConverter.InterfaceToClass(this.pInterface.Selected(SettingManagerUnwrapper.ClassToInterface(Setting)));
       }
       public string CustomerID {
          [SecuritySafeCritical]

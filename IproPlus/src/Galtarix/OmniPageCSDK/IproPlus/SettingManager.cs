@@ -338,7 +338,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// The target wrapper is unwrapped to its COM interface, so CopyTo must not be disposed
 			// before this call.
-			pInterface.CopySetting(FullName, SettingManagerConverter.ClassToInterface(CopyTo), Recursive);
+			pInterface.CopySetting(FullName, SettingManagerUnwrapper.ClassToInterface(CopyTo), Recursive);
 		}
 
 		[SecuritySafeCritical]

@@ -138,7 +138,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// Item is converted to the underlying zone interface before removal, so a UserZone
 			// wrapper can be passed directly.
-			pInterface.Remove(UserZoneInterfaceConverter.ObjectToObject(Item));
+			pInterface.Remove(UserZoneUnwrapper.ObjectToObject(Item));
 		}
 
 		[SecuritySafeCritical]

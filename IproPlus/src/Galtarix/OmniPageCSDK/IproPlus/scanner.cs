@@ -572,19 +572,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 	      // The clone comes back from the native side as a new interface and is wrapped as a
 	      // separate Scanner that owns its own reference.
-	      Scanner = ScannerConverter.InterfaceToClass(pInterface.CloneAt(SettingManagerConverter.ClassToInterface(SettingManager)));
+	      Scanner = ScannerConverter.InterfaceToClass(pInterface.CloneAt(SettingManagerUnwrapper.ClassToInterface(SettingManager)));
 	    }
 
 	    [SecuritySafeCritical]
 	    public void CopyTo([In] SettingManager SettingManager)
 		{
-	      pInterface.CopyTo(SettingManagerConverter.ClassToInterface(SettingManager));
+	      pInterface.CopyTo(SettingManagerUnwrapper.ClassToInterface(SettingManager));
 	    }
 
 	    [SecuritySafeCritical]
 	    public void CopyFrom([In] SettingManager SettingManager)
 		{
-	      pInterface.CopyFrom(SettingManagerConverter.ClassToInterface(SettingManager));
+	      pInterface.CopyFrom(SettingManagerUnwrapper.ClassToInterface(SettingManager));
 	    }
 
 	    [SecuritySafeCritical]
