@@ -287,7 +287,7 @@ internal class UDManagerConverter
         return null;
     }
 }
-internal class SettingManagerConverter2
+internal class SettingManagerConverter
 {
     [System.Security.SecuritySafeCritical]
     public static SettingManager InterfaceToClass(ISettingManager pInterface)

@@ -1539,7 +1539,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetSettingManager(out SettingManager SettingManager)
         {
-            SettingManager = SettingManagerConverter2.InterfaceToClass(pInterface.SettingManager);
+            SettingManager = SettingManagerConverter.InterfaceToClass(pInterface.SettingManager);
         }
 
         /// <summary>

@@ -295,7 +295,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// The clone is a separate wrapper with its own COM reference and must be disposed on
 			// its own.
-			SettingManager = SettingManagerConverter2.InterfaceToClass(pInterface.Clone());
+			SettingManager = SettingManagerConverter.InterfaceToClass(pInterface.Clone());
 		}
 
 		/// <summary>
