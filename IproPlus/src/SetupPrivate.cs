@@ -35,19 +35,19 @@ internal class PageEnumerator : IEnumerator, IDisposable
     }
 
     [System.Security.SecuritySafeCritical]
-    private void jx()
+    private void _ReleaseInterfaces()
     {
         // Only an enumerator that exposes ICustomAdapter has its underlying COM object released;
         // others are left as is.
-        ICustomAdapter pEnum = this.pEnum as ICustomAdapter;
-        if (pEnum != null)
-            Marshal.ReleaseComObject(pEnum.GetUnderlyingObject());
+        ICustomAdapter adapter = pEnum as ICustomAdapter;
+        if (adapter != null)
+            Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
-            jx();
+        if (disposing)
+            _ReleaseInterfaces();
     }
     public void Dispose()
     {

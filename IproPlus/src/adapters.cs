@@ -57,12 +57,12 @@ class DocumentEnumerator : System.Collections.IEnumerator, System.IDisposable
     }
 
     /// <summary>
-    /// A_0 is true only when the call comes from Dispose(). A false call releases nothing, so
+    /// disposing is true only when the call comes from Dispose(). A false call releases nothing, so
     /// releasing a COM wrapper from a finalizer thread never happens here.
     /// </summary>
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -115,9 +115,9 @@ class ScannerEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -335,9 +335,9 @@ class WFStepEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -388,9 +388,9 @@ class WFObjectEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -441,9 +441,9 @@ class WFInfoTagEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -533,9 +533,9 @@ class RecognitionLanguageEnumerator : System.Collections.IEnumerator, System.IDi
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -605,9 +605,9 @@ class CharacterEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -676,9 +676,9 @@ class TableCellEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -757,9 +757,9 @@ class UserZoneEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -852,9 +852,9 @@ class OCRZoneEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -923,9 +923,9 @@ class BackgroundZoneEnumerator : System.Collections.IEnumerator, System.IDisposa
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -1034,9 +1034,9 @@ class UDItemEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
