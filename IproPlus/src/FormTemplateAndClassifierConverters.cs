@@ -4,7 +4,7 @@ using System.Security;
 using Galtarix.OmniPageCSDK.IproPlus;
 
 // Converters, unwrappers and enumerators of the link, form template and document classifier
-// wrappers, in the pattern of adapters.cs: InterfaceToClass wraps (null stays null),
+// wrappers, in the pattern of PageAndWorkflowConverters.cs: InterfaceToClass wraps (null stays null),
 // ClassToInterface unwraps, ObjectToObject converts a matching item and passes anything else
 // (an index, a name) through.
 
