@@ -295,7 +295,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// The clone is a separate wrapper with its own COM reference and must be disposed on
 			// its own.
-			SettingManager = SettingManagerConverter2.InterfaceToClass(pInterface.Clone());
+			SettingManager = SettingManagerConverter.InterfaceToClass(pInterface.Clone());
 		}
 
 		/// <summary>
@@ -338,7 +338,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// The target wrapper is unwrapped to its COM interface, so CopyTo must not be disposed
 			// before this call.
-			pInterface.CopySetting(FullName, SettingManagerConverter.ClassToInterface(CopyTo), Recursive);
+			pInterface.CopySetting(FullName, SettingManagerUnwrapper.ClassToInterface(CopyTo), Recursive);
 		}
 
 		[SecuritySafeCritical]

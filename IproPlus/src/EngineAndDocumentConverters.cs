@@ -6,12 +6,12 @@ using Galtarix.OmniPageCSDK.IproPlus;
 /// <summary>
 /// Wraps a COM enumerator and maps Page interfaces to Page wrappers as they are read.
 /// </summary>
-internal class EnumeratorAdapter : IEnumerator, IDisposable
+internal class PageEnumerator : IEnumerator, IDisposable
 {
     private IEnumerator pEnum;
 
     [System.Security.SecuritySafeCritical]
-    public EnumeratorAdapter(IEnumerator pEnumerator)
+    public PageEnumerator(IEnumerator pEnumerator)
     {
         pEnum = pEnumerator;
     }
@@ -35,19 +35,19 @@ internal class EnumeratorAdapter : IEnumerator, IDisposable
     }
 
     [System.Security.SecuritySafeCritical]
-    private void jx()
+    private void _ReleaseInterfaces()
     {
         // Only an enumerator that exposes ICustomAdapter has its underlying COM object released;
         // others are left as is.
-        ICustomAdapter pEnum = this.pEnum as ICustomAdapter;
-        if (pEnum != null)
-            Marshal.ReleaseComObject(pEnum.GetUnderlyingObject());
+        ICustomAdapter adapter = pEnum as ICustomAdapter;
+        if (adapter != null)
+            Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
-            jx();
+        if (disposing)
+            _ReleaseInterfaces();
     }
     public void Dispose()
     {
@@ -287,7 +287,7 @@ internal class UDManagerConverter
         return null;
     }
 }
-internal class SettingManagerConverter2
+internal class SettingManagerConverter
 {
     [System.Security.SecuritySafeCritical]
     public static SettingManager InterfaceToClass(ISettingManager pInterface)

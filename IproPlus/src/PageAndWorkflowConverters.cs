@@ -7,12 +7,12 @@ using Galtarix.OmniPageCSDK.IproPlus;
 /// interface. Dispose is the only place the underlying COM enumerator is released, so callers
 /// should dispose this (foreach does it for an IDisposable enumerator).
 /// </summary>
-class ComEnumerator : System.Collections.IEnumerator, System.IDisposable
+class DocumentEnumerator : System.Collections.IEnumerator, System.IDisposable
 {
     private System.Collections.IEnumerator pEnum;
 
     [System.Security.SecuritySafeCritical]
-    public ComEnumerator(System.Collections.IEnumerator pEnumerator)
+    public DocumentEnumerator(System.Collections.IEnumerator pEnumerator)
     {
         pEnum = pEnumerator;
     }
@@ -57,12 +57,12 @@ class ComEnumerator : System.Collections.IEnumerator, System.IDisposable
     }
 
     /// <summary>
-    /// A_0 is true only when the call comes from Dispose(). A false call releases nothing, so
+    /// disposing is true only when the call comes from Dispose(). A false call releases nothing, so
     /// releasing a COM wrapper from a finalizer thread never happens here.
     /// </summary>
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -76,7 +76,7 @@ class ComEnumerator : System.Collections.IEnumerator, System.IDisposable
 }
 
 /// <summary>
-/// Same shape as ComEnumerator, but items are converted through ScannerConverter.
+/// Same shape as DocumentEnumerator, but items are converted through ScannerConverter.
 /// </summary>
 class ScannerEnumerator : System.Collections.IEnumerator, System.IDisposable
 {
@@ -115,9 +115,9 @@ class ScannerEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -153,7 +153,7 @@ class ScannerConverter
     }
 }
 
-class SettingManagerConverter
+class SettingManagerUnwrapper
 {
     /// <summary>
     /// Unwraps in the other direction: it hands back the interface the wrapper already holds,
@@ -335,9 +335,9 @@ class WFStepEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -388,9 +388,9 @@ class WFObjectEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -441,9 +441,9 @@ class WFInfoTagEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -533,9 +533,9 @@ class RecognitionLanguageEnumerator : System.Collections.IEnumerator, System.IDi
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -605,9 +605,9 @@ class CharacterEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -676,9 +676,9 @@ class TableCellEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -757,9 +757,9 @@ class UserZoneEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -792,7 +792,7 @@ class UserZoneConverter
 /// Reverse of UserZoneConverter: it turns a UserZone wrapper back into IUserZone so it can go to
 /// the engine. Other values, including raw IUserZone objects, are passed through as they came.
 /// </summary>
-class UserZoneInterfaceConverter
+class UserZoneUnwrapper
 {
     [System.Security.SecuritySafeCritical]
     public static object ObjectToObject(object obj)
@@ -800,7 +800,7 @@ class UserZoneInterfaceConverter
         UserZone o = obj as UserZone;
         // The check is on the managed wrapper type, so an item that is already an interface skips
         // this branch and is returned unchanged.
-        if (o != null) return UserZoneInterfaceConverter.ClassToInterface(o);
+        if (o != null) return UserZoneUnwrapper.ClassToInterface(o);
         return obj;
     }
 
@@ -852,9 +852,9 @@ class OCRZoneEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -923,9 +923,9 @@ class BackgroundZoneEnumerator : System.Collections.IEnumerator, System.IDisposa
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
@@ -979,7 +979,7 @@ class MemoryBitmapConverter
 /// <summary>
 /// Returns the IImage stored inside the Image wrapper; a null Image gives null instead of throwing.
 /// </summary>
-class ImageInterfaceConverter
+class ImageUnwrapper
 {
     [System.Security.SecuritySafeCritical]
     public static IImage ClassToInterface(Image pClass)
@@ -993,12 +993,12 @@ class ImageInterfaceConverter
 /// Items are handed to UDItemWrapper.ObjectToObject, not to one of the converters here, so what
 /// Current yields depends on that method.
 /// </summary>
-class CustomEnumerator : System.Collections.IEnumerator, System.IDisposable
+class UDItemEnumerator : System.Collections.IEnumerator, System.IDisposable
 {
     private System.Collections.IEnumerator pEnum;
 
     [System.Security.SecuritySafeCritical]
-    public CustomEnumerator(System.Collections.IEnumerator pEnumerator)
+    public UDItemEnumerator(System.Collections.IEnumerator pEnumerator)
     {
         pEnum = pEnumerator;
     }
@@ -1034,9 +1034,9 @@ class CustomEnumerator : System.Collections.IEnumerator, System.IDisposable
             Marshal.ReleaseComObject(adapter.GetUnderlyingObject());
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
             _ReleaseInterfaces();
     }
 
