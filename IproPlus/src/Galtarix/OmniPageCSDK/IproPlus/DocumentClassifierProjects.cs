@@ -46,7 +46,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         internal DocumentClassifierProjects(object p)
         {
-            // Nothing here assigns strStack; ju writes it to the debug output only when it has
+            // Nothing here assigns strStack; ReleaseInterfaceOnFinalize writes it to the debug output only when it has
             // been set elsewhere.
             strStack = null;
             pInterface = (IDocumentClassifierProjects)p;
@@ -62,7 +62,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         }
 
         [SecuritySafeCritical]
-        private void jt()
+        private void ReleaseInterface()
         {
             // Release errors are swallowed so disposal never throws; the field is cleared either
             // way, so a second call does nothing.
@@ -72,7 +72,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         }
 
         [SecuritySafeCritical]
-        private void ju()
+        private void ReleaseInterfaceOnFinalize()
         {
             // Only the finalizer path writes the saved stack, showing where an undisposed wrapper
             // came from.
@@ -264,10 +264,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // attached.
                 iCookieIDocumentClassifierProjectsEventsRefCount = 1;
                 Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
-                jt();
+                ReleaseInterface();
             }
             else
-                ju();
+                ReleaseInterfaceOnFinalize();
         }
         public void Dispose()
         {

@@ -25,7 +25,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         }
 
         [System.Security.SecuritySafeCritical]
-        private void jv()
+        private void ReleaseContext()
         {
             // Copied into a local so the null check and the Dispose call act on the same
             // reference.
@@ -40,7 +40,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
             if (A_0)
-                jv();
+                ReleaseContext();
         }
         public void Dispose()
         {

@@ -78,7 +78,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		}
 
 		[SecuritySafeCritical]
-		private void hs()
+		private void ReleaseInterface()
 		{
 	        try
 	        {
@@ -95,7 +95,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	    }
 
 		[SecuritySafeCritical]
-		private void ht()
+		private void ReleaseInterfaceOnFinalize()
 		{
 		    if (strStack != (string)null)
 		    {
@@ -766,11 +766,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				// attached.
 				iCookieIScannerEventsRefCount = 1;
 				Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
-				hs();
+				ReleaseInterface();
 			}
 			else
 			{
-				ht();
+				ReleaseInterfaceOnFinalize();
 			}
 		}
 

@@ -39,7 +39,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		}
 
 		[SecuritySafeCritical]
-		private void hq()
+		private void ReleaseInterface()
 		{
 	        try
 	        {
@@ -58,7 +58,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		}
 
 		[SecuritySafeCritical]
-		private void hr()
+		private void ReleaseInterfaceOnFinalize()
 		{
 		    if (strStack != (string)null)
 		    {
@@ -142,11 +142,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		    // written before the release.
 		    if (A_0)
 		    {
-		        hq();
+		        ReleaseInterface();
 		    }
 		    else
 		    {
-		        hr();
+		        ReleaseInterfaceOnFinalize();
 		    }
 		}
 
