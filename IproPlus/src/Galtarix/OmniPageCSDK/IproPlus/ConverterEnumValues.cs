@@ -105,9 +105,9 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 	}
 	
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseInterface();
 		}

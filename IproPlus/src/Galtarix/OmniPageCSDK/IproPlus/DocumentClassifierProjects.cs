@@ -256,9 +256,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// saved stack.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // Unadvise disconnects at a count of one, whatever number of handlers is still
                 // attached.

@@ -147,9 +147,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (!A_0 && strStack != null)
+			if (!disposing && strStack != null)
 				Debug.Write(strStack);
 			ReleaseInterface();
 		}

@@ -197,9 +197,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// kept.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0) {
+            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing) {
                 // Both branches release the same reference and differ only in the debug write.
-                if (A_0)
+                if (disposing)
                     ReleaseInterface();
                 else
                     ReleaseInterfaceOnFinalize();
@@ -961,9 +961,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// kept.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0) {
+            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing) {
                 // Both branches release the same COM reference and differ only in the debug write.
-                if (A_0)
+                if (disposing)
                     ReleaseInterface();
                 else
                     ReleaseInterfaceOnFinalize();
@@ -1150,9 +1150,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// true means an explicit Dispose; false takes the path that also writes strStack.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0) {
+            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing) {
                 // Both branches release the same reference.
-                if (A_0)
+                if (disposing)
                     ReleaseInterface();
                 else
                     ReleaseInterfaceOnFinalize();
@@ -1407,9 +1407,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// true means an explicit Dispose; false takes the path that also writes strStack.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0) {
+            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing) {
                 // Both branches release the same reference.
-                if (A_0)
+                if (disposing)
                     ReleaseInterface();
                 else
                     ReleaseInterfaceOnFinalize();
@@ -1506,9 +1506,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// true means an explicit Dispose; false takes the path that also writes strStack.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0) {
+            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing) {
                 // Both branches release the same reference.
-                if (A_0)
+                if (disposing)
                     ReleaseInterface();
                 else
                     ReleaseInterfaceOnFinalize();
@@ -1682,9 +1682,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// true means an explicit Dispose; false takes the path that also writes strStack.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0) {
+            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing) {
                 // Both branches release the same reference.
-                if (A_0)
+                if (disposing)
                     ReleaseInterface();
                 else
                     ReleaseInterfaceOnFinalize();
@@ -1792,9 +1792,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             /// true means an explicit Dispose; false takes the path that also writes strStack.
             /// </summary>
             [HandleProcessCorruptedStateExceptions]
-            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0) {
+            protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean disposing) {
                 // Both branches release the same reference.
-                if (A_0)
+                if (disposing)
                     ReleaseInterface();
                 else
                     ReleaseInterfaceOnFinalize();

@@ -37,9 +37,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// <summary>
         /// No finalizer work; the context is released only on an explicit Dispose.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 ReleaseContext();
         }
         public void Dispose()

@@ -101,10 +101,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True comes from Dispose; false comes from finalization.
-			if (A_0)
+			if (disposing)
 				RealDispose();
 			else
 			{

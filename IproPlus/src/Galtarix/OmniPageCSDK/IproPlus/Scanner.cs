@@ -756,11 +756,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	    }
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// The same split as in VerticalDictionary. An explicit Dispose first closes the native
 			// event subscription.
-			if (A_0)
+			if (disposing)
 			{
 				// Unadvise disconnects at a count of one, whatever number of handlers is still
 				// attached.

@@ -364,10 +364,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True means explicit Dispose. False means the finalizer path.
-			if (A_0)
+			if (disposing)
 				RealDispose();
 			else
 			{

@@ -467,10 +467,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True means a Dispose call; false means the finalizer path.
-			if (A_0)
+			if (disposing)
 				RealDispose();
 			else
 			{

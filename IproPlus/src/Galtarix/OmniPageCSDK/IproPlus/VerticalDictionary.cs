@@ -136,11 +136,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	    }
 
 	    [HandleProcessCorruptedStateExceptions]
-	    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 		    // Explicit disposal and the false path differ only in whether the stack text is
 		    // written before the release.
-		    if (A_0)
+		    if (disposing)
 		    {
 		        ReleaseInterface();
 		    }

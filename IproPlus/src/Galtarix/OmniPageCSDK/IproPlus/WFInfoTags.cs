@@ -89,10 +89,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         }
         
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
             // True means an explicit Dispose and false means finalization, which also writes
             // strStack.
-            if (A_0) {
+            if (disposing) {
                 this.ReleaseInterface();
             }
             else {

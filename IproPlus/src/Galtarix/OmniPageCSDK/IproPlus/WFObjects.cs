@@ -95,10 +95,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         }
         
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
             // True means Dispose was called and false means the finalizer path, which also writes
             // strStack.
-            if (A_0) {
+            if (disposing) {
                 this.ReleaseInterface();
             }
             else {

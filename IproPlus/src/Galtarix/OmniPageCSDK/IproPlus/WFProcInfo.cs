@@ -123,10 +123,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         }
         
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
             // True means an explicit Dispose call and false means finalization. Only the false
             // path writes the debug trace.
-            if (A_0) {
+            if (disposing) {
                 this.ReleaseInterface();
             }
             else {

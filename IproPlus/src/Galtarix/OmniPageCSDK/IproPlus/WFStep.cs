@@ -140,10 +140,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         }
         
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
             // True means Dispose was called. False means finalization, which writes strStack
             // first.
-            if (A_0) {
+            if (disposing) {
                 this.ReleaseInterface();
             }
             else {
