@@ -49,7 +49,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 [SecuritySafeCritical]
 private void ReleaseInterface()
 {
-	try { ICharacter pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { ICharacter pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 
@@ -58,7 +58,7 @@ private void ReleaseInterfaceOnFinalize()
 {
 	// Finalizer path: writes any stored stack text to debug output before the release.
 	if(strStack!=null) Debug.Write(strStack);
-	try { ICharacter pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { ICharacter pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 		/// <summary>

@@ -51,7 +51,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 [SecuritySafeCritical]
 private void ReleaseInterface()
 {
-	try { ICharacters pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { ICharacters pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 
@@ -62,7 +62,7 @@ private void ReleaseInterface()
 private void ReleaseInterfaceOnFinalize()
 {
 	if(strStack!=null) Debug.Write(strStack);
-	try { ICharacters pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { ICharacters pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 		/// <summary>

@@ -50,7 +50,7 @@ public class Converter : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverter_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -73,7 +73,7 @@ public class Converter : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverter_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		

@@ -47,7 +47,7 @@ public class ConverterEnumValue : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverterEnumValue_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -70,7 +70,7 @@ public class ConverterEnumValue : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverterEnumValue_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		

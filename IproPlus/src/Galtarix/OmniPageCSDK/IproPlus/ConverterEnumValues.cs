@@ -49,7 +49,7 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverterEnumValues_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -72,7 +72,7 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverterEnumValues_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		

@@ -50,7 +50,7 @@ public class ConverterProperty : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverterProperty_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -73,7 +73,7 @@ public class ConverterProperty : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverterProperty_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		

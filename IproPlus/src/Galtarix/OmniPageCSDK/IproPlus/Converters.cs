@@ -81,7 +81,7 @@ public class Converters : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverters_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -104,7 +104,7 @@ public class Converters : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IConverters_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -327,7 +327,7 @@ public class Converters : IproPlusClass, System.IDisposable
 						{
 							((ConverterAddedHandler)handler).Invoke(ConverterName);
 						}
-						catch (Exception e)
+						catch (Exception)
 						{
 						}
 					}
@@ -348,7 +348,7 @@ public class Converters : IproPlusClass, System.IDisposable
 						{
 							((ConverterRemovedHandler)handler).Invoke(ConverterName);
 						}
-						catch (Exception e)
+						catch (Exception)
 						{
 						}
 					}

@@ -159,7 +159,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // that uses pInterface throws NullReferenceException.
                 if (p != null) Marshal.ReleaseComObject(p);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 ;
             }
@@ -184,7 +184,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 p = pInterface;
                 if (p != null) Marshal.ReleaseComObject(p);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 ;
             }
@@ -2050,7 +2050,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                                 // Equals and GetHashCode compare by UniqueID for that reason.
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 // An exception from one handler is swallowed, so it never reaches
                                 // the engine through the COM call and the remaining handlers still
@@ -2074,7 +2074,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }
@@ -2093,7 +2093,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }
@@ -2112,7 +2112,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Width, Height, BackColor);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }
@@ -2131,7 +2131,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }
@@ -2150,7 +2150,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Title);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }
@@ -2169,7 +2169,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }
@@ -2192,7 +2192,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                                 // before throwing.
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, ref CanContinue);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }
@@ -2232,7 +2232,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                                 // changing it inside a handler is not sent back to the engine.
                                 x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), Page, Zone, Word, ref Opinion);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 ;
                             }

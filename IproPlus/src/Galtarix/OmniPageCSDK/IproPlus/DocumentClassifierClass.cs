@@ -88,7 +88,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Marshal.ReleaseComObject(local);
                 }
             }
-            catch (Exception _)
+            catch (Exception)
             {
             }
             this.pInterface = null;
@@ -113,7 +113,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Marshal.ReleaseComObject(local);
                 }
             }
-            catch (Exception _)
+            catch (Exception)
             {
             }
             this.pInterface = null;
@@ -475,7 +475,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentAddedHandler)(local3)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
                             }
-                            catch (Exception _)
+                            catch (Exception)
                             {
                             }
                         }
@@ -504,7 +504,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentRemovedHandler)(local3)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
                             }
-                            catch (Exception _)
+                            catch (Exception)
                             {
                             }
                         }

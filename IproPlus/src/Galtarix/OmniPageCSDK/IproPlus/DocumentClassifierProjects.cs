@@ -67,7 +67,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             // Release errors are swallowed so disposal never throws; the field is cleared either
             // way, so a second call does nothing.
             try { if (pInterface != null) Marshal.ReleaseComObject(pInterface); }
-            catch (Exception exception) { }
+            catch (Exception) { }
             pInterface = null;
         }
 
@@ -79,7 +79,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             if (strStack != null)
                 Debug.Write(strStack);
             try { if (pInterface != null) Marshal.ReleaseComObject(pInterface); }
-            catch (Exception exception) { }
+            catch (Exception) { }
             pInterface = null;
         }
 
@@ -300,7 +300,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 ((ProjectAddedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
                             }
-                            catch (Exception exception) { }
+                            catch (Exception) { }
                         }
                     }
                 }
@@ -323,7 +323,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 ((ProjectRemovedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
                             }
-                            catch (Exception exception) { }
+                            catch (Exception) { }
                         }
                     }
                 }
@@ -344,7 +344,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             {
                                 ((ProjectNameChangedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID, Name);
                             }
-                            catch (Exception exception) { }
+                            catch (Exception) { }
                         }
                     }
                 }

@@ -85,7 +85,7 @@ public class ImageInfo : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IImageInfo_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -110,7 +110,7 @@ public class ImageInfo : IproPlusClass, System.IDisposable
 				Marshal.ReleaseComObject(IImageInfo_temp);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		

@@ -50,7 +50,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 [SecuritySafeCritical]
 private void ReleaseInterface()
 {
-	try { IRecognitionLanguage pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { IRecognitionLanguage pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 
@@ -62,7 +62,7 @@ private void ReleaseInterface()
 private void ReleaseInterfaceOnFinalize()
 {
 	if(strStack!=null) Debug.Write(strStack);
-	try { IRecognitionLanguage pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { IRecognitionLanguage pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 		/// <summary>

@@ -76,7 +76,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 [SecuritySafeCritical]
 private void ReleaseInterface()
 {
-	try { IRecognitionLanguages pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { IRecognitionLanguages pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 
@@ -88,7 +88,7 @@ private void ReleaseInterface()
 private void ReleaseInterfaceOnFinalize()
 {
 	if(strStack!=null) Debug.Write(strStack);
-	try { IRecognitionLanguages pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { IRecognitionLanguages pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 		/// <summary>

@@ -50,7 +50,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 [SecuritySafeCritical]
 private void ReleaseInterface()
 {
-	try { ITableCells pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { ITableCells pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 
@@ -61,7 +61,7 @@ private void ReleaseInterface()
 private void ReleaseInterfaceOnFinalize()
 {
 	if(strStack!=null) Debug.Write(strStack);
-	try { ITableCells pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception Ex) { Ex=null; }
+	try { ITableCells pInt = pInterface; if (pInt != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(pInt); } catch (Exception) { }
 	pInterface = null;
 }
 		/// <summary>
