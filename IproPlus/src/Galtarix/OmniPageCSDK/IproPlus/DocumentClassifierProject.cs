@@ -628,7 +628,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             catch
             {
             }
-            pInterface = (IDocumentClassifierProject)null;
+            pInterface = null;
         }
 
         [SecuritySafeCritical]
@@ -649,7 +649,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             catch
             {
             }
-            pInterface = (IDocumentClassifierProject)null;
+            pInterface = null;
         }
 
         public void Dispose()

@@ -56,28 +56,28 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal override object IproPlusInterface
     {
-      [SecuritySafeCritical] get { return (object) this.pInterface; }
+      [SecuritySafeCritical] get { return this.pInterface; }
     }
 
     [SecuritySafeCritical]
     internal Documents(object p)
     {
-      this.strStack = (string) null;
+      this.strStack = null;
       this.pInterface = (IDocuments) p;
-      CDebugObjects.Debug((object) this);
+      CDebugObjects.Debug(this);
       // A cookie of zero means no connection point is advised. Advise and Unadvise both rely on
       // this.
       this.iCookieIDocumentsEvents = 0;
       this.iCookieIDocumentsEventsRefCount = 0;
-      this.pDocumentAddedHandler = (Documents.DocumentAddedHandler) null;
-      this.pDocumentRemovedHandler = (Documents.DocumentRemovedHandler) null;
-      this.pDocumentClosedHandler = (Documents.DocumentClosedHandler) null;
-      this.pWaitForUIModeHandler = (Documents.WaitForUIModeHandler) null;
-      this.pEnterUIModeHandler = (Documents.EnterUIModeHandler) null;
-      this.pLeaveUIModeHandler = (Documents.LeaveUIModeHandler) null;
-      this.pDocumentActivatedHandler = (Documents.DocumentActivatedHandler) null;
-      this.pDocumentTitleChangedHandler = (Documents.DocumentTitleChangedHandler) null;
-      this.pDocumentChangedHandler = (Documents.DocumentChangedHandler) null;
+      this.pDocumentAddedHandler = null;
+      this.pDocumentRemovedHandler = null;
+      this.pDocumentClosedHandler = null;
+      this.pWaitForUIModeHandler = null;
+      this.pEnterUIModeHandler = null;
+      this.pLeaveUIModeHandler = null;
+      this.pDocumentActivatedHandler = null;
+      this.pDocumentTitleChangedHandler = null;
+      this.pDocumentChangedHandler = null;
       // The sink is created once per wrapper and reused for every advise. That keeps the cookie
       // bound to a single sink object.
       this.pIDocumentsEventsClass = new Documents.IDocumentsEventsClass(this);
@@ -93,13 +93,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         IDocuments interfacePtr = this.pInterface;
         if (interfacePtr == null)
           return;
-        Marshal.ReleaseComObject((object) interfacePtr);
+        Marshal.ReleaseComObject(interfacePtr);
       }
       catch (Exception)
       {
       }
       // The field is cleared so a second Dispose finds null and returns without releasing again.
-      this.pInterface = (IDocuments) null;
+      this.pInterface = null;
     }
 
     [SecuritySafeCritical]
@@ -114,12 +114,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         IDocuments interfacePtr = this.pInterface;
         if (interfacePtr == null)
           return;
-        Marshal.ReleaseComObject((object) interfacePtr);
+        Marshal.ReleaseComObject(interfacePtr);
       }
       catch (Exception)
       {
       }
-      this.pInterface = (IDocuments) null;
+      this.pInterface = null;
     }
 
     [SecuritySafeCritical]
@@ -135,7 +135,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     {
       // The index is passed to the COM collection unchanged. Its base and range checks belong to
       // the engine.
-      Document = DocumentConverter.InterfaceToClass((object) this.pInterface[Index]);
+      Document = DocumentConverter.InterfaceToClass(this.pInterface[Index]);
     }
 
     public int Count
@@ -185,7 +185,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         this.pDocumentAddedHandler += value;
         // The handler is combined before Advise runs. An event that arrives during advising
         // already finds this handler in the list.
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -203,7 +203,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pDocumentRemovedHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -219,7 +219,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pDocumentClosedHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -235,7 +235,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pWaitForUIModeHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -251,7 +251,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pEnterUIModeHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -267,7 +267,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pLeaveUIModeHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -283,7 +283,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pDocumentActivatedHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -299,7 +299,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pDocumentTitleChangedHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -315,7 +315,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       add
       {
         this.pDocumentChangedHandler += value;
-        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, (object) this.pIDocumentsEventsClass);
+        this.Advise(typeof (IDocumentsEvents), ref this.iCookieIDocumentsEvents, ref this.iCookieIDocumentsEventsRefCount, this.pIDocumentsEventsClass);
       }
       [SecuritySafeCritical]
       remove
@@ -331,7 +331,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     {
       // Advise and Unadvise lock on the instance, so concurrent adds and removes on different
       // events cannot both see a zero cookie and advise twice.
-      Monitor.Enter((object) this);
+      Monitor.Enter(this);
       try
       {
         // All nine events share one cookie and one count. The first add finds the connection point
@@ -339,14 +339,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         // across different events give one advise and a count of three.
         if (iCookie == 0)
         {
-          IConnectionPoint ppCP = (IConnectionPoint) null;
+          IConnectionPoint ppCP = null;
           IConnectionPointContainer pointContainer = (IConnectionPointContainer) this.pInterface;
           Guid riid = type.GUID;
           pointContainer.FindConnectionPoint(ref riid, out ppCP);
           ppCP.Advise(pEvents, out iCookie);
           // The connection point is only needed for the advise call itself. It is released here so
           // the wrapper never holds an extra reference to it between calls.
-          if (Marshal.IsComObject((object) ppCP)) Marshal.ReleaseComObject((object) ppCP);
+          if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
           // The count only goes up once a nonzero cookie comes back. A zero cookie leaves the
           // state as if nothing was subscribed, so the next add tries again.
           if (iCookie != 0)
@@ -357,7 +357,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       }
       finally
       {
-        Monitor.Exit((object) this);
+        Monitor.Exit(this);
       }
     }
 
@@ -365,7 +365,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal void Unadvise(Type type, ref int iCookie, ref int iRefCount)
     {
-      Monitor.Enter((object) this);
+      Monitor.Enter(this);
       try
       {
         // The connection point is unadvised only when the last subscription goes, so removing one
@@ -373,19 +373,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         // for a handler that was in the list, so the count matches the handlers attached.
         if (iCookie != 0 && iRefCount == 1)
         {
-          IConnectionPoint ppCP = (IConnectionPoint) null;
+          IConnectionPoint ppCP = null;
           IConnectionPointContainer pointContainer = (IConnectionPointContainer) this.pInterface;
           Guid riid = type.GUID;
           pointContainer.FindConnectionPoint(ref riid, out ppCP);
           ppCP.Unadvise(iCookie);
-          if (Marshal.IsComObject((object) ppCP)) Marshal.ReleaseComObject((object) ppCP);
+          if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
           iCookie = 0;
         }
         --iRefCount;
       }
       finally
       {
-        Monitor.Exit((object) this);
+        Monitor.Exit(this);
       }
     }
 
@@ -414,7 +414,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       this.Dispose(true);
       // After an explicit Dispose the finalizer path is skipped, so the interface is released
       // once.
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -447,7 +447,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
               // engine through COM.
               try
               {
-                ((Documents.DocumentAddedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentAddedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -460,7 +460,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         }
         // This release runs even when there are no handlers. It balances the reference the sink
         // got with the callback, separate from the per-handler AddRef calls.
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -477,7 +477,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentRemovedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentRemovedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -486,7 +486,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -503,7 +503,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentClosedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentClosedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -512,7 +512,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -529,7 +529,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.WaitForUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.WaitForUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -538,7 +538,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -555,7 +555,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.EnterUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, ref Stop);
+                ((Documents.EnterUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, ref Stop);
               }
               catch (Exception)
               {
@@ -564,7 +564,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -581,7 +581,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.LeaveUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.LeaveUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -590,7 +590,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -607,7 +607,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentActivatedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID);
+                ((Documents.DocumentActivatedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -616,7 +616,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -633,7 +633,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentTitleChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, Title);
+                ((Documents.DocumentTitleChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, Title);
               }
               catch (Exception)
               {
@@ -642,7 +642,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
 
       [SecuritySafeCritical]
@@ -659,7 +659,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
               try
               {
-                ((Documents.DocumentChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef((object) Document) as IDocument), UniqueID, OldWorkingFile, NewWorkingFile);
+                ((Documents.DocumentChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, OldWorkingFile, NewWorkingFile);
               }
               catch (Exception)
               {
@@ -668,7 +668,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             checked { ++index; }
           }
         }
-        CEventClass.Release((object) Document);
+        CEventClass.Release(Document);
       }
     }
 

@@ -134,26 +134,26 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// 0, the first page.
         /// </summary>
         [SecuritySafeCritical]
-        public IMF_FORMAT Format([Optional, In, DefaultParameterValue((object)0)] int Page)
+        public IMF_FORMAT Format([Optional, In, DefaultParameterValue(0)] int Page)
         {
             return this.pInterface.Format(Page);
         }
 
         [SecuritySafeCritical]
-        public void Info([Optional, DefaultParameterValue((object)0), In] int Page, out ImageInfo Info)
+        public void Info([Optional, DefaultParameterValue(0), In] int Page, out ImageInfo Info)
         {
             Info = ImageInfoConverter.InterfaceToClass(this.pInterface.Info(Page));
         }
 
         [SecuritySafeCritical]
         [return: MarshalAs(UnmanagedType.U1)]
-        public bool Paletted([Optional, In, DefaultParameterValue((object)0)] int Page)
+        public bool Paletted([Optional, In, DefaultParameterValue(0)] int Page)
         {
             return this.pInterface.Paletted(Page);
         }
 
         [SecuritySafeCritical]
-        public object GetPalette([Optional, DefaultParameterValue((object)0), In] int Page)
+        public object GetPalette([Optional, DefaultParameterValue(0), In] int Page)
         {
             return this.pInterface.GetPalette(Page);
         }
@@ -179,7 +179,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// unchanged.
         /// </summary>
         [SecuritySafeCritical]
-        public void SaveAs([In] string FileName, [In] IMF_FORMAT Format, [Optional, DefaultParameterValue((object)-1), In] int Page)
+        public void SaveAs([In] string FileName, [In] IMF_FORMAT Format, [Optional, DefaultParameterValue(-1), In] int Page)
         {
             this.pInterface.SaveAs(FileName, Format, Page);
         }
@@ -197,7 +197,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
 
         [SecuritySafeCritical]
-        public void CreateMemoryBitmap([Optional, DefaultParameterValue((object)0), In] int Page, out MemoryBitmap MemoryBitmap)
+        public void CreateMemoryBitmap([Optional, DefaultParameterValue(0), In] int Page, out MemoryBitmap MemoryBitmap)
         {
             MemoryBitmap = MemoryBitmapConverter.InterfaceToClass(this.pInterface.CreateMemoryBitmap(Page));
         }
@@ -215,14 +215,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// forwarded unchanged.
         /// </summary>
         [SecuritySafeCritical]
-        public void CreatePage([In] ImageInfo Info, [In, Optional, DefaultParameterValue((object)-1)] int Page, [Optional, DefaultParameterValue((object)(IMF_FORMAT)0x2e), In] IMF_FORMAT DstFormat)
+        public void CreatePage([In] ImageInfo Info, [In, Optional, DefaultParameterValue(-1)] int Page, [Optional, DefaultParameterValue((IMF_FORMAT)0x2e), In] IMF_FORMAT DstFormat)
         {
             this.pInterface.CreatePage(ImageInfoUnwrapper.ClassToInterface(Info), Page, DstFormat);
         }
 
 
         [SecuritySafeCritical]
-        public void CreatePageFromBitmap([In] MemoryBitmap Bitmap, [Optional, DefaultParameterValue((object)-1), In] int Page, [Optional, In, DefaultParameterValue((object)(IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
+        public void CreatePageFromBitmap([In] MemoryBitmap Bitmap, [Optional, DefaultParameterValue(-1), In] int Page, [Optional, In, DefaultParameterValue((IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
         {
             this.pInterface.CreatePageFromBitmap(MemoryBitmapUnwrapper.ClassToInterface(Bitmap), Page, DstFormat);
         }
@@ -232,21 +232,21 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Page defaults to 0 here, while CreatePageFromBitmap defaults to -1.
         /// </summary>
         [SecuritySafeCritical]
-        public void UpdatePageFromBitmap([In] MemoryBitmap Bitmap, [Optional, DefaultParameterValue((object)0), In] int Page, [In, Optional, DefaultParameterValue((object)(IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
+        public void UpdatePageFromBitmap([In] MemoryBitmap Bitmap, [Optional, DefaultParameterValue(0), In] int Page, [In, Optional, DefaultParameterValue((IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
         {
             this.pInterface.UpdatePageFromBitmap(MemoryBitmapUnwrapper.ClassToInterface(Bitmap), Page, DstFormat);
         }
 
 
         [SecuritySafeCritical]
-        public void AppendPage([In] ImageFile SrcImage, [Optional, DefaultParameterValue((object)-1), In] int SrcPage, [Optional, In, DefaultParameterValue((object)(IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
+        public void AppendPage([In] ImageFile SrcImage, [Optional, DefaultParameterValue(-1), In] int SrcPage, [Optional, In, DefaultParameterValue((IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
         {
             this.pInterface.AppendPage(ImageFileUnwrapper.ClassToInterface(SrcImage), SrcPage, DstFormat);
         }
 
 
         [SecuritySafeCritical]
-        public void InsertPage([In] int Page, [In] ImageFile SrcImage, [Optional, DefaultParameterValue((object)-1), In] int SrcPage, [Optional, In, DefaultParameterValue((object)(IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
+        public void InsertPage([In] int Page, [In] ImageFile SrcImage, [Optional, DefaultParameterValue(-1), In] int SrcPage, [Optional, In, DefaultParameterValue((IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
         {
             this.pInterface.InsertPage(Page, ImageFileUnwrapper.ClassToInterface(SrcImage), SrcPage, DstFormat);
         }
@@ -257,7 +257,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// always be named.
         /// </summary>
         [SecuritySafeCritical]
-        public void UpdatePage([In] int Page, [In] ImageFile SrcImage, [In] int SrcPage, [Optional, In, DefaultParameterValue((object)(IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
+        public void UpdatePage([In] int Page, [In] ImageFile SrcImage, [In] int SrcPage, [Optional, In, DefaultParameterValue((IMF_FORMAT)0x2e)] IMF_FORMAT DstFormat)
         {
             this.pInterface.UpdatePage(Page, ImageFileUnwrapper.ClassToInterface(SrcImage), SrcPage, DstFormat);
         }
@@ -277,7 +277,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
         [SecuritySafeCritical]
         [return: MarshalAs(UnmanagedType.U1)]
-        public bool IsBlank([Optional, DefaultParameterValue((object)0), In] int Page)
+        public bool IsBlank([Optional, DefaultParameterValue(0), In] int Page)
         {
             return this.pInterface.IsBlank(Page);
         }
@@ -288,49 +288,49 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Despeckle and RemoveLines default to 0. Check the default before omitting Page.
         /// </summary>
         [SecuritySafeCritical]
-        public void Clear([In] ref IPRORECT Rect, [Optional, In, DefaultParameterValue((object)-1)] int Page)
+        public void Clear([In] ref IPRORECT Rect, [Optional, In, DefaultParameterValue(-1)] int Page)
         {
             this.pInterface.Clear(ref Rect, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void Invert([In] ref IPRORECT Rect, [In, Optional, DefaultParameterValue((object)-1)] int Page)
+        public void Invert([In] ref IPRORECT Rect, [In, Optional, DefaultParameterValue(-1)] int Page)
         {
             this.pInterface.Invert(ref Rect, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void Rotate([In] IMG_ROTATE Rotation, [Optional, In, DefaultParameterValue((object)-1)] int Page)
+        public void Rotate([In] IMG_ROTATE Rotation, [Optional, In, DefaultParameterValue(-1)] int Page)
         {
             this.pInterface.Rotate(Rotation, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void Transform([In] int BitsPerPixel, [In] ref IPROSIZE Size, [Optional, DefaultParameterValue((object)-1), In] int Page)
+        public void Transform([In] int BitsPerPixel, [In] ref IPROSIZE Size, [Optional, DefaultParameterValue(-1), In] int Page)
         {
             this.pInterface.Transform(BitsPerPixel, ref Size, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void TransformPalette([In] ref IPROSIZE Size, [Optional, In, DefaultParameterValue((object)-1)] int Page)
+        public void TransformPalette([In] ref IPROSIZE Size, [Optional, In, DefaultParameterValue(-1)] int Page)
         {
             this.pInterface.TransformPalette(ref Size, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void TransformByPoints([In] object Original, [In] object Transformed, [In] ref IPROSIZE Size, [Optional, DefaultParameterValue((object)0), In] int Page)
+        public void TransformByPoints([In] object Original, [In] object Transformed, [In] ref IPROSIZE Size, [Optional, DefaultParameterValue(0), In] int Page)
         {
             this.pInterface.TransformByPoints(Original, Transformed, ref Size, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void TransformByMatrix([In] double M00, [In] double M01, [In] double M02, [In] double M10, [In] double M11, [In] double M12, [In] double M20, [In] double M21, [In] ref IPROSIZE Size, [Optional, DefaultParameterValue((object)0), In] int Page)
+        public void TransformByMatrix([In] double M00, [In] double M01, [In] double M02, [In] double M10, [In] double M11, [In] double M12, [In] double M20, [In] double M21, [In] ref IPROSIZE Size, [Optional, DefaultParameterValue(0), In] int Page)
         {
             this.pInterface.TransformByMatrix(M00, M01, M02, M10, M11, M12, M20, M21, ref Size, Page);
         }
@@ -340,7 +340,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Defaults are Brightness 50, Threshold 0x7f (127) and ResolEnh 0; Page -1.
         /// </summary>
         [SecuritySafeCritical]
-        public void Convert2BW([In] IMG_CONVERSION Conversion, [Optional, DefaultParameterValue((object)50), In] int Brightness, [Optional, DefaultParameterValue((object)0x7f), In] int Threshold, [Optional, DefaultParameterValue((object)(IMG_RESENH)0), In] IMG_RESENH ResolEnh, [Optional, DefaultParameterValue((object)-1), In] int Page)
+        public void Convert2BW([In] IMG_CONVERSION Conversion, [Optional, DefaultParameterValue(50), In] int Brightness, [Optional, DefaultParameterValue(0x7f), In] int Threshold, [Optional, DefaultParameterValue((IMG_RESENH)0), In] IMG_RESENH ResolEnh, [Optional, DefaultParameterValue(-1), In] int Page)
         {
             this.pInterface.Convert2BW(Conversion, Brightness, Threshold, ResolEnh, Page);
         }
@@ -350,35 +350,35 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// to Deskew.
         /// </summary>
         [SecuritySafeCritical]
-        public IMG_ROTATE DetectSkew(out int Slope, [Optional, DefaultParameterValue((object)0), In] int Page)
+        public IMG_ROTATE DetectSkew(out int Slope, [Optional, DefaultParameterValue(0), In] int Page)
         {
             return this.pInterface.DetectSkew(out Slope, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void Deskew([In] int Slope, [Optional, DefaultParameterValue((object)0), In] int Page)
+        public void Deskew([In] int Slope, [Optional, DefaultParameterValue(0), In] int Page)
         {
             this.pInterface.Deskew(Slope, Page);
         }
 
 
         [SecuritySafeCritical]
-        public void Deskew3D([Optional, In, DefaultParameterValue((object)-1)] int Page)
+        public void Deskew3D([Optional, In, DefaultParameterValue(-1)] int Page)
         {
             this.pInterface.Deskew3D(Page);
         }
 
 
         [SecuritySafeCritical]
-        public void Despeckle([Optional, DefaultParameterValue((object)0), In] int Page)
+        public void Despeckle([Optional, DefaultParameterValue(0), In] int Page)
         {
             this.pInterface.Despeckle(Page);
         }
 
 
         [SecuritySafeCritical]
-        public void RemoveLines([In] ref IPRORECT Rect, [Optional, DefaultParameterValue((object)0), In] int Page, out RemovedLines RemovedLines)
+        public void RemoveLines([In] ref IPRORECT Rect, [Optional, DefaultParameterValue(0), In] int Page, out RemovedLines RemovedLines)
         {
             // The result is a new wrapper that the caller owns.
             RemovedLines = RemovedLinesConverter.InterfaceToClass(this.pInterface.RemoveLines(ref Rect, Page));

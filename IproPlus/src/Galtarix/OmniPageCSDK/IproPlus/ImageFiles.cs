@@ -151,7 +151,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Page defaults to 0, the first page of Image, when omitted.
         /// </summary>
         [SecuritySafeCritical]
-        public void CreateImageFromPage([In] string FileName, [In] IMF_FORMAT Format, [In] ImageFile Image, [Optional, DefaultParameterValue((object)0), In] int Page, out ImageFile NewImage)
+        public void CreateImageFromPage([In] string FileName, [In] IMF_FORMAT Format, [In] ImageFile Image, [Optional, DefaultParameterValue(0), In] int Page, out ImageFile NewImage)
         {
             NewImage = ImageFileWrapper.InterfaceToClass(this.pInterface.CreateImageFromPage(FileName, Format, ImageFileUnwrapper.ClassToInterface(Image), Page));
         }

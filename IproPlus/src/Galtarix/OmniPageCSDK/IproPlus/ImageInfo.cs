@@ -44,7 +44,7 @@ public class ImageInfo : IproPlusClass, System.IDisposable
 			Guid guid2 = typeof(IImageInfo).GUID;
 			// The HRESULT is kept only to go into the exception below; success is judged by
 			// whether an object came back.
-			i = (int) CActivationContext.CoCreateInstance(ref guid, null, 1u, ref guid2, out aref);
+			i = CActivationContext.CoCreateInstance(ref guid, null, 1u, ref guid2, out aref);
 			IImageInfo IImageInfo_temp = (IImageInfo) aref;
 			pInterface = IImageInfo_temp;
 			if (IImageInfo_temp == null)

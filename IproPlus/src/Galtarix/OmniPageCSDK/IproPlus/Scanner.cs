@@ -91,13 +91,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        catch (Exception)
 	 		{
 	 		}
-	        pInterface = ((IScanner)null);
+	        pInterface = null;
 	    }
 
 		[SecuritySafeCritical]
 		private void ReleaseInterfaceOnFinalize()
 		{
-		    if (strStack != (string)null)
+		    if (strStack != null)
 		    {
 		      Debug.Write(strStack);
 		    }
@@ -112,7 +112,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		    catch (Exception)
 		    {
 		    }
-		    pInterface = ((IScanner)null);
+		    pInterface = null;
 	    }
 
 	    public string Name
@@ -626,7 +626,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // Every add, for any of the four events, adds one to the shared reference count. Two
 	        // handlers on OnScanFinished plus one on OnScanProgress give a count of 3 with one
 	        // cookie.
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -644,7 +644,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      add
 	      {
 	        pScanFinishedHandler += value;
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -660,7 +660,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      add
 	      {
 	        pScanContinueHandler += value;
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -676,7 +676,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      add
 	      {
 	        pScanProgressHandler += value;
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -697,8 +697,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // count.
 	        if (iCookie == 0)
 	        {
-	          IConnectionPoint p = (IConnectionPoint)null;
-	          IConnectionPointContainer y = (IConnectionPointContainer)(object)pInterface;
+	          IConnectionPoint p = null;
+	          IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
 	          Guid x = type.GUID;
 	          // The cast fails if the native object does not expose IConnectionPointContainer.
 	          // FindConnectionPoint fails if the GUID of the event interface is not offered.
@@ -736,8 +736,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // example, with a count of 3, the first two removes just lower it to 1.
 	        if (iCookie != 0 && iRefCount == 1)
 	        {
-	          IConnectionPoint p = (IConnectionPoint)null;
-	          IConnectionPointContainer y = (IConnectionPointContainer)(object)pInterface;
+	          IConnectionPoint p = null;
+	          IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
 	          Guid x = type.GUID;
 	          y.FindConnectionPoint(ref x, out p);
 	          p.Unadvise(iCookie);
@@ -797,11 +797,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				{
 					// The invocation list is taken as a snapshot, so handlers added or removed
 					// during dispatch do not change this round.
-					Delegate[] y = ((MulticastDelegate)pParent.pScanInitFinishedHandler)?.GetInvocationList() ?? new Delegate[0];
+					Delegate[] y = pParent.pScanInitFinishedHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						if (x != null)
 						{
 							try
 							{
@@ -823,11 +823,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanFinishedHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanFinishedHandler)?.GetInvocationList() ?? new Delegate[0];
+					Delegate[] y = pParent.pScanFinishedHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						if (x != null)
 						{
 							try
 							{
@@ -847,11 +847,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanContinueHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanContinueHandler)?.GetInvocationList() ?? new Delegate[0];
+					Delegate[] y = pParent.pScanContinueHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						if (x != null)
 						{
 							try
 							{
@@ -871,11 +871,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanProgressHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanProgressHandler)?.GetInvocationList() ?? new Delegate[0];
+					Delegate[] y = pParent.pScanProgressHandler?.GetInvocationList() ?? new Delegate[0];
 					for (int p = 0; p < y.Length; ++p)
 					{
 						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						if (x != null)
 						{
 							try
 							{

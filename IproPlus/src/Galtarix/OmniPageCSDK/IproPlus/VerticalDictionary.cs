@@ -54,13 +54,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	 		}
 	        // After this, every property and method dereferences null and throws
 	        // NullReferenceException.
-	        pInterface = ((IVerticalDictionary)null);
+	        pInterface = null;
 		}
 
 		[SecuritySafeCritical]
 		private void ReleaseInterfaceOnFinalize()
 		{
-		    if (strStack != (string)null)
+		    if (strStack != null)
 		    {
 		      Debug.Write(strStack);
 		    }
@@ -75,7 +75,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		    catch (Exception)
 		    {
 		    }
-		    pInterface = ((IVerticalDictionary)null);
+		    pInterface = null;
 		}
 
 	    public LANGUAGES Language
