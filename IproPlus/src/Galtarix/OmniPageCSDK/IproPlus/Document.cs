@@ -1928,19 +1928,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // engine calls each sink once however many events are hooked.
                 if (iCookie == 0)
                 {
-                    IConnectionPoint p = null;
-                    IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
-                    Guid x = type.GUID;
-                    y.FindConnectionPoint(ref x, out p);
+                    IConnectionPoint connectionPoint = null;
+                    IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+                    Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
                     // If Advise returns a zero cookie, the count stays unchanged and the next
                     // subscriber tries to connect again. If FindConnectionPoint or Advise throws,
                     // the exception leaves this method after the handler has already been added to
                     // its delegate, so that handler is held but never called.
-                    p.Advise(pEvents, out iCookie);
+                    connectionPoint.Advise(pEvents, out iCookie);
                     // The connection point is only needed to connect. Releasing it here drops the
                     // runtime callable wrapper's reference at once instead of waiting for
                     // finalization; the cookie alone is enough to disconnect later.
-                    if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     if (iCookie != 0) iRefCount = iRefCount + 1;
                 }
                 else
@@ -1964,12 +1964,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // second removal disconnects it and clears the cookie.
                 if ((iCookie != 0) && (iRefCount == 1))
                 {
-                    IConnectionPoint p = null;
-                    IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
-                    Guid x = type.GUID;
-                    y.FindConnectionPoint(ref x, out p);
-                    p.Unadvise(iCookie);
-                    if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+                    IConnectionPoint connectionPoint = null;
+                    IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+                    Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Unadvise(iCookie);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // A zero cookie is what tells Advise to connect again, so the next
                     // subscription after the last removal reconnects the sink.
                     iCookie = 0;
@@ -2040,15 +2040,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // snapshot. Handlers added or removed while the loop runs do not change this pass.
                 if ((pParent.pDocumentLoadedHandler != null))
                 {
-                    foreach (DocumentLoadedHandler x in pParent.pDocumentLoadedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (DocumentLoadedHandler handler in pParent.pDocumentLoadedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
                                 // Every handler gets its own AddRef on the engine's document and
                                 // its own wrapper. Each call to InterfaceToClass can therefore
                                 // return a separate Document object for the same engine document;
                                 // Equals and GetHashCode compare by UniqueID for that reason.
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -2068,11 +2068,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pDocumentSavedHandler != null))
                 {
-                    foreach (DocumentSavedHandler x in pParent.pDocumentSavedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (DocumentSavedHandler handler in pParent.pDocumentSavedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -2087,11 +2087,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pDocumentClosedHandler != null))
                 {
-                    foreach (DocumentClosedHandler x in pParent.pDocumentClosedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (DocumentClosedHandler handler in pParent.pDocumentClosedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -2106,11 +2106,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pThumbnailsChangedHandler != null))
                 {
-                    foreach (ThumbnailsChangedHandler x in pParent.pThumbnailsChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (ThumbnailsChangedHandler handler in pParent.pThumbnailsChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Width, Height, BackColor);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Width, Height, BackColor);
                             }
                             catch (Exception)
                             {
@@ -2125,11 +2125,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pStatisticsChangedHandler != null))
                 {
-                    foreach (StatisticsChangedHandler x in pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (StatisticsChangedHandler handler in pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -2144,11 +2144,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pTitleChangedHandler != null))
                 {
-                    foreach (TitleChangedHandler x in pParent.pTitleChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (TitleChangedHandler handler in pParent.pTitleChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Title);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Title);
                             }
                             catch (Exception)
                             {
@@ -2163,11 +2163,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pZoningSettingsChangedHandler != null))
                 {
-                    foreach (ZoningSettingsChangedHandler x in pParent.pZoningSettingsChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (ZoningSettingsChangedHandler handler in pParent.pZoningSettingsChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -2182,15 +2182,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pCanContinueHandler != null))
                 {
-                    foreach (CanContinueHandler x in pParent.pCanContinueHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (CanContinueHandler handler in pParent.pCanContinueHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
                                 // CanContinue is passed by ref through every handler in order, so
                                 // the last handler to write it decides the value returned to the
                                 // engine. A handler that throws still leaves any value it wrote
                                 // before throwing.
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, ref CanContinue);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, ref CanContinue);
                             }
                             catch (Exception)
                             {
@@ -2223,14 +2223,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pCheckHandler != null))
                 {
-                    foreach (CheckHandler x in pParent.pCheckHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (CheckHandler handler in pParent.pCheckHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
                                 // Opinion is shared by ref the same way, so the last handler that
                                 // sets it wins. Word is passed by value to the handlers, so
                                 // changing it inside a handler is not sent back to the engine.
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), Page, Zone, Word, ref Opinion);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), Page, Zone, Word, ref Opinion);
                             }
                             catch (Exception)
                             {

@@ -460,12 +460,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // taken by GetInvocationList.
                 if ((this.pParent.pDocumentAddedHandler != null))
                 {
-                    global::System.Delegate[] local = this.pParent.pDocumentAddedHandler?.GetInvocationList() ?? new Delegate[0];
-                    int local2 = 0;
-                    for (; (local2 < local.Length); local2 = (local2 + 1))
+                    global::System.Delegate[] handlers = this.pParent.pDocumentAddedHandler?.GetInvocationList() ?? new Delegate[0];
+                    int i = 0;
+                    for (; (i < handlers.Length); i = (i + 1))
                     {
-                        Delegate local3 = local[local2];
-                        if ((local3 != null))
+                        Delegate handler = handlers[i];
+                        if ((handler != null))
                         {
                             // Each handler gets its own AddRef'd wrapper, so one handler disposing
                             // its document does not release it for the others. Exceptions from a
@@ -473,7 +473,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             // thrown back into native code.
                             try
                             {
-                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentAddedHandler)(local3)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
+                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentAddedHandler)(handler)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -491,18 +491,18 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((this.pParent.pDocumentRemovedHandler != null))
                 {
-                    global::System.Delegate[] local = this.pParent.pDocumentRemovedHandler?.GetInvocationList() ?? new Delegate[0];
-                    int local2 = 0;
-                    for (; (local2 < local.Length); local2 = (local2 + 1))
+                    global::System.Delegate[] handlers = this.pParent.pDocumentRemovedHandler?.GetInvocationList() ?? new Delegate[0];
+                    int i = 0;
+                    for (; (i < handlers.Length); i = (i + 1))
                     {
-                        Delegate local3 = local[local2];
-                        if ((local3 != null))
+                        Delegate handler = handlers[i];
+                        if ((handler != null))
                         {
                             // Each handler gets its own AddRef'd wrapper, and handler exceptions
                             // are swallowed so that later handlers still run.
                             try
                             {
-                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentRemovedHandler)(local3)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
+                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentRemovedHandler)(handler)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
                             }
                             catch (Exception)
                             {

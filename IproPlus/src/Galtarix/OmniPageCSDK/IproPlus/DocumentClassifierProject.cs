@@ -682,13 +682,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     // Each handler runs inside its own empty catch block, so an exception in one
                     // handler is discarded. The remaining handlers still run, and no exception
                     // ever propagates back into the engine.
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassAddedHandler?.GetInvocationList() ?? new Delegate[0])
+                    foreach (MulticastDelegate handler in pParent.pClassAddedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
-                        if (_MulticastDelegate != null)
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ClassAddedHandler)_MulticastDelegate)(DocumentClassifierClassConverter.InterfaceToClass(AddRef(Class) as IDocumentClassifierClass), UniqueID);
+                                ((ClassAddedHandler)handler)(DocumentClassifierClassConverter.InterfaceToClass(AddRef(Class) as IDocumentClassifierClass), UniqueID);
                             }
                             catch
                             {
@@ -704,13 +704,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pClassRemovedHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassRemovedHandler?.GetInvocationList() ?? new Delegate[0])
+                    foreach (MulticastDelegate handler in pParent.pClassRemovedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
-                        if (_MulticastDelegate != null)
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ClassRemovedHandler)_MulticastDelegate)(DocumentClassifierClassConverter.InterfaceToClass(AddRef(Class) as IDocumentClassifierClass), UniqueID);
+                                ((ClassRemovedHandler)handler)(DocumentClassifierClassConverter.InterfaceToClass(AddRef(Class) as IDocumentClassifierClass), UniqueID);
                             }
                             catch
                             {
@@ -726,13 +726,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pClassNameChangedHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassNameChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                    foreach (MulticastDelegate handler in pParent.pClassNameChangedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
-                        if (_MulticastDelegate != null)
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ClassNameChangedHandler)_MulticastDelegate)(DocumentClassifierClassConverter.InterfaceToClass(AddRef(Class) as IDocumentClassifierClass), UniqueID, Name);
+                                ((ClassNameChangedHandler)handler)(DocumentClassifierClassConverter.InterfaceToClass(AddRef(Class) as IDocumentClassifierClass), UniqueID, Name);
                             }
                             catch
                             {
@@ -750,13 +750,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // handlers run.
                 if (pParent.pProjectTrainedHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pProjectTrainedHandler?.GetInvocationList() ?? new Delegate[0])
+                    foreach (MulticastDelegate handler in pParent.pProjectTrainedHandler?.GetInvocationList() ?? new Delegate[0])
                     {
-                        if (_MulticastDelegate != null)
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProjectTrainedHandler)_MulticastDelegate)(Success);
+                                ((ProjectTrainedHandler)handler)(Success);
                             }
                             catch
                             {
@@ -771,13 +771,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pProgressHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pProgressHandler?.GetInvocationList() ?? new Delegate[0])
+                    foreach (MulticastDelegate handler in pParent.pProgressHandler?.GetInvocationList() ?? new Delegate[0])
                     {
-                        if (_MulticastDelegate != null)
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProgressHandler)_MulticastDelegate)(OverallPercent, Percent, File, Page);
+                                ((ProgressHandler)handler)(OverallPercent, Percent, File, Page);
                             }
                             catch
                             {
@@ -792,13 +792,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pClassificationReadyHandler != null)
                 {
-                    foreach (MulticastDelegate _MulticastDelegate in pParent.pClassificationReadyHandler?.GetInvocationList() ?? new Delegate[0])
+                    foreach (MulticastDelegate handler in pParent.pClassificationReadyHandler?.GetInvocationList() ?? new Delegate[0])
                     {
-                        if (_MulticastDelegate != null)
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ClassificationReadyHandler)_MulticastDelegate)(Success);
+                                ((ClassificationReadyHandler)handler)(Success);
                             }
                             catch
                             {

@@ -293,12 +293,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invokeList = pParent.pProjectAddedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
-                        Delegate delegate2 = invokeList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invokeList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProjectAddedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
+                                ((ProjectAddedHandler)handler)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
                             }
                             catch (Exception) { }
                         }
@@ -316,12 +316,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invokeList = pParent.pProjectRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
-                        Delegate delegate2 = invokeList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invokeList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProjectRemovedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
+                                ((ProjectRemovedHandler)handler)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
                             }
                             catch (Exception) { }
                         }
@@ -337,12 +337,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invokeList = pParent.pProjectNameChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
-                        Delegate delegate2 = invokeList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invokeList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProjectNameChangedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID, Name);
+                                ((ProjectNameChangedHandler)handler)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID, Name);
                             }
                             catch (Exception) { }
                         }

@@ -439,15 +439,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            Delegate d = invocationList[index];
-            if (d != null)
+            Delegate handler = invocationList[index];
+            if (handler != null)
             {
               // Each handler gets its own AddRef'd wrapper of the document, and its exceptions are
               // swallowed. One failing handler does not stop the rest and does not reach the
               // engine through COM.
               try
               {
-                ((Documents.DocumentAddedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
+                ((Documents.DocumentAddedHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -472,12 +472,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.DocumentRemovedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
+                ((Documents.DocumentRemovedHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -498,12 +498,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.DocumentClosedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
+                ((Documents.DocumentClosedHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -524,12 +524,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.WaitForUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
+                ((Documents.WaitForUIModeHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -550,12 +550,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.EnterUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, ref Stop);
+                ((Documents.EnterUIModeHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, ref Stop);
               }
               catch (Exception)
               {
@@ -576,12 +576,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.LeaveUIModeHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
+                ((Documents.LeaveUIModeHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -602,12 +602,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.DocumentActivatedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
+                ((Documents.DocumentActivatedHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID);
               }
               catch (Exception)
               {
@@ -628,12 +628,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.DocumentTitleChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, Title);
+                ((Documents.DocumentTitleChangedHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, Title);
               }
               catch (Exception)
               {
@@ -654,12 +654,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
           int index = 0;
           while (index < invocationList.Length)
           {
-            var d = invocationList[index];
-            if (d != null)
+            var handler = invocationList[index];
+            if (handler != null)
             {
               try
               {
-                ((Documents.DocumentChangedHandler) d)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, OldWorkingFile, NewWorkingFile);
+                ((Documents.DocumentChangedHandler) handler)(DocumentConverter.InterfaceToClass(CEventClass.AddRef(Document) as IDocument), UniqueID, OldWorkingFile, NewWorkingFile);
               }
               catch (Exception)
               {

@@ -44,15 +44,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							break;
 						}
-						Delegate @delegate = invocationList[i];
-						if (!(@delegate == null))
+						Delegate handler = invocationList[i];
+						if (!(handler == null))
 						{
 							// Each handler runs in its own try block, so an exception in one
 							// handler is swallowed and the remaining handlers still run. Nothing
 							// is passed back to the engine.
 							try
 							{
-								((LibraryAddedHandler)@delegate)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
+								((LibraryAddedHandler)handler)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
 							}
 							catch (Exception)
 							{
@@ -79,14 +79,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							break;
 						}
-						Delegate @delegate = invocationList[i];
-						if (!(@delegate == null))
+						Delegate handler = invocationList[i];
+						if (!(handler == null))
 						{
 							// Every handler gets its own wrapper, made from a fresh AddRef of the
 							// same interface.
 							try
 							{
-								((LibraryRemovedHandler)@delegate)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
+								((LibraryRemovedHandler)handler)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
 							}
 							catch (Exception)
 							{
@@ -113,14 +113,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							break;
 						}
-						Delegate @delegate = invocationList[i];
-						if (!(@delegate == null))
+						Delegate handler = invocationList[i];
+						if (!(handler == null))
 						{
 							// Name is passed through as received. The library has already been
 							// renamed when this event fires.
 							try
 							{
-								((LibraryNameChangedHandler)@delegate)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID, Name);
+								((LibraryNameChangedHandler)handler)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID, Name);
 							}
 							catch (Exception)
 							{

@@ -455,12 +455,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invocationList = this.pParent.pTemplateAddedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
-                        Delegate delegate2 = invocationList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invocationList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((TemplateAddedHandler)delegate2)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID);
+                                ((TemplateAddedHandler)handler)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -481,12 +481,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invocationList = this.pParent.pTemplateRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
-                        Delegate delegate2 = invocationList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invocationList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((TemplateRemovedHandler)delegate2)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID);
+                                ((TemplateRemovedHandler)handler)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID);
                             }
                             catch (Exception)
                             {
@@ -505,12 +505,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invocationList = this.pParent.pTemplateNameChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
-                        Delegate delegate2 = invocationList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invocationList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((TemplateNameChangedHandler)delegate2)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID, Name);
+                                ((TemplateNameChangedHandler)handler)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID, Name);
                             }
                             catch (Exception)
                             {
@@ -529,12 +529,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invocationList = this.pParent.pTemplateFolderChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
-                        Delegate delegate2 = invocationList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invocationList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((TemplateFolderChangedHandler)delegate2)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID, Folder);
+                                ((TemplateFolderChangedHandler)handler)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID, Folder);
                             }
                             catch (Exception)
                             {
@@ -553,12 +553,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invocationList = this.pParent.pTemplatePageChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invocationList.Length; i++)
                     {
-                        Delegate delegate2 = invocationList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invocationList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((TemplatePageChangedHandler)delegate2)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID, Page);
+                                ((TemplatePageChangedHandler)handler)(FormTemplateConverter.InterfaceToClass(CEventClass.AddRef(FormTemplate) as IFormTemplate), UniqueID, Page);
                             }
                             catch (Exception)
                             {

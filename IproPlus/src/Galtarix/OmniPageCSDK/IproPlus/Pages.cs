@@ -663,17 +663,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 {
                     // The invocation list is copied into an array, so the loop walks a fixed
                     // snapshot even if handlers are added or removed while it runs.
-                    Delegate[] array = pParent.pPageStateChangedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pPageStateChangedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((PageStateChangedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex, OldPageState, NewPageState);
+                            ((PageStateChangedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex, OldPageState, NewPageState);
                         }
                         catch
                         {
@@ -692,17 +692,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pActivePageChangedHandler != null)
                 {
-                    Delegate[] array = pParent.pActivePageChangedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pActivePageChangedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((ActivePageChangedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), OldPageUniqueID, NewPageUniqueID, OldPageIndex, NewPageIndex);
+                            ((ActivePageChangedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), OldPageUniqueID, NewPageUniqueID, OldPageIndex, NewPageIndex);
                         }
                         catch
                         {
@@ -717,17 +717,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pStatisticsChangedHandler != null)
                 {
-                    Delegate[] array = pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((StatisticsChangedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
+                            ((StatisticsChangedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
                         }
                         catch
                         {
@@ -742,17 +742,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPageInsertedHandler != null)
                 {
-                    Delegate[] array = pParent.pPageInsertedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pPageInsertedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((PageInsertedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
+                            ((PageInsertedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
                         }
                         catch
                         {
@@ -767,17 +767,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPageRemovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPageRemovedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pPageRemovedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((PageRemovedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
+                            ((PageRemovedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
                         }
                         catch
                         {
@@ -792,17 +792,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPagesRemovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPagesRemovedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pPagesRemovedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((PagesRemovedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueIDs, PageIndices);
+                            ((PagesRemovedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueIDs, PageIndices);
                         }
                         catch
                         {
@@ -817,17 +817,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPageMovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPageMovedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pPageMovedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((PageMovedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, OldPageIndex, NewPageIndex);
+                            ((PageMovedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, OldPageIndex, NewPageIndex);
                         }
                         catch
                         {
@@ -842,17 +842,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPagesMovedHandler != null)
                 {
-                    Delegate[] array = pParent.pPagesMovedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pPagesMovedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((PagesMovedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueIDs, OldPageIndices, NewPageIndices);
+                            ((PagesMovedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueIDs, OldPageIndices, NewPageIndices);
                         }
                         catch
                         {
@@ -867,17 +867,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pImageChangedHandler != null)
                 {
-                    Delegate[] array = pParent.pImageChangedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pImageChangedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((ImageChangedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
+                            ((ImageChangedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages), PageUniqueID, PageIndex);
                         }
                         catch
                         {
@@ -892,17 +892,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if (pParent.pPagesReorderedHandler != null)
                 {
-                    Delegate[] array = pParent.pPagesReorderedHandler?.GetInvocationList() ?? new Delegate[0];
-                    for (int i = 0; i < array.Length; i++)
+                    Delegate[] handlers = pParent.pPagesReorderedHandler?.GetInvocationList() ?? new Delegate[0];
+                    for (int i = 0; i < handlers.Length; i++)
                     {
-                        Delegate obj = array[i];
-                        if (obj == null)
+                        Delegate handler = handlers[i];
+                        if (handler == null)
                         {
                             continue;
                         }
                         try
                         {
-                            ((PagesReorderedHandler)obj)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages));
+                            ((PagesReorderedHandler)handler)(PagesConverter.InterfaceToClass(AddRef(Pages) as IPages));
                         }
                         catch
                         {

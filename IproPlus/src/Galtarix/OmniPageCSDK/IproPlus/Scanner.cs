@@ -697,16 +697,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // count.
 	        if (iCookie == 0)
 	        {
-	          IConnectionPoint p = null;
-	          IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
-	          Guid x = type.GUID;
+	          IConnectionPoint connectionPoint = null;
+	          IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+	          Guid riid = type.GUID;
 	          // The cast fails if the native object does not expose IConnectionPointContainer.
 	          // FindConnectionPoint fails if the GUID of the event interface is not offered.
-	          y.FindConnectionPoint(ref x, out p);
-	          p.Advise(pEvents, out iCookie);
+	          container.FindConnectionPoint(ref riid, out connectionPoint);
+	          connectionPoint.Advise(pEvents, out iCookie);
 	          // The connection point is released right away because the cookie alone is enough for
 	          // Unadvise, which looks the connection point up again.
-	          if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+	          if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
 	          // If the native side returns a zero cookie, the count is left unchanged and the next
 	          // add tries to subscribe again.
 	          if (iCookie != 0)
@@ -736,12 +736,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // example, with a count of 3, the first two removes just lower it to 1.
 	        if (iCookie != 0 && iRefCount == 1)
 	        {
-	          IConnectionPoint p = null;
-	          IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
-	          Guid x = type.GUID;
-	          y.FindConnectionPoint(ref x, out p);
-	          p.Unadvise(iCookie);
-	          if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+	          IConnectionPoint connectionPoint = null;
+	          IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+	          Guid riid = type.GUID;
+	          container.FindConnectionPoint(ref riid, out connectionPoint);
+	          connectionPoint.Unadvise(iCookie);
+	          if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
 	          iCookie = 0;
 	        }
 	        // The count is lowered on every call, including the one that unsubscribes, so it
@@ -797,15 +797,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				{
 					// The invocation list is taken as a snapshot, so handlers added or removed
 					// during dispatch do not change this round.
-					Delegate[] y = pParent.pScanInitFinishedHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanInitFinishedHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (x != null)
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanInitFinishedHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
+								((ScanInitFinishedHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
 							}
 							catch (Exception)
 					 		{
@@ -823,15 +823,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanFinishedHandler != null)
 				{
-					Delegate[] y = pParent.pScanFinishedHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanFinishedHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (x != null)
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanFinishedHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
+								((ScanFinishedHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
 							}
 							catch (Exception)
 					 		{
@@ -847,15 +847,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanContinueHandler != null)
 				{
-					Delegate[] y = pParent.pScanContinueHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanContinueHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (x != null)
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanContinueHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ref Continue);
+								((ScanContinueHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ref Continue);
 							}
 							catch (Exception)
 					 		{
@@ -871,15 +871,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanProgressHandler != null)
 				{
-					Delegate[] y = pParent.pScanProgressHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanProgressHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (x != null)
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanProgressHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), Percent, ref Continue);
+								((ScanProgressHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), Percent, ref Continue);
 							}
 							catch (Exception)
 					 		{

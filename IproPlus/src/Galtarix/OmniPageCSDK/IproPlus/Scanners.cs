@@ -266,11 +266,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
                // therefore skips none of the others and sends no exception back into the COM
                // caller.
                Delegate[] invocationList = this.pParent.pScanWizardFinishedHandler?.GetInvocationList() ?? new Delegate[0];
-               for (int num = 0; num < invocationList.Length; num++) {
-                  Delegate obj = invocationList[num];
-                  if (obj != null) {
+               for (int i = 0; i < invocationList.Length; i++) {
+                  Delegate handler = invocationList[i];
+                  if (handler != null) {
                      try {
-                        ((ScanWizardFinishedHandler)obj)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ErrorCode);
+                        ((ScanWizardFinishedHandler)handler)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ErrorCode);
                      }
                      catch (Exception) {
                      }
@@ -285,11 +285,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          public virtual void FireSettingsLoaded(IScanners Scanners) {
             if (this.pParent.pSettingsLoadedHandler != null) {
                Delegate[] invocationList = this.pParent.pSettingsLoadedHandler?.GetInvocationList() ?? new Delegate[0];
-               for (int num = 0; num < invocationList.Length; num++) {
-                  Delegate obj = invocationList[num];
-                  if (obj != null) {
+               for (int i = 0; i < invocationList.Length; i++) {
+                  Delegate handler = invocationList[i];
+                  if (handler != null) {
                      try {
-                        ((SettingsLoadedHandler)obj)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners));
+                        ((SettingsLoadedHandler)handler)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners));
                      }
                      catch (Exception) {
                      }
@@ -302,11 +302,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          public virtual void FireSelectionChanged(IScanners Scanners, IScanner Scanner) {
             if (this.pParent.pSelectionChangedHandler != null) {
                Delegate[] invocationList = this.pParent.pSelectionChangedHandler?.GetInvocationList() ?? new Delegate[0];
-               for (int num = 0; num < invocationList.Length; num++) {
-                  Delegate obj = invocationList[num];
-                  if (obj != null) {
+               for (int i = 0; i < invocationList.Length; i++) {
+                  Delegate handler = invocationList[i];
+                  if (handler != null) {
                      try {
-                        ((SelectionChangedHandler)obj)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ScannerConverter.InterfaceToClass(CEventClass.AddRef(Scanner) as IScanner));
+                        ((SelectionChangedHandler)handler)(ScannersConverter.InterfaceToClass(CEventClass.AddRef(Scanners) as IScanners), ScannerConverter.InterfaceToClass(CEventClass.AddRef(Scanner) as IScanner));
                      }
                      catch (Exception) {
                      }

@@ -50,11 +50,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 					// The invocation list is snapshotted from the field first. A subscriber that
 					// adds or removes handlers during dispatch therefore does not change this
 					// loop.
-					Delegate[] array = pParent.pWorkflowBeginHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int i = 0; i < array.Length; i++)
+					Delegate[] handlers = pParent.pWorkflowBeginHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; i++)
 					{
-						Delegate @delegate = array[i];
-						if (@delegate == null)
+						Delegate handler = handlers[i];
+						if (handler == null)
 						{
 							continue;
 						}
@@ -63,7 +63,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						// the rest nor passes an error back into the engine's event call.
 						try
 						{
-							((WorkflowBeginHandler)@delegate)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler));
+							((WorkflowBeginHandler)handler)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler));
 						}
 						catch (Exception)
 						{
@@ -80,17 +80,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pWorkflowEndHandler != null)
 				{
-					Delegate[] array = pParent.pWorkflowEndHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int i = 0; i < array.Length; i++)
+					Delegate[] handlers = pParent.pWorkflowEndHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; i++)
 					{
-						Delegate @delegate = array[i];
-						if (@delegate == null)
+						Delegate handler = handlers[i];
+						if (handler == null)
 						{
 							continue;
 						}
 						try
 						{
-							((WorkflowEndHandler)@delegate)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler));
+							((WorkflowEndHandler)handler)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler));
 						}
 						catch (Exception)
 						{
@@ -105,17 +105,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pWorkflowInfoHandler != null)
 				{
-					Delegate[] array = pParent.pWorkflowInfoHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int i = 0; i < array.Length; i++)
+					Delegate[] handlers = pParent.pWorkflowInfoHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; i++)
 					{
-						Delegate @delegate = array[i];
-						if (@delegate == null)
+						Delegate handler = handlers[i];
+						if (handler == null)
 						{
 							continue;
 						}
 						try
 						{
-							((WorkflowInfoHandler)@delegate)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), Severity, WFInfoTagConverter.InterfaceToClass(AddRef(Info) as IWFInfoTag));
+							((WorkflowInfoHandler)handler)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), Severity, WFInfoTagConverter.InterfaceToClass(AddRef(Info) as IWFInfoTag));
 						}
 						catch (Exception)
 						{
@@ -133,17 +133,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pEnterInteractiveModeHandler != null)
 				{
-					Delegate[] array = pParent.pEnterInteractiveModeHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int i = 0; i < array.Length; i++)
+					Delegate[] handlers = pParent.pEnterInteractiveModeHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; i++)
 					{
-						Delegate @delegate = array[i];
-						if (@delegate == null)
+						Delegate handler = handlers[i];
+						if (handler == null)
 						{
 							continue;
 						}
 						try
 						{
-							((EnterInteractiveModeHandler)@delegate)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), StepIndex);
+							((EnterInteractiveModeHandler)handler)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), StepIndex);
 						}
 						catch (Exception)
 						{
@@ -158,17 +158,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pLeaveInteractiveModeHandler != null)
 				{
-					Delegate[] array = pParent.pLeaveInteractiveModeHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int i = 0; i < array.Length; i++)
+					Delegate[] handlers = pParent.pLeaveInteractiveModeHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; i++)
 					{
-						Delegate @delegate = array[i];
-						if (@delegate == null)
+						Delegate handler = handlers[i];
+						if (handler == null)
 						{
 							continue;
 						}
 						try
 						{
-							((LeaveInteractiveModeHandler)@delegate)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), StepIndex);
+							((LeaveInteractiveModeHandler)handler)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), StepIndex);
 						}
 						catch (Exception)
 						{
@@ -183,17 +183,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pNewWorkflowObjectHandler != null)
 				{
-					Delegate[] array = pParent.pNewWorkflowObjectHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int i = 0; i < array.Length; i++)
+					Delegate[] handlers = pParent.pNewWorkflowObjectHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; i++)
 					{
-						Delegate @delegate = array[i];
-						if (@delegate == null)
+						Delegate handler = handlers[i];
+						if (handler == null)
 						{
 							continue;
 						}
 						try
 						{
-							((NewWorkflowObjectHandler)@delegate)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), WFObjectConverter.InterfaceToClass(AddRef(Object) as IWFObject), StepIndex);
+							((NewWorkflowObjectHandler)handler)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), WFObjectConverter.InterfaceToClass(AddRef(Object) as IWFObject), StepIndex);
 						}
 						catch (Exception)
 						{
@@ -211,17 +211,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pWorkflowStateChangedHandler != null)
 				{
-					Delegate[] array = pParent.pWorkflowStateChangedHandler?.GetInvocationList() ?? new Delegate[0];
-					for (int i = 0; i < array.Length; i++)
+					Delegate[] handlers = pParent.pWorkflowStateChangedHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; i++)
 					{
-						Delegate @delegate = array[i];
-						if (@delegate == null)
+						Delegate handler = handlers[i];
+						if (handler == null)
 						{
 							continue;
 						}
 						try
 						{
-							((WorkflowStateChangedHandler)@delegate)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), State);
+							((WorkflowStateChangedHandler)handler)(WFHandlerConverter.InterfaceToClass(AddRef(Handler) as IWFHandler), State);
 						}
 						catch (Exception)
 						{
