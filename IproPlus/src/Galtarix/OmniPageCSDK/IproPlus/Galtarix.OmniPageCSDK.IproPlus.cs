@@ -334,8 +334,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             public Boolean Paletted([In] [Optional] [DefaultParameterValue(IMAGEINDEX.IMG_ORIGINALIMAGE)] IMAGEINDEX Image) { 
                 // The result is passed straight through from the COM call. Any failure in the
                 // engine call surfaces as an exception here; it is not turned into false.
-                var VBReturnValue = pInterface.Paletted(Image); 
-                return VBReturnValue;
+                return pInterface.Paletted(Image);
             }
 
             /// <summary>
@@ -358,8 +357,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             public Object Palette([In] [Optional] [DefaultParameterValue(IMAGEINDEX.IMG_ORIGINALIMAGE)] IMAGEINDEX Image) { 
                 // Returned untyped, as the COM layer gives it. The documented zero value for
                 // images without a palette comes from the engine, not from this wrapper.
-                var VBReturnValue = pInterface.Palette(Image); 
-                return VBReturnValue;
+                return pInterface.Palette(Image);
             }
 
             /// <summary>
@@ -412,8 +410,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             public Boolean MatchFileFormat([In] IMF_FORMAT ImgFileFormat) { 
                 // Passed through unchanged. The engine decides whether the image still matches the
                 // stored format.
-                var VBReturnValue = pInterface.MatchFileFormat(ImgFileFormat); 
-                return VBReturnValue;
+                return pInterface.MatchFileFormat(ImgFileFormat);
             }
 
             /// <summary>
@@ -461,8 +458,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             public IPROPOINT TransformCoordinates([In] IMAGEINDEX SrcImage, [In] ref IPROPOINT Point, [In] IMAGEINDEX DstImage) { 
                 // Point is passed by reference, so the caller's structure goes to the COM call as
                 // is. The transformed point is what this method returns.
-                var VBReturnValue = pInterface.TransformCoordinates(SrcImage, ref Point, DstImage); 
-                return VBReturnValue;
+                return pInterface.TransformCoordinates(SrcImage, ref Point, DstImage);
             }
 
             /// <summary>
@@ -473,8 +469,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             [return: MarshalAs(UnmanagedType.U1)]
             public Boolean IsBlank() { 
                 // Passed straight through. Exceptions from the engine propagate to the caller.
-                var VBReturnValue = pInterface.IsBlank(); 
-                return VBReturnValue;
+                return pInterface.IsBlank();
             }
 
             /// <summary>
@@ -496,8 +491,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             public IMG_ROTATE DetectSkew([Out] out Int32 Slope) { 
                 // Slope is an out parameter, so C# needs it assigned. The value comes from the COM
                 // call, in ten-thousandths of a degree: for example, 12500 means 1.25 degrees.
-                var VBReturnValue = pInterface.DetectSkew(out Slope); 
-                return VBReturnValue;
+                return pInterface.DetectSkew(out Slope);
             }
 
             /// <summary>
@@ -704,8 +698,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             public IPRORECT[] DetectPunchHoles([In] IPRORECT[] ROIs, [In] Int32 MinDiameter, [In] Int32 MaxDiameter) { 
                 // Returns the engine's array unchanged. Its length depends on how many holes the
                 // engine finds, and it can be zero.
-                var VBReturnValue = pInterface.DetectPunchHoles(ROIs, MinDiameter, MaxDiameter); 
-                return VBReturnValue;
+                return pInterface.DetectPunchHoles(ROIs, MinDiameter, MaxDiameter);
             }
 
             /// <summary>
@@ -951,8 +944,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             ]
             public IPRORECT[] LocateHandWriting([In] ref IPRORECT Rect) { 
                 // Returns the array of rectangles exactly as the engine produced it.
-                var VBReturnValue = pInterface.LocateHandWriting(ref Rect); 
-                return VBReturnValue;
+                return pInterface.LocateHandWriting(ref Rect);
             }
 
             /// <summary>
