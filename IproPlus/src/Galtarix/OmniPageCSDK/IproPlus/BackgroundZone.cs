@@ -156,13 +156,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool Equals(object obj)
 		{
-			BackgroundZone p = obj as BackgroundZone;
-			if (p == null)
+			BackgroundZone other = obj as BackgroundZone;
+			if (other == null)
 			{
 				return false;
 			}
 			// Equal exactly when both zones report the same UniqueID.
-			return (byte)((p.UniqueID != UniqueID) ? 0 : 1) != 0;
+			return other.UniqueID == UniqueID;
 		}
 
 		[SecuritySafeCritical]

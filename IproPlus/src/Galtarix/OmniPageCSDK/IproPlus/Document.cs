@@ -1563,11 +1563,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Two wrappers count as equal when their engine documents report the same UniqueID.
             // Both UniqueID reads go to the engine, so comparing a disposed wrapper throws.
-            Document Document = obj as Document;
-            bool retval = false;
-            if (Document == null) return retval;
-            retval = Document.UniqueID == UniqueID;
-            return retval;
+            Document other = obj as Document;
+            if (other == null) return false;
+            return other.UniqueID == UniqueID;
         }
 
         /// <summary>

@@ -81,11 +81,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             try
             {
-                IDocumentClassifierClass local = this.pInterface;
-                if ((local != null))
+                IDocumentClassifierClass pLocal = this.pInterface;
+                if ((pLocal != null))
                 {
                     // Errors from the release are ignored so that Dispose never throws.
-                    Marshal.ReleaseComObject(local);
+                    Marshal.ReleaseComObject(pLocal);
                 }
             }
             catch (Exception)
@@ -107,10 +107,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             }
             try
             {
-                IDocumentClassifierClass local = this.pInterface;
-                if ((local != null))
+                IDocumentClassifierClass pLocal = this.pInterface;
+                if ((pLocal != null))
                 {
-                    Marshal.ReleaseComObject(local);
+                    Marshal.ReleaseComObject(pLocal);
                 }
             }
             catch (Exception)
@@ -181,13 +181,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical()]
         public override bool Equals(object obj)
         {
-            DocumentClassifierClass local = (obj as DocumentClassifierClass);
-            if ((local == null))
+            DocumentClassifierClass other = (obj as DocumentClassifierClass);
+            if ((other == null))
             {
                 return false;
             }
-            global::System.IntPtr local2 = UniqueID;
-            return (local.UniqueID == local2);
+            global::System.IntPtr uniqueID = UniqueID;
+            return (other.UniqueID == uniqueID);
         }
         
         [SecuritySafeCritical()]

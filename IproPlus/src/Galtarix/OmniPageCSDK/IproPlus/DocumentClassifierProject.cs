@@ -125,13 +125,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Two wrappers are equal when they refer to the same engine object, as identified by
             // UniqueID. They do not have to be the same wrapper instance.
-            DocumentClassifierProject _DocumentClassifierProject = obj as DocumentClassifierProject;
-            if (_DocumentClassifierProject == null)
+            DocumentClassifierProject other = obj as DocumentClassifierProject;
+            if (other == null)
             {
                 return false;
             }
-            IntPtr _UniqueID = UniqueID;
-            return _DocumentClassifierProject.UniqueID == _UniqueID;
+            IntPtr uniqueID = UniqueID;
+            return other.UniqueID == uniqueID;
         }
 
         [SecuritySafeCritical]

@@ -311,12 +311,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool Equals(object obj)
 		{
-			OCRZone p = obj as OCRZone;
-			if (p == null)
+			OCRZone other = obj as OCRZone;
+			if (other == null)
 			{
 				return false;
 			}
-			return (byte)((p.UniqueID != UniqueID) ? 0 : 1) != 0;
+			return other.UniqueID == UniqueID;
 		}
 
 		[SecuritySafeCritical]

@@ -431,14 +431,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool Equals(object obj)
 		{
-			UserZone p = obj as UserZone;
-			if (p == null)
+			UserZone other = obj as UserZone;
+			if (other == null)
 			{
 				return false;
 			}
 			// Yields true only when both ids match; for example ids 7 and 7 give true, 7 and 8
 			// give false.
-			return (byte)((p.UniqueID != UniqueID) ? 0 : 1) != 0;
+			return other.UniqueID == UniqueID;
 		}
 
 		[SecuritySafeCritical]

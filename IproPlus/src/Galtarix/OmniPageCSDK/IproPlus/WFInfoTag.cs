@@ -103,13 +103,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         [System.Security.SecuritySafeCritical]
         [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj) {
-            Galtarix.OmniPageCSDK.IproPlus.WFInfoTag o = obj as Galtarix.OmniPageCSDK.IproPlus.WFInfoTag;
+            Galtarix.OmniPageCSDK.IproPlus.WFInfoTag other = obj as Galtarix.OmniPageCSDK.IproPlus.WFInfoTag;
             // A null value or an object of another type counts as not equal.
-            if ((null == o)) {
+            if ((null == other)) {
                 return false;
             }
             // Both IDs are read through COM, so comparing against a disposed wrapper throws.
-            return (o.UniqueID == this.UniqueID);
+            return (other.UniqueID == this.UniqueID);
         }
         
         [System.Security.SecuritySafeCritical]

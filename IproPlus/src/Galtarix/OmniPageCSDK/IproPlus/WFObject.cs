@@ -83,13 +83,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         [System.Security.SecuritySafeCritical]
         [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj) {
-            Galtarix.OmniPageCSDK.IproPlus.WFObject o = obj as Galtarix.OmniPageCSDK.IproPlus.WFObject;
+            Galtarix.OmniPageCSDK.IproPlus.WFObject other = obj as Galtarix.OmniPageCSDK.IproPlus.WFObject;
             // A null value or an object that is not a WFObject counts as not equal.
-            if ((null == o)) {
+            if ((null == other)) {
                 return false;
             }
             // Both UniqueID reads go through COM, so comparing against a disposed wrapper throws.
-            return (o.UniqueID == this.UniqueID);
+            return (other.UniqueID == this.UniqueID);
         }
         
         [System.Security.SecuritySafeCritical]

@@ -81,14 +81,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         [System.Security.SecuritySafeCritical]
         [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj) {
-            Galtarix.OmniPageCSDK.IproPlus.WFStep o = obj as Galtarix.OmniPageCSDK.IproPlus.WFStep;
+            Galtarix.OmniPageCSDK.IproPlus.WFStep other = obj as Galtarix.OmniPageCSDK.IproPlus.WFStep;
             // A null value or an object of another type counts as not equal.
-            if ((null == o)) {
+            if ((null == other)) {
                 return false;
             }
             // Two different wrappers around steps with the same UniqueID are equal. Each side
             // reads UniqueID through COM, so this fails once either wrapper is disposed.
-            return (o.UniqueID == this.UniqueID);
+            return (other.UniqueID == this.UniqueID);
         }
         
         [System.Security.SecuritySafeCritical]
