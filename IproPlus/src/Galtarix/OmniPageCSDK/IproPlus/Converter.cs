@@ -44,10 +44,10 @@ public class Converter : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverter IConverter_temp = pInterface;
-			if (IConverter_temp != null)
+			IConverter pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverter_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
@@ -67,10 +67,10 @@ public class Converter : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverter IConverter_temp = pInterface;
-			if (IConverter_temp != null)
+			IConverter pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverter_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)

@@ -41,10 +41,10 @@ public class ConverterEnumValue : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverterEnumValue IConverterEnumValue_temp = pInterface;
-			if (IConverterEnumValue_temp != null)
+			IConverterEnumValue pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValue_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
@@ -64,10 +64,10 @@ public class ConverterEnumValue : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverterEnumValue IConverterEnumValue_temp = pInterface;
-			if (IConverterEnumValue_temp != null)
+			IConverterEnumValue pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValue_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)

@@ -43,10 +43,10 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverterEnumValues IConverterEnumValues_temp = pInterface;
-			if (IConverterEnumValues_temp != null)
+			IConverterEnumValues pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValues_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
@@ -66,10 +66,10 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverterEnumValues IConverterEnumValues_temp = pInterface;
-			if (IConverterEnumValues_temp != null)
+			IConverterEnumValues pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValues_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)

@@ -44,10 +44,10 @@ public class ConverterProperty : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverterProperty IConverterProperty_temp = pInterface;
-			if (IConverterProperty_temp != null)
+			IConverterProperty pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterProperty_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
@@ -67,10 +67,10 @@ public class ConverterProperty : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverterProperty IConverterProperty_temp = pInterface;
-			if (IConverterProperty_temp != null)
+			IConverterProperty pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterProperty_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)

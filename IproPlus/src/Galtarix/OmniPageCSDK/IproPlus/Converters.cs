@@ -73,12 +73,12 @@ public class Converters : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverters IConverters_temp = pInterface;
-			if (IConverters_temp != null)
+			IConverters pLocal = pInterface;
+			if (pLocal != null)
 			{
 				// The connection is not unadvised here; a sink still subscribed keeps receiving
 				// calls after the collection is released.
-				Marshal.ReleaseComObject(IConverters_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
@@ -98,10 +98,10 @@ public class Converters : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverters IConverters_temp = pInterface;
-			if (IConverters_temp != null)
+			IConverters pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverters_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
@@ -223,14 +223,14 @@ public class Converters : IproPlusClass, System.IDisposable
 			// Only the first subscriber opens the connection; later ones only increment the count.
 			if (iCookie == 0)
 			{
-				IConnectionPoint IConnectionPoint_temp = null;
-				IConnectionPointContainer pInterface_2 = (IConnectionPointContainer) pInterface;
-				Guid type_2 = type.GUID;
-				pInterface_2.FindConnectionPoint(ref type_2, out IConnectionPoint_temp);
-				IConnectionPoint_temp.Advise(pEvents, out iCookie);
+				IConnectionPoint connectionPoint = null;
+				IConnectionPointContainer container = (IConnectionPointContainer) pInterface;
+				Guid riid = type.GUID;
+				container.FindConnectionPoint(ref riid, out connectionPoint);
+				connectionPoint.Advise(pEvents, out iCookie);
 				// The connection point is released at once; the cookie alone is enough to unadvise
 				// later.
-				if (Marshal.IsComObject(IConnectionPoint_temp)) Marshal.ReleaseComObject(IConnectionPoint_temp);
+				if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
 				// If Advise gave back no cookie the count is left alone, so the next add tries
 				// again.
 				if (iCookie != 0)
@@ -260,12 +260,12 @@ public class Converters : IproPlusClass, System.IDisposable
 			// first remove only drops it to 1.
 			if (iCookie != 0 && iRefCount == 1)
 			{
-				IConnectionPoint IConnectionPoint_temp = null;
-				IConnectionPointContainer pInterface_2 = (IConnectionPointContainer) pInterface;
-				Guid type_2 = type.GUID;
-				pInterface_2.FindConnectionPoint(ref type_2, out IConnectionPoint_temp);
-				IConnectionPoint_temp.Unadvise(iCookie);
-				if (Marshal.IsComObject(IConnectionPoint_temp)) Marshal.ReleaseComObject(IConnectionPoint_temp);
+				IConnectionPoint connectionPoint = null;
+				IConnectionPointContainer container = (IConnectionPointContainer) pInterface;
+				Guid riid = type.GUID;
+				container.FindConnectionPoint(ref riid, out connectionPoint);
+				connectionPoint.Unadvise(iCookie);
+				if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
 				iCookie = 0;
 			}
 			// Decrements even when nothing is connected; the remove accessors call this only for

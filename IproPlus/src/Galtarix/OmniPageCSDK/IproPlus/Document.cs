@@ -1429,11 +1429,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // The engine fills the raw interface first; it is wrapped only afterwards, so Info is
             // the managed wrapper and never the bare COM interface.
-            IImageInfo _Info;
-            _Info = null;
+            IImageInfo pInfo;
+            pInfo = null;
             Color = default(System.UInt32);
-            pInterface.GetThumbnailImgInfo(out _Info, out Color);
-            Info = ImageInfoConverter.InterfaceToClass(_Info);
+            pInterface.GetThumbnailImgInfo(out pInfo, out Color);
+            Info = ImageInfoConverter.InterfaceToClass(pInfo);
         }
 
         /// <summary>

@@ -349,15 +349,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // bump the count, so the sink is registered with the native object at most once.
                 if ((iCookie == 0))
                 {
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local3;
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer local2 = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
-                    global::System.Guid local4 = type.GUID;
-                    local2.FindConnectionPoint(ref local4, out local3);
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local5 = local3;
-                    local5.Advise(pEvents, out iCookie);
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint;
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer container = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
+                    global::System.Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Advise(pEvents, out iCookie);
                     // The connection point is released straight after Advise. The subscription
                     // lives on through the cookie, not through this reference.
-                    if (Marshal.IsComObject(local5)) Marshal.ReleaseComObject(local5);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // The count rises only when the native side hands back a non-zero cookie. A
                     // failed Advise leaves the count unchanged, so the next subscriber tries
                     // again.
@@ -389,13 +388,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 if (((iCookie != 0) 
                             && (iRefCount == 1)))
                 {
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local3;
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer local2 = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
-                    global::System.Guid local4 = type.GUID;
-                    local2.FindConnectionPoint(ref local4, out local3);
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local5 = local3;
-                    local5.Unadvise(iCookie);
-                    if (Marshal.IsComObject(local5)) Marshal.ReleaseComObject(local5);
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint;
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer container = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
+                    global::System.Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Unadvise(iCookie);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // Clearing the cookie lets a later subscriber join the connection point
                     // afresh.
                     iCookie = 0;

@@ -375,44 +375,44 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void ClassifyPage(Page Page, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass _IDocumentClassifierClass = null;
-            pInterface.ClassifyPage(PageUnwrapper.ClassToInterface(Page), out _IDocumentClassifierClass, out ConfidenceLevel, out Result, out Confident, Async);
-            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(_IDocumentClassifierClass);
+            IDocumentClassifierClass pClass = null;
+            pInterface.ClassifyPage(PageUnwrapper.ClassToInterface(Page), out pClass, out ConfidenceLevel, out Result, out Confident, Async);
+            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
 
         [SecuritySafeCritical]
         public void ClassifyText(string Text, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass _IDocumentClassifierClass = null;
-            pInterface.ClassifyText(Text, out _IDocumentClassifierClass, out ConfidenceLevel, out Result, out Confident, Async);
-            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(_IDocumentClassifierClass);
+            IDocumentClassifierClass pClass = null;
+            pInterface.ClassifyText(Text, out pClass, out ConfidenceLevel, out Result, out Confident, Async);
+            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
 
         [SecuritySafeCritical]
         public void ClassifyFile(string File, int Page, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass _IDocumentClassifierClass = null;
-            pInterface.ClassifyFile(File, Page, out _IDocumentClassifierClass, out ConfidenceLevel, out Result, out Confident, Async);
-            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(_IDocumentClassifierClass);
+            IDocumentClassifierClass pClass = null;
+            pInterface.ClassifyFile(File, Page, out pClass, out ConfidenceLevel, out Result, out Confident, Async);
+            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
 
         [SecuritySafeCritical]
         public void ClassifyImage(ImageFile Image, int Page, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass _IDocumentClassifierClass = null;
-            pInterface.ClassifyImage(ImageFileUnwrapper.ClassToInterface(Image), Page, out _IDocumentClassifierClass, out ConfidenceLevel, out Result, out Confident, Async);
-            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(_IDocumentClassifierClass);
+            IDocumentClassifierClass pClass = null;
+            pInterface.ClassifyImage(ImageFileUnwrapper.ClassToInterface(Image), Page, out pClass, out ConfidenceLevel, out Result, out Confident, Async);
+            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
 
         [SecuritySafeCritical]
         public bool WaitForClassification(out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, int Milliseconds = -1)
         {
             bool result;
-            IDocumentClassifierClass _IDocumentClassifierClass = null;
-            result = pInterface.WaitForClassification(out _IDocumentClassifierClass, out ConfidenceLevel, out Result, out Confident, Milliseconds);
+            IDocumentClassifierClass pClass = null;
+            result = pInterface.WaitForClassification(out pClass, out ConfidenceLevel, out Result, out Confident, Milliseconds);
             // The predicted class is wrapped even when the wait returns false. Callers should
             // check the return value before trusting the out values.
-            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(_IDocumentClassifierClass);
+            PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
             return result;
         }
 
@@ -533,15 +533,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // reference count.
                 if (iCookie == 0)
                 {
-                    IConnectionPoint _IConnectionPoint = null;
-                    IConnectionPointContainer _IConnectionPointContainer = (IConnectionPointContainer)pInterface;
-                    Guid _GUID = type.GUID;
-                    _IConnectionPointContainer.FindConnectionPoint(ref _GUID, out _IConnectionPoint);
-                    _IConnectionPoint.Advise(pEvents, out iCookie);
+                    IConnectionPoint connectionPoint = null;
+                    IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+                    Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Advise(pEvents, out iCookie);
                     // The connection point is released once the cookie has been obtained, because
                     // only the cookie is needed later. Unadvise looks the connection point up
                     // again by the event interface GUID.
-                    if (Marshal.IsComObject(_IConnectionPoint)) Marshal.ReleaseComObject(_IConnectionPoint);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // If the connection point hands back a zero cookie, the count is left
                     // unchanged, so the next subscriber tries to connect again instead of relying
                     // on a connection that was never made.
@@ -573,12 +573,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // remove call that finds it at 1 calls Unadvise and clears the cookie.
                 if (iCookie != 0 && iRefCount == 1)
                 {
-                    IConnectionPoint _IConnectionPoint = null;
-                    IConnectionPointContainer _IConnectionPointContainer = (IConnectionPointContainer)pInterface;
-                    Guid _GUID = type.GUID;
-                    _IConnectionPointContainer.FindConnectionPoint(ref _GUID, out _IConnectionPoint);
-                    _IConnectionPoint.Unadvise(iCookie);
-                    if (Marshal.IsComObject(_IConnectionPoint)) Marshal.ReleaseComObject(_IConnectionPoint);
+                    IConnectionPoint connectionPoint = null;
+                    IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+                    Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Unadvise(iCookie);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     iCookie = 0;
                 }
                 // The count is decremented on every remove of an attached handler, even when no
@@ -619,10 +619,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             // never throw. pInterface is then cleared regardless of the outcome.
             try
             {
-                IDocumentClassifierProject _IDocumentClassifierProject = pInterface;
-                if (_IDocumentClassifierProject != null)
+                IDocumentClassifierProject pLocal = pInterface;
+                if (pLocal != null)
                 {
-                    Marshal.ReleaseComObject(_IDocumentClassifierProject);
+                    Marshal.ReleaseComObject(pLocal);
                 }
             }
             catch
@@ -640,10 +640,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             }
             try
             {
-                IDocumentClassifierProject _IDocumentClassifierProject = pInterface;
-                if (_IDocumentClassifierProject != null)
+                IDocumentClassifierProject pLocal = pInterface;
+                if (pLocal != null)
                 {
-                    Marshal.ReleaseComObject(_IDocumentClassifierProject);
+                    Marshal.ReleaseComObject(pLocal);
                 }
             }
             catch

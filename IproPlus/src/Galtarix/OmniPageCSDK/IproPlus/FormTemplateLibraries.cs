@@ -465,8 +465,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				// subscriptions only increase the reference count.
 				if (iCookie == 0)
 				{
-					Guid gUID = type.GUID;
-					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref gUID, out var ppCP);
+					Guid riid = type.GUID;
+					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref riid, out var ppCP);
 					ppCP.Advise(pEvents, out iCookie);
 					// The connection point is released straight away. The cookie alone is enough
 					// for a later Unadvise.
@@ -500,8 +500,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				// of 2 the first remove only lowers it to 1.
 				if (iCookie != 0 && iRefCount == 1)
 				{
-					Guid gUID = type.GUID;
-					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref gUID, out var ppCP);
+					Guid riid = type.GUID;
+					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref riid, out var ppCP);
 					ppCP.Unadvise(iCookie);
 					if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
 					// Resetting the cookie lets a later subscription advise again.

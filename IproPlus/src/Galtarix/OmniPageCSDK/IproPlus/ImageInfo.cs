@@ -33,32 +33,32 @@ public class ImageInfo : IproPlusClass, System.IDisposable
 	{
 		// The activation context is created before CoCreateInstance and disposed in the finally,
 		// so it is released even when creation fails.
-		CActivationContext oaC = new CActivationContext();
+		CActivationContext activationContext = new CActivationContext();
 		try
 		{
-			int i;
-			Object aref;
+			int hr;
+			Object instance;
 			strStack = null;
-			aref = null;
-			Guid guid = new Guid("1716BF98-D89E-45B4-9AF6-53E0CCD35141");
-			Guid guid2 = typeof(IImageInfo).GUID;
+			instance = null;
+			Guid clsid = new Guid("1716BF98-D89E-45B4-9AF6-53E0CCD35141");
+			Guid iid = typeof(IImageInfo).GUID;
 			// The HRESULT is kept only to go into the exception below; success is judged by
 			// whether an object came back.
-			i = CActivationContext.CoCreateInstance(ref guid, null, 1u, ref guid2, out aref);
-			IImageInfo IImageInfo_temp = (IImageInfo) aref;
-			pInterface = IImageInfo_temp;
-			if (IImageInfo_temp == null)
+			hr = CActivationContext.CoCreateInstance(ref clsid, null, 1u, ref iid, out instance);
+			IImageInfo imageInfo = (IImageInfo) instance;
+			pInterface = imageInfo;
+			if (imageInfo == null)
 			{
 				// pInterface is already null here, so a failed construction leaves nothing to
 				// release.
-				throw new COMException("Omnipage SDK directory was not found.", i);
+				throw new COMException("Omnipage SDK directory was not found.", hr);
 			}
 
 			CDebugObjects.Debug(this);
 		}
 		finally
 			{
-				oaC.Dispose();
+				activationContext.Dispose();
 			}
 
 	}
