@@ -1,5 +1,4 @@
 #define DEBUG
-using Galtarix.OmniPageCSDK.Internal;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -1,8 +1,4 @@
-// Namespaces that the sources import and that hold no type of this assembly.
-namespace Galtarix.OmniPageCSDK.Internal
-{
-}
-
+// A namespace that the sources import and that holds no type of this assembly.
 namespace Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers
 {
 }
