@@ -1213,10 +1213,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetPreprocessTemplate(out string Name, out bool Embedded)
         {
-            // The out parameters get values before the call, as C# requires, and the COM call then
-            // overwrites them.
-            Name = default(string);
-            Embedded = default(bool);
             pInterface.GetPreprocessTemplate(out Name, out Embedded);
         }
 
@@ -1335,8 +1331,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetTrainingData(out string Name, out bool Embedded)
         {
-            Name = default(string);
-            Embedded = default(bool);
             pInterface.GetTrainingData(out Name, out Embedded);
         }
 
@@ -1346,10 +1340,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetUserDictionary(out string Name, out bool Embedded, [Optional]out object SectionName)
         {
-            Name = default(string);
-            Embedded = default(bool);
-            // SectionName is filled straight by the COM call, so it is not preset the way Name and
-            // Embedded are.
             pInterface.GetUserDictionary(out Name, out Embedded, out SectionName);
         }
 
@@ -1406,9 +1396,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetDropoutColorWeights(out int Red, out int Green, out int Blue)
         {
-            Red = default(int);
-            Green = default(int);
-            Blue = default(int);
             pInterface.GetDropoutColorWeights(out Red, out Green, out Blue);
         }
 
@@ -1430,8 +1417,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             // The engine fills the raw interface first; it is wrapped only afterwards, so Info is
             // the managed wrapper and never the bare COM interface.
             IImageInfo pInfo;
-            pInfo = null;
-            Color = default(System.UInt32);
             pInterface.GetThumbnailImgInfo(out pInfo, out Color);
             Info = ImageInfoConverter.InterfaceToClass(pInfo);
         }
@@ -1460,8 +1445,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetZoneTemplate(out string Name, out bool Embedded)
         {
-            Name = default(string);
-            Embedded = default(bool);
             pInterface.GetZoneTemplate(out Name, out Embedded);
         }
 
@@ -1483,8 +1466,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void CDNameEx([In]CD_TYPE Type, [In]int Index, out string Name, out string FullPath)
         {
-            Name = default(string);
-            FullPath = default(string);
             pInterface.CDNameEx(Type, Index, out Name, out FullPath);
         }
 
