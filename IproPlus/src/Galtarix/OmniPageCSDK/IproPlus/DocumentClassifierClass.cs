@@ -416,7 +416,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [HandleProcessCorruptedStateExceptions()]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if ((disposing == true))
+            if (disposing)
             {
                 // Unadvise disconnects at a count of one, whatever number of handlers is still
                 // attached.

@@ -179,7 +179,7 @@ public void GetDocument(out Document Document)
 /// <param name="End"> Defines the end of the cell range. All cells in this range from the Start value to the End value are merged in one. The End property value can be any positive integer. </param>
 /// <param name="Row"> Index of the row in which the specified set of cells is to be merged. We are counting from zero. </param>
 [SecuritySafeCritical]
-public void MergeColumns([In]int Start,[In]int End,[In, Optional, DefaultParameterValue((int)-1)]int Row)
+public void MergeColumns([In]int Start,[In]int End,[In, Optional, DefaultParameterValue(-1)]int Row)
 {
 	// Row defaults to -1, which means no row is specified. That selects the multi-row merge
 	// described in the summary instead of a single-row merge.
@@ -191,7 +191,7 @@ public void MergeColumns([In]int Start,[In]int End,[In, Optional, DefaultParamet
 /// <param name="End"> Defines the end of the cell range. All cells in this range from the Start value to the End value are merged in one. The End property value can be any positive integer. </param>
 /// <param name="Column"> Index of the column, in which the specified set of cells is to be merged. We are counting from zero. </param>
 [SecuritySafeCritical]
-public void MergeRows([In]int Start,[In]int End,[In, Optional, DefaultParameterValue((int)-1)]int Column)
+public void MergeRows([In]int Start,[In]int End,[In, Optional, DefaultParameterValue(-1)]int Column)
 {
 	// Column defaults to -1, which means no column is specified. The merge then covers the
 	// sequence of columns described in the summary.
@@ -203,7 +203,7 @@ public void MergeRows([In]int Start,[In]int End,[In, Optional, DefaultParameterV
 /// <param name="Position"> Specifies the position at which the specified column is split in two. If the Position value is negative, then the split-up position will be taken from the drawn cells grid. This parameter is equal to -1 by default - in the other words, the position will be calculated automatically. </param>
 /// <param name="Row"> Specifies the row in which the column is to be split. If this parameter is not specified, the column is split up in all the rows. </param>
 [SecuritySafeCritical]
-public void SplitColumn([In]int Column,[In, Optional, DefaultParameterValue((int)-1)]int Position,[In, Optional, DefaultParameterValue((int)-1)]int Row)
+public void SplitColumn([In]int Column,[In, Optional, DefaultParameterValue(-1)]int Position,[In, Optional, DefaultParameterValue(-1)]int Row)
 {
 	// Both optional arguments default to -1. A negative Position means the split position comes
 	// from the drawn grid, and -1 for Row means the column is split in every row.
@@ -215,7 +215,7 @@ public void SplitColumn([In]int Column,[In, Optional, DefaultParameterValue((int
 /// <param name="Position"> Specifies the position at which the specified row is split into two. If the Position value is negative, then the split-up position will be taken from the drawn cells grid. This parameter is equal to -1 by default - in the other words, the position will be calculated automatically. </param>
 /// <param name="Column"> Specifies the column in which the row is to be split. If this parameter is not specified, the row is split into two in all the columns. </param>
 [SecuritySafeCritical]
-public void SplitRow([In]int Row,[In, Optional, DefaultParameterValue((int)-1)]int Position,[In, Optional, DefaultParameterValue((int)-1)]int Column)
+public void SplitRow([In]int Row,[In, Optional, DefaultParameterValue(-1)]int Position,[In, Optional, DefaultParameterValue(-1)]int Column)
 {
 	// Both optional arguments default to -1. A negative Position uses the drawn grid, and -1 for
 	// Column means the row is split in every column.
