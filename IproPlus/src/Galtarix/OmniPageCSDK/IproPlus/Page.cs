@@ -34,7 +34,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          CDebugObjects.Debug(this);
       }
       [SecuritySafeCritical]
-      private void DisposeManaged() {
+      private void ReleaseInterface() {
          try {
             IPage iPage = this.pInterface;
             if (iPage != null) {
@@ -47,7 +47,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
 
       [SecuritySafeCritical]
-      private void DisposeUnmanaged() {
+      private void ReleaseInterfaceOnFinalize() {
          if (this.strStack != null) {
             Debug.Write(this.strStack);
          }
@@ -338,10 +338,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       [HandleProcessCorruptedStateExceptions]
       protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
          if (disposing) {
-            this.DisposeManaged();
+            this.ReleaseInterface();
          }
          else {
-            this.DisposeUnmanaged();
+            this.ReleaseInterfaceOnFinalize();
          }
       }
       public void Dispose() {

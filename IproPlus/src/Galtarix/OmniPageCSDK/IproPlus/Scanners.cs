@@ -66,7 +66,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
          this.pIScannersEventsClass = new IScannersEventsClass(this);
       }
       [SecuritySafeCritical]
-      private void DisposeManaged() {
+      private void ReleaseInterface() {
          try {
             IScanners iScanners = this.pInterface;
             if (iScanners != null) {
@@ -79,7 +79,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
       }
 
       [SecuritySafeCritical]
-      private void DisposeUnmanaged() {
+      private void ReleaseInterfaceOnFinalize() {
          if (this.strStack != null) {
             Debug.Write(this.strStack);
          }
@@ -242,10 +242,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
             // Unadvise disconnects at a count of one, whatever number of handlers is still attached.
             this.iCookieIScannersEventsRefCount = 1;
             this.Unadvise(typeof(IScannersEvents), ref this.iCookieIScannersEvents, ref this.iCookieIScannersEventsRefCount);
-            this.DisposeManaged();
+            this.ReleaseInterface();
          }
          else {
-            this.DisposeUnmanaged();
+            this.ReleaseInterfaceOnFinalize();
          }
       }
       public void Dispose() {
