@@ -47,10 +47,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// repeat.
 			try
 			{
-				IBackgroundZone p = pInterface;
-				if (p != null)
+				IBackgroundZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -70,10 +70,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IBackgroundZone p = pInterface;
-				if (p != null)
+				IBackgroundZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)

@@ -152,12 +152,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             try
             {
-                IDocument p;
-                p = pInterface;
+                IDocument pLocal = pInterface;
                 // ReleaseComObject drops the wrapper's reference to the engine document. Any
                 // failure is ignored and the field is cleared anyway. After this, every member
                 // that uses pInterface throws NullReferenceException.
-                if (p != null) Marshal.ReleaseComObject(p);
+                if (pLocal != null) Marshal.ReleaseComObject(pLocal);
             }
             catch (Exception)
             {
@@ -180,9 +179,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             }
             try
             {
-                IDocument p;
-                p = pInterface;
-                if (p != null) Marshal.ReleaseComObject(p);
+                IDocument pLocal = pInterface;
+                if (pLocal != null) Marshal.ReleaseComObject(pLocal);
             }
             catch (Exception)
             {

@@ -47,10 +47,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// Dispose calls are harmless.
 			try
 			{
-				IOCRZone p = pInterface;
-				if (p != null)
+				IOCRZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -70,10 +70,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IOCRZone p = pInterface;
-				if (p != null)
+				IOCRZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)

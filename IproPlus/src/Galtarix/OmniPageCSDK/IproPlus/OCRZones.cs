@@ -45,10 +45,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			try
 			{
-				IOCRZones p = pInterface;
-				if (p != null)
+				IOCRZones pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -66,10 +66,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IOCRZones p = pInterface;
-				if (p != null)
+				IOCRZones pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)

@@ -261,15 +261,15 @@ internal class IRecognitionLanguagesEventsClass : CEventClass,  IRecognitionLang
 		{
 			// Takes a snapshot of the invocation list, so handlers added or removed during
 			// dispatch do not change this round.
-			Delegate [] cel=pParent.pLanguageChangedHandler?.GetInvocationList() ?? new Delegate[0];
-			for(int Index=0; Index<cel.Length; Index++)
+			Delegate [] handlers=pParent.pLanguageChangedHandler?.GetInvocationList() ?? new Delegate[0];
+			for(int Index=0; Index<handlers.Length; Index++)
 			{
-				Delegate d=cel[Index];
-				if(d!=null)
+				Delegate handler=handlers[Index];
+				if(handler!=null)
 				{
 					// Each handler's exception is swallowed. One failing subscriber neither stops
 					// the others nor propagates back into the COM caller.
-					try{(( LanguageChangedHandler)d)(Language,Enabled);}catch(Exception){}
+					try{(( LanguageChangedHandler)handler)(Language,Enabled);}catch(Exception){}
 				}
 			}
 		}

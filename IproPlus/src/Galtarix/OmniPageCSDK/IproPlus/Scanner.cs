@@ -82,10 +82,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 	        try
 	        {
-	          IScanner p = pInterface;
-	          if (p != null)
+	          IScanner pLocal = pInterface;
+	          if (pLocal != null)
 	          {
-	            Marshal.ReleaseComObject(p);
+	            Marshal.ReleaseComObject(pLocal);
 	          }
 	        }
 	        catch (Exception)
@@ -103,10 +103,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		    }
 		    try
 		    {
-		      IScanner p = pInterface;
-		      if (p != null)
+		      IScanner pLocal = pInterface;
+		      if (pLocal != null)
 		      {
-		        Marshal.ReleaseComObject(p);
+		        Marshal.ReleaseComObject(pLocal);
 		      }
 		    }
 		    catch (Exception)

@@ -48,10 +48,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// afterwards either way, which makes a second Dispose a no-op.
 			try
 			{
-				IUserZone p = pInterface;
-				if (p != null)
+				IUserZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -71,10 +71,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IUserZone p = pInterface;
-				if (p != null)
+				IUserZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)

@@ -43,10 +43,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 	        try
 	        {
-	          IVerticalDictionary p = pInterface;
-	          if (p != null)
+	          IVerticalDictionary pLocal = pInterface;
+	          if (pLocal != null)
 	          {
-	            Marshal.ReleaseComObject(p);
+	            Marshal.ReleaseComObject(pLocal);
 	          }
 	        }
 	        catch (Exception)
@@ -66,10 +66,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		    }
 		    try
 		    {
-		      IVerticalDictionary p = pInterface;
-		      if (p != null)
+		      IVerticalDictionary pLocal = pInterface;
+		      if (pLocal != null)
 		      {
-		        Marshal.ReleaseComObject(p);
+		        Marshal.ReleaseComObject(pLocal);
 		      }
 		    }
 		    catch (Exception)
