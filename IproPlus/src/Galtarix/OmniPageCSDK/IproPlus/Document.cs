@@ -160,7 +160,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             }
             catch (Exception)
             {
-                ;
             }
             pInterface = null;
         }
@@ -184,7 +183,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             }
             catch (Exception)
             {
-                ;
             }
             pInterface = null;
         }
@@ -2032,7 +2030,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                                 // An exception from one handler is swallowed, so it never reaches
                                 // the engine through the COM call and the remaining handlers still
                                 // run.
-                                ;
                             }
                 }
                 // This balances the reference the engine passed in with the event. It runs even
@@ -2053,7 +2050,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2072,7 +2068,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2091,7 +2086,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2110,7 +2104,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2129,7 +2122,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2148,7 +2140,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2171,7 +2162,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 // Like the other events, this releases the engine's document reference once,
@@ -2211,7 +2201,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             }
                             catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
