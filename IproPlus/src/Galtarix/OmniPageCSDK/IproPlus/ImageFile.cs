@@ -340,7 +340,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Defaults are Brightness 50, Threshold 0x7f (127) and ResolEnh 0; Page -1.
         /// </summary>
         [SecuritySafeCritical]
-        public void Convert2BW([In] IMG_CONVERSION Conversion, [Optional, DefaultParameterValue(50), In] int Brightness, [Optional, DefaultParameterValue(0x7f), In] int Threshold, [Optional, DefaultParameterValue((IMG_RESENH)0), In] IMG_RESENH ResolEnh, [Optional, DefaultParameterValue(-1), In] int Page)
+        public void Convert2BW([In] IMG_CONVERSION Conversion, [Optional, DefaultParameterValue(50), In] int Brightness, [Optional, DefaultParameterValue(0x7f), In] int Threshold, [Optional, DefaultParameterValue(IMG_RESENH.IMG_RESOL_NO), In] IMG_RESENH ResolEnh, [Optional, DefaultParameterValue(-1), In] int Page)
         {
             this.pInterface.Convert2BW(Conversion, Brightness, Threshold, ResolEnh, Page);
         }

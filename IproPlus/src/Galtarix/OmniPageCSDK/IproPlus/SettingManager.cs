@@ -195,7 +195,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void AddBasicSetting
 			([In] string FullName,
 			[In] object DefaultValue,
-			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue(STSAPICONSTANTS.STSAPI_NONE)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			// Flags is typed STSAPICONSTANTS here but is an int in SettingNode.AddBasicSetting.
@@ -223,7 +223,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void AddArraySetting(
 			[In] string FullName,
 			[In] object DefaultValues,
-			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue(STSAPICONSTANTS.STSAPI_NONE)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			SettingNode = SettingNodeWrapper.InterfaceToClass(pInterface.AddArraySetting(FullName, DefaultValues, Flags));
@@ -260,7 +260,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[In] int DefaultValue,
 			[In] object EnumValues,
 			[In] object EnumNames,
-			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue(STSAPICONSTANTS.STSAPI_NONE)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			SettingNode = SettingNodeWrapper.InterfaceToClass(pInterface.AddEnumSetting(FullName, DefaultValue, EnumValues, EnumNames, Flags));
