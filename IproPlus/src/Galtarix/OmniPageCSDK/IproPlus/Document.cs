@@ -1551,11 +1551,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public override int GetHashCode()
         {
-            int retval = 0;
             // The hash is UniqueID, so it matches Equals. It also makes a call into the engine and
             // fails once the wrapper is disposed.
-            retval = UniqueID;
-            return retval;
+            return UniqueID;
         }
 
         /// <summary>

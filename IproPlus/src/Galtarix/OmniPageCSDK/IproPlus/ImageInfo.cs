@@ -77,12 +77,12 @@ public class ImageInfo : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IImageInfo IImageInfo_temp = pInterface;
-			if (IImageInfo_temp != null)
+			IImageInfo pLocal = pInterface;
+			if (pLocal != null)
 			{
 				// Errors from the release are swallowed so Dispose cannot throw; pInterface is
 				// cleared either way, which makes a second Dispose a no-op.
-				Marshal.ReleaseComObject(IImageInfo_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
@@ -104,10 +104,10 @@ public class ImageInfo : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IImageInfo IImageInfo_temp = pInterface;
-			if (IImageInfo_temp != null)
+			IImageInfo pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IImageInfo_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
 		catch (System.Exception)
