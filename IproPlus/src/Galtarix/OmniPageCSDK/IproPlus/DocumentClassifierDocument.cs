@@ -167,10 +167,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public override int GetHashCode()
 		{
-			IntPtr uniqueID = UniqueID;
 			// The hash comes from the same unique ID that Equals uses, which keeps the two
 			// consistent for dictionary keys.
-			return uniqueID.GetHashCode();
+			return UniqueID.GetHashCode();
 		}
 
 		/// <summary>

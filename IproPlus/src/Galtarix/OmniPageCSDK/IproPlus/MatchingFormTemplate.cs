@@ -88,15 +88,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public override bool Equals(object obj)
 		{
 			// Any non-MatchingFormTemplate, including null, compares unequal.
-			MatchingFormTemplate mft = obj as MatchingFormTemplate;
-			if (mft == null)
+			MatchingFormTemplate other = obj as MatchingFormTemplate;
+			if (other == null)
 				return(false);
 
 			// Two separate wrappers over the same engine template are equal. Both must be
 			// undisposed, since a disposed wrapper throws here.
-			IntPtr ptr = UniqueID;
+			IntPtr uniqueID = UniqueID;
 
-			return mft.UniqueID == ptr;
+			return other.UniqueID == uniqueID;
 		}
 
 		[SecuritySafeCritical]
