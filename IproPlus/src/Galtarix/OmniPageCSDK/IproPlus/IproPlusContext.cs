@@ -29,9 +29,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Copied into a local so the null check and the Dispose call act on the same
             // reference.
-            var pContext = this.pContext;
-            if (pContext != null)
-                ((IDisposable)pContext).Dispose();
+            var context = pContext;
+            if (context != null)
+                context.Dispose();
         }
 
         /// <summary>
