@@ -41,7 +41,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are ignored and the field is nulled, so repeated Dispose calls are
 			// harmless.
@@ -54,7 +54,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output before releasing on the
 			// finalizer path.
 			if (strStack != null)
@@ -105,12 +105,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// True comes from Dispose; false comes from finalization.
 			if (disposing)
-				RealDispose();
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

@@ -41,7 +41,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are swallowed and the field is cleared, so a second Dispose is a
 			// no-op.
@@ -54,7 +54,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output on the finalizer path.
 			if (strStack != null)
 				Debug.Write(strStack);
@@ -165,12 +165,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// True comes from Dispose; false comes from finalization.
 			if (disposing)
-				RealDispose();
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

@@ -46,7 +46,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus{
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are ignored and the field is still cleared, so a second Dispose does
 			// nothing.
@@ -59,7 +59,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus{
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// On the finalizer path, any stored stack trace is written to the debug output first.
 			if (strStack != null)
 				Debug.Write(strStack);
@@ -143,12 +143,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus{
 		{
 			// True comes from Dispose; false comes from finalization.
 			if (disposing)
-				RealDispose();
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

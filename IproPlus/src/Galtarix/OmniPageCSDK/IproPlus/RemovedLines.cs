@@ -45,7 +45,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are ignored and the field is still nulled, so Dispose can be
 			// repeated.
@@ -58,7 +58,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output before the finalizer releases.
 			if (strStack != null)
 				Debug.Write(strStack);
@@ -115,12 +115,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// True comes from Dispose; false comes from finalization.
 			if (disposing)
-				RealDispose();
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

@@ -47,7 +47,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are swallowed and the field is cleared, so repeated Dispose calls are
 			// harmless.
@@ -60,7 +60,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output before releasing on the
 			// finalizer path.
 			if (strStack != null)
@@ -368,12 +368,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// True means explicit Dispose. False means the finalizer path.
 			if (disposing)
-				RealDispose();
+				ReleaseInterface();
 			else
 			{
 				try
 				{
-					RealFinalize();
+					ReleaseInterfaceOnFinalize();
 				}
 				finally
 				{

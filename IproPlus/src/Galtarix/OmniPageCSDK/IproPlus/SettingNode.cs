@@ -53,7 +53,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// Explicit release path, reached only through Dispose(true).
 		/// </summary>
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release failures are swallowed so Dispose never throws. The field is still cleared,
 			// so a second call skips the release.
@@ -72,10 +72,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// so a wrapper that was never disposed can be traced.
 		/// </summary>
 		[SecuritySafeCritical]
-		void RealFinalize (){
+		void ReleaseInterfaceOnFinalize (){
 			if (strStack != null)
 				Debug.Write(strStack);
-			// Same release as RealDispose. The engine object is released even when the wrapper was
+			// Same release as ReleaseInterface. The engine object is released even when the wrapper was
 			// only collected.
 			try
 			{
@@ -471,12 +471,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			// True means a Dispose call; false means the finalizer path.
 			if (disposing)
-				RealDispose();
+				ReleaseInterface();
 			else
 			{
 				try
 				{
-					RealFinalize();
+					ReleaseInterfaceOnFinalize();
 				}
 				finally
 				{
