@@ -1,5 +1,4 @@
 #define DEBUG
-using Galtarix.OmniPageCSDK.Internal;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -48,10 +47,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// repeat.
 			try
 			{
-				IBackgroundZone p = pInterface;
-				if (p != null)
+				IBackgroundZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -71,10 +70,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IBackgroundZone p = pInterface;
-				if (p != null)
+				IBackgroundZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -156,13 +155,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool Equals(object obj)
 		{
-			BackgroundZone p = obj as BackgroundZone;
-			if (p == null)
+			BackgroundZone other = obj as BackgroundZone;
+			if (other == null)
 			{
 				return false;
 			}
 			// Equal exactly when both zones report the same UniqueID.
-			return (byte)((p.UniqueID != UniqueID) ? 0 : 1) != 0;
+			return other.UniqueID == UniqueID;
 		}
 
 		[SecuritySafeCritical]

@@ -44,13 +44,13 @@ public class Converter : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverter IConverter_temp = pInterface;
-			if (IConverter_temp != null)
+			IConverter pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverter_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -67,13 +67,13 @@ public class Converter : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverter IConverter_temp = pInterface;
-			if (IConverter_temp != null)
+			IConverter pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverter_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -253,9 +253,9 @@ public class Converter : IproPlusClass, System.IDisposable
 	}
 	
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseInterface();
 		}

@@ -41,13 +41,13 @@ public class ConverterEnumValue : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverterEnumValue IConverterEnumValue_temp = pInterface;
-			if (IConverterEnumValue_temp != null)
+			IConverterEnumValue pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValue_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -64,13 +64,13 @@ public class ConverterEnumValue : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverterEnumValue IConverterEnumValue_temp = pInterface;
-			if (IConverterEnumValue_temp != null)
+			IConverterEnumValue pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValue_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -119,9 +119,9 @@ public class ConverterEnumValue : IproPlusClass, System.IDisposable
 	}
 	
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseInterface();
 		}

@@ -43,13 +43,13 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverterEnumValues IConverterEnumValues_temp = pInterface;
-			if (IConverterEnumValues_temp != null)
+			IConverterEnumValues pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValues_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -66,13 +66,13 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverterEnumValues IConverterEnumValues_temp = pInterface;
-			if (IConverterEnumValues_temp != null)
+			IConverterEnumValues pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterEnumValues_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -105,9 +105,9 @@ public class ConverterEnumValues : IproPlusClass, System.IDisposable
 	}
 	
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseInterface();
 		}

@@ -44,13 +44,13 @@ public class ConverterProperty : IproPlusClass, System.IDisposable
 		
 		try
 		{
-			IConverterProperty IConverterProperty_temp = pInterface;
-			if (IConverterProperty_temp != null)
+			IConverterProperty pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterProperty_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -67,13 +67,13 @@ public class ConverterProperty : IproPlusClass, System.IDisposable
 		}
 		try
 		{
-			IConverterProperty IConverterProperty_temp = pInterface;
-			if (IConverterProperty_temp != null)
+			IConverterProperty pLocal = pInterface;
+			if (pLocal != null)
 			{
-				Marshal.ReleaseComObject(IConverterProperty_temp);
+				Marshal.ReleaseComObject(pLocal);
 			}
 		}
-		catch (System.Exception ex)
+		catch (System.Exception)
 		{
 		}
 		
@@ -191,9 +191,9 @@ public class ConverterProperty : IproPlusClass, System.IDisposable
 	}
 	
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0)
+		if (disposing)
 		{
 			ReleaseInterface();
 		}

@@ -152,16 +152,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             try
             {
-                IDocument p;
-                p = pInterface;
+                IDocument pLocal = pInterface;
                 // ReleaseComObject drops the wrapper's reference to the engine document. Any
                 // failure is ignored and the field is cleared anyway. After this, every member
                 // that uses pInterface throws NullReferenceException.
-                if (p != null) Marshal.ReleaseComObject(p);
+                if (pLocal != null) Marshal.ReleaseComObject(pLocal);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ;
             }
             pInterface = null;
         }
@@ -180,13 +178,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             }
             try
             {
-                IDocument p;
-                p = pInterface;
-                if (p != null) Marshal.ReleaseComObject(p);
+                IDocument pLocal = pInterface;
+                if (pLocal != null) Marshal.ReleaseComObject(pLocal);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ;
             }
             pInterface = null;
         }
@@ -1213,10 +1209,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetPreprocessTemplate(out string Name, out bool Embedded)
         {
-            // The out parameters get values before the call, as C# requires, and the COM call then
-            // overwrites them.
-            Name = default(string);
-            Embedded = default(bool);
             pInterface.GetPreprocessTemplate(out Name, out Embedded);
         }
 
@@ -1335,8 +1327,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetTrainingData(out string Name, out bool Embedded)
         {
-            Name = default(string);
-            Embedded = default(bool);
             pInterface.GetTrainingData(out Name, out Embedded);
         }
 
@@ -1346,10 +1336,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetUserDictionary(out string Name, out bool Embedded, [Optional]out object SectionName)
         {
-            Name = default(string);
-            Embedded = default(bool);
-            // SectionName is filled straight by the COM call, so it is not preset the way Name and
-            // Embedded are.
             pInterface.GetUserDictionary(out Name, out Embedded, out SectionName);
         }
 
@@ -1406,9 +1392,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetDropoutColorWeights(out int Red, out int Green, out int Blue)
         {
-            Red = default(int);
-            Green = default(int);
-            Blue = default(int);
             pInterface.GetDropoutColorWeights(out Red, out Green, out Blue);
         }
 
@@ -1429,11 +1412,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // The engine fills the raw interface first; it is wrapped only afterwards, so Info is
             // the managed wrapper and never the bare COM interface.
-            IImageInfo _Info;
-            _Info = null;
-            Color = default(System.UInt32);
-            pInterface.GetThumbnailImgInfo(out _Info, out Color);
-            Info = ImageInfoConverter.InterfaceToClass(_Info);
+            IImageInfo pInfo;
+            pInterface.GetThumbnailImgInfo(out pInfo, out Color);
+            Info = ImageInfoConverter.InterfaceToClass(pInfo);
         }
 
         /// <summary>
@@ -1460,8 +1441,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetZoneTemplate(out string Name, out bool Embedded)
         {
-            Name = default(string);
-            Embedded = default(bool);
             pInterface.GetZoneTemplate(out Name, out Embedded);
         }
 
@@ -1483,8 +1462,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void CDNameEx([In]CD_TYPE Type, [In]int Index, out string Name, out string FullPath)
         {
-            Name = default(string);
-            FullPath = default(string);
             pInterface.CDNameEx(Type, Index, out Name, out FullPath);
         }
 
@@ -1563,11 +1540,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             // Two wrappers count as equal when their engine documents report the same UniqueID.
             // Both UniqueID reads go to the engine, so comparing a disposed wrapper throws.
-            Document Document = obj as Document;
-            bool retval = false;
-            if (Document == null) return retval;
-            retval = Document.UniqueID == UniqueID;
-            return retval;
+            Document other = obj as Document;
+            if (other == null) return false;
+            return other.UniqueID == UniqueID;
         }
 
         /// <summary>
@@ -1576,11 +1551,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public override int GetHashCode()
         {
-            int retval = 0;
             // The hash is UniqueID, so it matches Equals. It also makes a call into the engine and
             // fails once the wrapper is disposed.
-            retval = UniqueID;
-            return retval;
+            return UniqueID;
         }
 
         /// <summary>
@@ -1928,19 +1901,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // engine calls each sink once however many events are hooked.
                 if (iCookie == 0)
                 {
-                    IConnectionPoint p = null;
-                    IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
-                    Guid x = type.GUID;
-                    y.FindConnectionPoint(ref x, out p);
+                    IConnectionPoint connectionPoint = null;
+                    IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+                    Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
                     // If Advise returns a zero cookie, the count stays unchanged and the next
                     // subscriber tries to connect again. If FindConnectionPoint or Advise throws,
                     // the exception leaves this method after the handler has already been added to
                     // its delegate, so that handler is held but never called.
-                    p.Advise(pEvents, out iCookie);
+                    connectionPoint.Advise(pEvents, out iCookie);
                     // The connection point is only needed to connect. Releasing it here drops the
                     // runtime callable wrapper's reference at once instead of waiting for
                     // finalization; the cookie alone is enough to disconnect later.
-                    if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     if (iCookie != 0) iRefCount = iRefCount + 1;
                 }
                 else
@@ -1964,12 +1937,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // second removal disconnects it and clears the cookie.
                 if ((iCookie != 0) && (iRefCount == 1))
                 {
-                    IConnectionPoint p = null;
-                    IConnectionPointContainer y = (IConnectionPointContainer)pInterface;
-                    Guid x = type.GUID;
-                    y.FindConnectionPoint(ref x, out p);
-                    p.Unadvise(iCookie);
-                    if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+                    IConnectionPoint connectionPoint = null;
+                    IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+                    Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Unadvise(iCookie);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // A zero cookie is what tells Advise to connect again, so the next
                     // subscription after the last removal reconnects the sink.
                     iCookie = 0;
@@ -2040,22 +2013,21 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // snapshot. Handlers added or removed while the loop runs do not change this pass.
                 if ((pParent.pDocumentLoadedHandler != null))
                 {
-                    foreach (DocumentLoadedHandler x in pParent.pDocumentLoadedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (DocumentLoadedHandler handler in pParent.pDocumentLoadedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
                                 // Every handler gets its own AddRef on the engine's document and
                                 // its own wrapper. Each call to InterfaceToClass can therefore
                                 // return a separate Document object for the same engine document;
                                 // Equals and GetHashCode compare by UniqueID for that reason.
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 // An exception from one handler is swallowed, so it never reaches
                                 // the engine through the COM call and the remaining handlers still
                                 // run.
-                                ;
                             }
                 }
                 // This balances the reference the engine passed in with the event. It runs even
@@ -2068,15 +2040,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pDocumentSavedHandler != null))
                 {
-                    foreach (DocumentSavedHandler x in pParent.pDocumentSavedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (DocumentSavedHandler handler in pParent.pDocumentSavedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2087,15 +2058,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pDocumentClosedHandler != null))
                 {
-                    foreach (DocumentClosedHandler x in pParent.pDocumentClosedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (DocumentClosedHandler handler in pParent.pDocumentClosedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2106,15 +2076,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pThumbnailsChangedHandler != null))
                 {
-                    foreach (ThumbnailsChangedHandler x in pParent.pThumbnailsChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (ThumbnailsChangedHandler handler in pParent.pThumbnailsChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Width, Height, BackColor);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Width, Height, BackColor);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2125,15 +2094,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pStatisticsChangedHandler != null))
                 {
-                    foreach (StatisticsChangedHandler x in pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (StatisticsChangedHandler handler in pParent.pStatisticsChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2144,15 +2112,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pTitleChangedHandler != null))
                 {
-                    foreach (TitleChangedHandler x in pParent.pTitleChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (TitleChangedHandler handler in pParent.pTitleChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Title);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, Title);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2163,15 +2130,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pZoningSettingsChangedHandler != null))
                 {
-                    foreach (ZoningSettingsChangedHandler x in pParent.pZoningSettingsChangedHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (ZoningSettingsChangedHandler handler in pParent.pZoningSettingsChangedHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );
@@ -2182,19 +2148,18 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pCanContinueHandler != null))
                 {
-                    foreach (CanContinueHandler x in pParent.pCanContinueHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (CanContinueHandler handler in pParent.pCanContinueHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
                                 // CanContinue is passed by ref through every handler in order, so
                                 // the last handler to write it decides the value returned to the
                                 // engine. A handler that throws still leaves any value it wrote
                                 // before throwing.
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, ref CanContinue);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), UniqueID, ref CanContinue);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 // Like the other events, this releases the engine's document reference once,
@@ -2223,18 +2188,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((pParent.pCheckHandler != null))
                 {
-                    foreach (CheckHandler x in pParent.pCheckHandler?.GetInvocationList() ?? new Delegate[0])
-                        if (x != null)
+                    foreach (CheckHandler handler in pParent.pCheckHandler?.GetInvocationList() ?? new Delegate[0])
+                        if (handler != null)
                             try
                             {
                                 // Opinion is shared by ref the same way, so the last handler that
                                 // sets it wins. Word is passed by value to the handlers, so
                                 // changing it inside a handler is not sent back to the engine.
-                                x(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), Page, Zone, Word, ref Opinion);
+                                handler(DocumentConverter.InterfaceToClass(AddRef(Document) as IDocument), Page, Zone, Word, ref Opinion);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                ;
                             }
                 }
                 Release( Document );

@@ -81,14 +81,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             try
             {
-                IDocumentClassifierClass local = this.pInterface;
-                if ((local != null))
+                IDocumentClassifierClass pLocal = this.pInterface;
+                if ((pLocal != null))
                 {
                     // Errors from the release are ignored so that Dispose never throws.
-                    Marshal.ReleaseComObject(local);
+                    Marshal.ReleaseComObject(pLocal);
                 }
             }
-            catch (Exception _)
+            catch (Exception)
             {
             }
             this.pInterface = null;
@@ -107,13 +107,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             }
             try
             {
-                IDocumentClassifierClass local = this.pInterface;
-                if ((local != null))
+                IDocumentClassifierClass pLocal = this.pInterface;
+                if ((pLocal != null))
                 {
-                    Marshal.ReleaseComObject(local);
+                    Marshal.ReleaseComObject(pLocal);
                 }
             }
-            catch (Exception _)
+            catch (Exception)
             {
             }
             this.pInterface = null;
@@ -181,13 +181,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical()]
         public override bool Equals(object obj)
         {
-            DocumentClassifierClass local = (obj as DocumentClassifierClass);
-            if ((local == null))
+            DocumentClassifierClass other = (obj as DocumentClassifierClass);
+            if ((other == null))
             {
                 return false;
             }
-            global::System.IntPtr local2 = UniqueID;
-            return (local.UniqueID == local2);
+            global::System.IntPtr uniqueID = UniqueID;
+            return (other.UniqueID == uniqueID);
         }
         
         [SecuritySafeCritical()]
@@ -349,15 +349,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // bump the count, so the sink is registered with the native object at most once.
                 if ((iCookie == 0))
                 {
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local3;
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer local2 = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
-                    global::System.Guid local4 = type.GUID;
-                    local2.FindConnectionPoint(ref local4, out local3);
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local5 = local3;
-                    local5.Advise(pEvents, out iCookie);
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint;
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer container = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
+                    global::System.Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Advise(pEvents, out iCookie);
                     // The connection point is released straight after Advise. The subscription
                     // lives on through the cookie, not through this reference.
-                    if (Marshal.IsComObject(local5)) Marshal.ReleaseComObject(local5);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // The count rises only when the native side hands back a non-zero cookie. A
                     // failed Advise leaves the count unchanged, so the next subscriber tries
                     // again.
@@ -389,13 +388,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 if (((iCookie != 0) 
                             && (iRefCount == 1)))
                 {
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local3;
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer local2 = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
-                    global::System.Guid local4 = type.GUID;
-                    local2.FindConnectionPoint(ref local4, out local3);
-                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint local5 = local3;
-                    local5.Unadvise(iCookie);
-                    if (Marshal.IsComObject(local5)) Marshal.ReleaseComObject(local5);
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint;
+                    global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer container = ((global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(this.pInterface));
+                    global::System.Guid riid = type.GUID;
+                    container.FindConnectionPoint(ref riid, out connectionPoint);
+                    connectionPoint.Unadvise(iCookie);
+                    if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
                     // Clearing the cookie lets a later subscriber join the connection point
                     // afresh.
                     iCookie = 0;
@@ -418,7 +416,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [HandleProcessCorruptedStateExceptions()]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if ((disposing == true))
+            if (disposing)
             {
                 // Unadvise disconnects at a count of one, whatever number of handlers is still
                 // attached.
@@ -460,12 +458,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                 // taken by GetInvocationList.
                 if ((this.pParent.pDocumentAddedHandler != null))
                 {
-                    global::System.Delegate[] local = this.pParent.pDocumentAddedHandler?.GetInvocationList() ?? new Delegate[0];
-                    int local2 = 0;
-                    for (; (local2 < local.Length); local2 = (local2 + 1))
+                    global::System.Delegate[] handlers = this.pParent.pDocumentAddedHandler?.GetInvocationList() ?? new Delegate[0];
+                    int i = 0;
+                    for (; (i < handlers.Length); i = (i + 1))
                     {
-                        Delegate local3 = local[local2];
-                        if ((local3 != null))
+                        Delegate handler = handlers[i];
+                        if ((handler != null))
                         {
                             // Each handler gets its own AddRef'd wrapper, so one handler disposing
                             // its document does not release it for the others. Exceptions from a
@@ -473,9 +471,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                             // thrown back into native code.
                             try
                             {
-                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentAddedHandler)(local3)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
+                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentAddedHandler)(handler)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
                             }
-                            catch (Exception _)
+                            catch (Exception)
                             {
                             }
                         }
@@ -491,20 +489,20 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 if ((this.pParent.pDocumentRemovedHandler != null))
                 {
-                    global::System.Delegate[] local = this.pParent.pDocumentRemovedHandler?.GetInvocationList() ?? new Delegate[0];
-                    int local2 = 0;
-                    for (; (local2 < local.Length); local2 = (local2 + 1))
+                    global::System.Delegate[] handlers = this.pParent.pDocumentRemovedHandler?.GetInvocationList() ?? new Delegate[0];
+                    int i = 0;
+                    for (; (i < handlers.Length); i = (i + 1))
                     {
-                        Delegate local3 = local[local2];
-                        if ((local3 != null))
+                        Delegate handler = handlers[i];
+                        if ((handler != null))
                         {
                             // Each handler gets its own AddRef'd wrapper, and handler exceptions
                             // are swallowed so that later handlers still run.
                             try
                             {
-                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentRemovedHandler)(local3)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
+                                ((global::Galtarix.OmniPageCSDK.IproPlus.DocumentClassifierClass.DocumentRemovedHandler)(handler)).Invoke(DocumentClassifierDocumentConverter.InterfaceToClass((CEventClass.AddRef(Document) as IDocumentClassifierDocument)), UniqueID);
                             }
-                            catch (Exception _)
+                            catch (Exception)
                             {
                             }
                         }

@@ -46,7 +46,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         internal DocumentClassifierProjects(object p)
         {
-            // Nothing here assigns strStack; ju writes it to the debug output only when it has
+            // Nothing here assigns strStack; ReleaseInterfaceOnFinalize writes it to the debug output only when it has
             // been set elsewhere.
             strStack = null;
             pInterface = (IDocumentClassifierProjects)p;
@@ -62,24 +62,24 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         }
 
         [SecuritySafeCritical]
-        private void jt()
+        private void ReleaseInterface()
         {
             // Release errors are swallowed so disposal never throws; the field is cleared either
             // way, so a second call does nothing.
             try { if (pInterface != null) Marshal.ReleaseComObject(pInterface); }
-            catch (Exception exception) { }
+            catch (Exception) { }
             pInterface = null;
         }
 
         [SecuritySafeCritical]
-        private void ju()
+        private void ReleaseInterfaceOnFinalize()
         {
             // Only the finalizer path writes the saved stack, showing where an undisposed wrapper
             // came from.
             if (strStack != null)
                 Debug.Write(strStack);
             try { if (pInterface != null) Marshal.ReleaseComObject(pInterface); }
-            catch (Exception exception) { }
+            catch (Exception) { }
             pInterface = null;
         }
 
@@ -256,18 +256,18 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// saved stack.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 // Unadvise disconnects at a count of one, whatever number of handlers is still
                 // attached.
                 iCookieIDocumentClassifierProjectsEventsRefCount = 1;
                 Unadvise(typeof(IDocumentClassifierProjectsEvents), ref iCookieIDocumentClassifierProjectsEvents, ref iCookieIDocumentClassifierProjectsEventsRefCount);
-                jt();
+                ReleaseInterface();
             }
             else
-                ju();
+                ReleaseInterfaceOnFinalize();
         }
         public void Dispose()
         {
@@ -293,14 +293,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invokeList = pParent.pProjectAddedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
-                        Delegate delegate2 = invokeList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invokeList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProjectAddedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
+                                ((ProjectAddedHandler)handler)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
                             }
-                            catch (Exception exception) { }
+                            catch (Exception) { }
                         }
                     }
                 }
@@ -316,14 +316,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invokeList = pParent.pProjectRemovedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
-                        Delegate delegate2 = invokeList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invokeList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProjectRemovedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
+                                ((ProjectRemovedHandler)handler)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID);
                             }
-                            catch (Exception exception) { }
+                            catch (Exception) { }
                         }
                     }
                 }
@@ -337,14 +337,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
                     Delegate[] invokeList = pParent.pProjectNameChangedHandler?.GetInvocationList() ?? new Delegate[0];
                     for (int i = 0; i < invokeList.Length; i++)
                     {
-                        Delegate delegate2 = invokeList[i];
-                        if (delegate2 != null)
+                        Delegate handler = invokeList[i];
+                        if (handler != null)
                         {
                             try
                             {
-                                ((ProjectNameChangedHandler)delegate2)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID, Name);
+                                ((ProjectNameChangedHandler)handler)(DocumentClassifierProjectConverter.InterfaceToClass(AddRef(DocumentClassifierProject) as IDocumentClassifierProject), UniqueID, Name);
                             }
-                            catch (Exception exception) { }
+                            catch (Exception) { }
                         }
                     }
                 }

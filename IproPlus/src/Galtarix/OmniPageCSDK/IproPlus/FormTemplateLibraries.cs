@@ -44,15 +44,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							break;
 						}
-						Delegate @delegate = invocationList[i];
-						if (!(@delegate == null))
+						Delegate handler = invocationList[i];
+						if (!(handler == null))
 						{
 							// Each handler runs in its own try block, so an exception in one
 							// handler is swallowed and the remaining handlers still run. Nothing
 							// is passed back to the engine.
 							try
 							{
-								((LibraryAddedHandler)@delegate)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
+								((LibraryAddedHandler)handler)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
 							}
 							catch (Exception)
 							{
@@ -79,14 +79,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							break;
 						}
-						Delegate @delegate = invocationList[i];
-						if (!(@delegate == null))
+						Delegate handler = invocationList[i];
+						if (!(handler == null))
 						{
 							// Every handler gets its own wrapper, made from a fresh AddRef of the
 							// same interface.
 							try
 							{
-								((LibraryRemovedHandler)@delegate)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
+								((LibraryRemovedHandler)handler)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID);
 							}
 							catch (Exception)
 							{
@@ -113,14 +113,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 						{
 							break;
 						}
-						Delegate @delegate = invocationList[i];
-						if (!(@delegate == null))
+						Delegate handler = invocationList[i];
+						if (!(handler == null))
 						{
 							// Name is passed through as received. The library has already been
 							// renamed when this event fires.
 							try
 							{
-								((LibraryNameChangedHandler)@delegate)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID, Name);
+								((LibraryNameChangedHandler)handler)(FormTemplateLibraryConverter.InterfaceToClass(CEventClass.AddRef(FormTemplateLibrary) as IFormTemplateLibrary), UniqueID, Name);
 							}
 							catch (Exception)
 							{
@@ -465,8 +465,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				// subscriptions only increase the reference count.
 				if (iCookie == 0)
 				{
-					Guid gUID = type.GUID;
-					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref gUID, out var ppCP);
+					Guid riid = type.GUID;
+					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref riid, out var ppCP);
 					ppCP.Advise(pEvents, out iCookie);
 					// The connection point is released straight away. The cookie alone is enough
 					// for a later Unadvise.
@@ -500,8 +500,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				// of 2 the first remove only lowers it to 1.
 				if (iCookie != 0 && iRefCount == 1)
 				{
-					Guid gUID = type.GUID;
-					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref gUID, out var ppCP);
+					Guid riid = type.GUID;
+					((IConnectionPointContainer)pInterface).FindConnectionPoint(ref riid, out var ppCP);
 					ppCP.Unadvise(iCookie);
 					if (Marshal.IsComObject(ppCP)) Marshal.ReleaseComObject(ppCP);
 					// Resetting the cookie lets a later subscription advise again.

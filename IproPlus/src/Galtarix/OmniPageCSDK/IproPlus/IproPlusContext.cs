@@ -25,22 +25,22 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         }
 
         [System.Security.SecuritySafeCritical]
-        private void jv()
+        private void ReleaseContext()
         {
             // Copied into a local so the null check and the Dispose call act on the same
             // reference.
-            var pContext = this.pContext;
-            if (pContext != null)
-                ((IDisposable)pContext).Dispose();
+            var context = pContext;
+            if (context != null)
+                context.Dispose();
         }
 
         /// <summary>
         /// No finalizer work; the context is released only on an explicit Dispose.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
-                jv();
+            if (disposing)
+                ReleaseContext();
         }
         public void Dispose()
         {

@@ -41,7 +41,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are ignored and the field is nulled, so repeated Dispose calls are
 			// harmless.
@@ -54,7 +54,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output before releasing on the
 			// finalizer path.
 			if (strStack != null)
@@ -101,16 +101,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True comes from Dispose; false comes from finalization.
-			if (A_0)
-				RealDispose();
+			if (disposing)
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

@@ -41,7 +41,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are swallowed and the field is cleared, so a second Dispose is a
 			// no-op.
@@ -54,7 +54,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output on the finalizer path.
 			if (strStack != null)
 				Debug.Write(strStack);
@@ -88,15 +88,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public override bool Equals(object obj)
 		{
 			// Any non-MatchingFormTemplate, including null, compares unequal.
-			MatchingFormTemplate mft = obj as MatchingFormTemplate;
-			if (mft == null)
+			MatchingFormTemplate other = obj as MatchingFormTemplate;
+			if (other == null)
 				return(false);
 
 			// Two separate wrappers over the same engine template are equal. Both must be
 			// undisposed, since a disposed wrapper throws here.
-			IntPtr ptr = UniqueID;
+			IntPtr uniqueID = UniqueID;
 
-			return mft.UniqueID == ptr;
+			return other.UniqueID == uniqueID;
 		}
 
 		[SecuritySafeCritical]
@@ -161,16 +161,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True comes from Dispose; false comes from finalization.
-			if (A_0)
-				RealDispose();
+			if (disposing)
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

@@ -1,5 +1,4 @@
 #define DEBUG
-using Galtarix.OmniPageCSDK.Internal;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -48,10 +47,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// Dispose calls are harmless.
 			try
 			{
-				IOCRZone p = pInterface;
-				if (p != null)
+				IOCRZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -71,10 +70,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IOCRZone p = pInterface;
-				if (p != null)
+				IOCRZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -311,12 +310,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool Equals(object obj)
 		{
-			OCRZone p = obj as OCRZone;
-			if (p == null)
+			OCRZone other = obj as OCRZone;
+			if (other == null)
 			{
 				return false;
 			}
-			return (byte)((p.UniqueID != UniqueID) ? 0 : 1) != 0;
+			return other.UniqueID == UniqueID;
 		}
 
 		[SecuritySafeCritical]

@@ -46,7 +46,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus{
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are ignored and the field is still cleared, so a second Dispose does
 			// nothing.
@@ -59,7 +59,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus{
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// On the finalizer path, any stored stack trace is written to the debug output first.
 			if (strStack != null)
 				Debug.Write(strStack);
@@ -139,16 +139,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus{
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True comes from Dispose; false comes from finalization.
-			if (A_0)
-				RealDispose();
+			if (disposing)
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

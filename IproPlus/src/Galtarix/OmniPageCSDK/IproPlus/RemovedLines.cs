@@ -45,7 +45,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are ignored and the field is still nulled, so Dispose can be
 			// repeated.
@@ -58,7 +58,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output before the finalizer releases.
 			if (strStack != null)
 				Debug.Write(strStack);
@@ -111,16 +111,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True comes from Dispose; false comes from finalization.
-			if (A_0)
-				RealDispose();
+			if (disposing)
+				ReleaseInterface();
 			else
 			{
                 try
                 {
-                    RealFinalize();
+                    ReleaseInterfaceOnFinalize();
                 }
                 finally
                 {

@@ -47,7 +47,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			CDebugObjects.Debug(this);
 		}
 		[SecuritySafeCritical]
-		void RealDispose()
+		void ReleaseInterface()
 		{
 			// Release errors are swallowed and the field is cleared, so repeated Dispose calls are
 			// harmless.
@@ -60,7 +60,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			pInterface = null;
 		}
 		[SecuritySafeCritical]
-		void RealFinalize(){
+		void ReleaseInterfaceOnFinalize(){
 			// Any stored stack trace is written to the debug output before releasing on the
 			// finalizer path.
 			if (strStack != null)
@@ -195,7 +195,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void AddBasicSetting
 			([In] string FullName,
 			[In] object DefaultValue,
-			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue(STSAPICONSTANTS.STSAPI_NONE)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			// Flags is typed STSAPICONSTANTS here but is an int in SettingNode.AddBasicSetting.
@@ -223,7 +223,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void AddArraySetting(
 			[In] string FullName,
 			[In] object DefaultValues,
-			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue(STSAPICONSTANTS.STSAPI_NONE)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			SettingNode = SettingNodeWrapper.InterfaceToClass(pInterface.AddArraySetting(FullName, DefaultValues, Flags));
@@ -260,7 +260,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			[In] int DefaultValue,
 			[In] object EnumValues,
 			[In] object EnumNames,
-			[In] [Optional] [DefaultParameterValue((STSAPICONSTANTS)0)] STSAPICONSTANTS Flags,
+			[In] [Optional] [DefaultParameterValue(STSAPICONSTANTS.STSAPI_NONE)] STSAPICONSTANTS Flags,
 			out SettingNode SettingNode)
 		{
 			SettingNode = SettingNodeWrapper.InterfaceToClass(pInterface.AddEnumSetting(FullName, DefaultValue, EnumValues, EnumNames, Flags));
@@ -364,16 +364,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose(
-			[MarshalAs(UnmanagedType.U1)] bool A_0)
+			[MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True means explicit Dispose. False means the finalizer path.
-			if (A_0)
-				RealDispose();
+			if (disposing)
+				ReleaseInterface();
 			else
 			{
 				try
 				{
-					RealFinalize();
+					ReleaseInterfaceOnFinalize();
 				}
 				finally
 				{

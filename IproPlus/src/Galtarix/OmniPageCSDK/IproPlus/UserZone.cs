@@ -1,5 +1,4 @@
 #define DEBUG
-using Galtarix.OmniPageCSDK.Internal;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -49,10 +48,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			// afterwards either way, which makes a second Dispose a no-op.
 			try
 			{
-				IUserZone p = pInterface;
-				if (p != null)
+				IUserZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -72,10 +71,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IUserZone p = pInterface;
-				if (p != null)
+				IUserZone pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -431,14 +430,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool Equals(object obj)
 		{
-			UserZone p = obj as UserZone;
-			if (p == null)
+			UserZone other = obj as UserZone;
+			if (other == null)
 			{
 				return false;
 			}
 			// Yields true only when both ids match; for example ids 7 and 7 give true, 7 and 8
 			// give false.
-			return (byte)((p.UniqueID != UniqueID) ? 0 : 1) != 0;
+			return other.UniqueID == UniqueID;
 		}
 
 		[SecuritySafeCritical]

@@ -1,5 +1,4 @@
 #define DEBUG
-using Galtarix.OmniPageCSDK.Internal;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -46,10 +45,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		{
 			try
 			{
-				IUserZones p = pInterface;
-				if (p != null)
+				IUserZones pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)
@@ -67,10 +66,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			}
 			try
 			{
-				IUserZones p = pInterface;
-				if (p != null)
+				IUserZones pLocal = pInterface;
+				if (pLocal != null)
 				{
-					Marshal.ReleaseComObject(p);
+					Marshal.ReleaseComObject(pLocal);
 				}
 			}
 			catch (Exception)

@@ -39,14 +39,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		}
 
 		[SecuritySafeCritical]
-		private void hq()
+		private void ReleaseInterface()
 		{
 	        try
 	        {
-	          IVerticalDictionary p = pInterface;
-	          if (p != null)
+	          IVerticalDictionary pLocal = pInterface;
+	          if (pLocal != null)
 	          {
-	            Marshal.ReleaseComObject(p);
+	            Marshal.ReleaseComObject(pLocal);
 	          }
 	        }
 	        catch (Exception)
@@ -54,28 +54,28 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	 		}
 	        // After this, every property and method dereferences null and throws
 	        // NullReferenceException.
-	        pInterface = ((IVerticalDictionary)null);
+	        pInterface = null;
 		}
 
 		[SecuritySafeCritical]
-		private void hr()
+		private void ReleaseInterfaceOnFinalize()
 		{
-		    if (strStack != (string)null)
+		    if (strStack != null)
 		    {
 		      Debug.Write(strStack);
 		    }
 		    try
 		    {
-		      IVerticalDictionary p = pInterface;
-		      if (p != null)
+		      IVerticalDictionary pLocal = pInterface;
+		      if (pLocal != null)
 		      {
-		        Marshal.ReleaseComObject(p);
+		        Marshal.ReleaseComObject(pLocal);
 		      }
 		    }
 		    catch (Exception)
 		    {
 		    }
-		    pInterface = ((IVerticalDictionary)null);
+		    pInterface = null;
 		}
 
 	    public LANGUAGES Language
@@ -136,17 +136,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	    }
 
 	    [HandleProcessCorruptedStateExceptions]
-	    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 		    // Explicit disposal and the false path differ only in whether the stack text is
 		    // written before the release.
-		    if (A_0)
+		    if (disposing)
 		    {
-		        hq();
+		        ReleaseInterface();
 		    }
 		    else
 		    {
-		        hr();
+		        ReleaseInterfaceOnFinalize();
 		    }
 		}
 

@@ -83,13 +83,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         [System.Security.SecuritySafeCritical]
         [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj) {
-            Galtarix.OmniPageCSDK.IproPlus.WFObject o = obj as Galtarix.OmniPageCSDK.IproPlus.WFObject;
+            Galtarix.OmniPageCSDK.IproPlus.WFObject other = obj as Galtarix.OmniPageCSDK.IproPlus.WFObject;
             // A null value or an object that is not a WFObject counts as not equal.
-            if ((null == o)) {
+            if ((null == other)) {
                 return false;
             }
             // Both UniqueID reads go through COM, so comparing against a disposed wrapper throws.
-            return (o.UniqueID == this.UniqueID);
+            return (other.UniqueID == this.UniqueID);
         }
         
         [System.Security.SecuritySafeCritical]
@@ -135,10 +135,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus {
         }
         
         [HandleProcessCorruptedStateExceptions()]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0) {
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
             // True means Dispose was called. False means finalization, which writes strStack
             // first.
-            if (A_0) {
+            if (disposing) {
                 this.ReleaseInterface();
             }
             else {

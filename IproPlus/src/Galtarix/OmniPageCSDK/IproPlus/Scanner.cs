@@ -78,41 +78,41 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		}
 
 		[SecuritySafeCritical]
-		private void hs()
+		private void ReleaseInterface()
 		{
 	        try
 	        {
-	          IScanner p = pInterface;
-	          if (p != null)
+	          IScanner pLocal = pInterface;
+	          if (pLocal != null)
 	          {
-	            Marshal.ReleaseComObject(p);
+	            Marshal.ReleaseComObject(pLocal);
 	          }
 	        }
 	        catch (Exception)
 	 		{
 	 		}
-	        pInterface = ((IScanner)null);
+	        pInterface = null;
 	    }
 
 		[SecuritySafeCritical]
-		private void ht()
+		private void ReleaseInterfaceOnFinalize()
 		{
-		    if (strStack != (string)null)
+		    if (strStack != null)
 		    {
 		      Debug.Write(strStack);
 		    }
 		    try
 		    {
-		      IScanner p = pInterface;
-		      if (p != null)
+		      IScanner pLocal = pInterface;
+		      if (pLocal != null)
 		      {
-		        Marshal.ReleaseComObject(p);
+		        Marshal.ReleaseComObject(pLocal);
 		      }
 		    }
 		    catch (Exception)
 		    {
 		    }
-		    pInterface = ((IScanner)null);
+		    pInterface = null;
 	    }
 
 	    public string Name
@@ -626,7 +626,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // Every add, for any of the four events, adds one to the shared reference count. Two
 	        // handlers on OnScanFinished plus one on OnScanProgress give a count of 3 with one
 	        // cookie.
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -644,7 +644,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      add
 	      {
 	        pScanFinishedHandler += value;
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -660,7 +660,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      add
 	      {
 	        pScanContinueHandler += value;
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -676,7 +676,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	      add
 	      {
 	        pScanProgressHandler += value;
-	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, (object)pIScannerEventsClass);
+	        Advise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount, pIScannerEventsClass);
 	      }
 	      [SecuritySafeCritical]
 	      remove
@@ -697,16 +697,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // count.
 	        if (iCookie == 0)
 	        {
-	          IConnectionPoint p = (IConnectionPoint)null;
-	          IConnectionPointContainer y = (IConnectionPointContainer)(object)pInterface;
-	          Guid x = type.GUID;
+	          IConnectionPoint connectionPoint = null;
+	          IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+	          Guid riid = type.GUID;
 	          // The cast fails if the native object does not expose IConnectionPointContainer.
 	          // FindConnectionPoint fails if the GUID of the event interface is not offered.
-	          y.FindConnectionPoint(ref x, out p);
-	          p.Advise(pEvents, out iCookie);
+	          container.FindConnectionPoint(ref riid, out connectionPoint);
+	          connectionPoint.Advise(pEvents, out iCookie);
 	          // The connection point is released right away because the cookie alone is enough for
 	          // Unadvise, which looks the connection point up again.
-	          if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+	          if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
 	          // If the native side returns a zero cookie, the count is left unchanged and the next
 	          // add tries to subscribe again.
 	          if (iCookie != 0)
@@ -736,12 +736,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	        // example, with a count of 3, the first two removes just lower it to 1.
 	        if (iCookie != 0 && iRefCount == 1)
 	        {
-	          IConnectionPoint p = (IConnectionPoint)null;
-	          IConnectionPointContainer y = (IConnectionPointContainer)(object)pInterface;
-	          Guid x = type.GUID;
-	          y.FindConnectionPoint(ref x, out p);
-	          p.Unadvise(iCookie);
-	          if (Marshal.IsComObject(p)) Marshal.ReleaseComObject(p);
+	          IConnectionPoint connectionPoint = null;
+	          IConnectionPointContainer container = (IConnectionPointContainer)pInterface;
+	          Guid riid = type.GUID;
+	          container.FindConnectionPoint(ref riid, out connectionPoint);
+	          connectionPoint.Unadvise(iCookie);
+	          if (Marshal.IsComObject(connectionPoint)) Marshal.ReleaseComObject(connectionPoint);
 	          iCookie = 0;
 	        }
 	        // The count is lowered on every call, including the one that unsubscribes, so it
@@ -756,21 +756,21 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 	    }
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// The same split as in VerticalDictionary. An explicit Dispose first closes the native
 			// event subscription.
-			if (A_0)
+			if (disposing)
 			{
 				// Unadvise disconnects at a count of one, whatever number of handlers is still
 				// attached.
 				iCookieIScannerEventsRefCount = 1;
 				Unadvise(typeof(IScannerEvents), ref iCookieIScannerEvents, ref iCookieIScannerEventsRefCount);
-				hs();
+				ReleaseInterface();
 			}
 			else
 			{
-				ht();
+				ReleaseInterfaceOnFinalize();
 			}
 		}
 
@@ -797,15 +797,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 				{
 					// The invocation list is taken as a snapshot, so handlers added or removed
 					// during dispatch do not change this round.
-					Delegate[] y = ((MulticastDelegate)pParent.pScanInitFinishedHandler)?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanInitFinishedHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanInitFinishedHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
+								((ScanInitFinishedHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
 							}
 							catch (Exception)
 					 		{
@@ -823,15 +823,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanFinishedHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanFinishedHandler)?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanFinishedHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanFinishedHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
+								((ScanFinishedHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ErrorCode);
 							}
 							catch (Exception)
 					 		{
@@ -847,15 +847,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanContinueHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanContinueHandler)?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanContinueHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanContinueHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ref Continue);
+								((ScanContinueHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), ref Continue);
 							}
 							catch (Exception)
 					 		{
@@ -871,15 +871,15 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				if (pParent.pScanProgressHandler != null)
 				{
-					Delegate[] y = ((MulticastDelegate)pParent.pScanProgressHandler)?.GetInvocationList() ?? new Delegate[0];
-					for (int p = 0; p < y.Length; ++p)
+					Delegate[] handlers = pParent.pScanProgressHandler?.GetInvocationList() ?? new Delegate[0];
+					for (int i = 0; i < handlers.Length; ++i)
 					{
-						Delegate x = y[p];
-						if (!(x == (Delegate)null))
+						Delegate handler = handlers[i];
+						if (handler != null)
 						{
 							try
 							{
-								((ScanProgressHandler)x).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), Percent, ref Continue);
+								((ScanProgressHandler)handler).Invoke(ScannerConverter.InterfaceToClass(AddRef(Scanner) as IScanner), Percent, ref Continue);
 							}
 							catch (Exception)
 					 		{
