@@ -108,12 +108,6 @@ internal class DocumentConverter
             return new Document(pInterface);
         return null;
     }
-
-    [System.Security.SecuritySafeCritical]
-    public static Document InterfaceToClass(object pInterface)
-    {
-        return InterfaceToClass((IDocument)pInterface);
-    }
 }
 /// <summary>
 /// Unwrappers go the other way and return the wrapper's own interface field without adding a
