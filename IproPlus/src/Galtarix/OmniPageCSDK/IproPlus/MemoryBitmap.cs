@@ -116,11 +116,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void GetBitmap(out object Bitmap, out ImageInfo ImgInfo, out object Palette)
         {
-            // Seeded with null so the out argument is definitely assigned before conversion; the
-            // converter sees whatever COM returned.
-            IImageInfo ImgInfo2 = null;
-            this.pInterface.GetBitmap(out Bitmap, out ImgInfo2, out Palette);
-            ImgInfo = ImageInfoConverter.InterfaceToClass(ImgInfo2);
+            IImageInfo pInfo;
+            this.pInterface.GetBitmap(out Bitmap, out pInfo, out Palette);
+            ImgInfo = ImageInfoConverter.InterfaceToClass(pInfo);
         }
 
 
