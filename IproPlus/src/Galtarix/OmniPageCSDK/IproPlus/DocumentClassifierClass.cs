@@ -186,8 +186,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 return false;
             }
-            global::System.IntPtr uniqueID = UniqueID;
-            return (other.UniqueID == uniqueID);
+            return UniqueID == other.UniqueID;
         }
         
         [SecuritySafeCritical()]

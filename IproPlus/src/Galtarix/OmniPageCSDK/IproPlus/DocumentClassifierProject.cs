@@ -130,8 +130,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             {
                 return false;
             }
-            IntPtr uniqueID = UniqueID;
-            return other.UniqueID == uniqueID;
+            return UniqueID == other.UniqueID;
         }
 
         [SecuritySafeCritical]
@@ -375,7 +374,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void ClassifyPage(Page Page, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass pClass = null;
+            IDocumentClassifierClass pClass;
             pInterface.ClassifyPage(PageUnwrapper.ClassToInterface(Page), out pClass, out ConfidenceLevel, out Result, out Confident, Async);
             PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
@@ -383,7 +382,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void ClassifyText(string Text, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass pClass = null;
+            IDocumentClassifierClass pClass;
             pInterface.ClassifyText(Text, out pClass, out ConfidenceLevel, out Result, out Confident, Async);
             PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
@@ -391,7 +390,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void ClassifyFile(string File, int Page, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass pClass = null;
+            IDocumentClassifierClass pClass;
             pInterface.ClassifyFile(File, Page, out pClass, out ConfidenceLevel, out Result, out Confident, Async);
             PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
@@ -399,7 +398,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [SecuritySafeCritical]
         public void ClassifyImage(ImageFile Image, int Page, out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, bool Async = false)
         {
-            IDocumentClassifierClass pClass = null;
+            IDocumentClassifierClass pClass;
             pInterface.ClassifyImage(ImageFileUnwrapper.ClassToInterface(Image), Page, out pClass, out ConfidenceLevel, out Result, out Confident, Async);
             PredictedClass = DocumentClassifierClassConverter.InterfaceToClass(pClass);
         }
@@ -408,7 +407,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         public bool WaitForClassification(out DocumentClassifierClass PredictedClass, out int ConfidenceLevel, out DOCCLASSIFICATIONINFO[] Result, out bool Confident, int Milliseconds = -1)
         {
             bool result;
-            IDocumentClassifierClass pClass = null;
+            IDocumentClassifierClass pClass;
             result = pInterface.WaitForClassification(out pClass, out ConfidenceLevel, out Result, out Confident, Milliseconds);
             // The predicted class is wrapped even when the wait returns false. Callers should
             // check the return value before trusting the out values.

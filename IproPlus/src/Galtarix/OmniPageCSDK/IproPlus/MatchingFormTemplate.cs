@@ -94,9 +94,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
 			// Two separate wrappers over the same engine template are equal. Both must be
 			// undisposed, since a disposed wrapper throws here.
-			IntPtr uniqueID = UniqueID;
-
-			return other.UniqueID == uniqueID;
+			return UniqueID == other.UniqueID;
 		}
 
 		[SecuritySafeCritical]
